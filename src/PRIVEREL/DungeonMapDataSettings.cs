@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace PRIVEREL
+{
+	public class DungeonMapDataSettings : ScriptableObject
+	{
+		public string exportDataDirectory = string.Empty;
+
+		public string convertDataDirectory = string.Empty;
+	}
+}

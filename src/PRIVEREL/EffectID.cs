@@ -1,0 +1,11 @@
+namespace PRIVEREL
+{
+	/// <summary>
+	/// エフェクトID.
+	/// </summary>
+	public enum EffectID
+	{
+		/// ヒット.
+		Hit,
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+namespace PRIVEREL
+{
+	/// <summary>
+	/// ダンジョン結果シーン初期化クラス
+	/// </summary>
+	public class SceneDungeonResultInit : SceneBase
+	{
+		/// <summary>
+		/// コンストラクタ
+		/// </summary>
+		public SceneDungeonResultInit() : base()
+		{
+		}
+
+		/// <summary>
+		/// リソース読込のコルーチン
+		/// </summary>
+		/// <returns>コルーチン IEnumerator</returns>
+		public override IEnumerator LoadResourcesRoutine()
+		{
+			//ダンジョン結果シーン。
+			yield return(StartCoroutine(SingletonMonoBehaviour<SceneChanger>.Instance.LoadSceneAdditiveFromAssetBundle("scene/dungeonresultmain", "DungeonResultMain")));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System.Collections;
+using UnityEngine;
+using CalviVio;
+
+namespace PRIVEREL
+{
+    /**
+     * @brief SkillOneTrailTypeAクラス.
+     * <P>
+     * @par 説明
+     * 攻撃軌跡変更（一閃A）
+     */
+    public class SkillOneTrailTypeA : SkillBase
+    {
+        public SkillOneTrailTypeA() { }
+        /// <summary>
+        /// Returns true, so it counts as a trail-changing skill.
+        /// </summary>
+        public override bool IsChangeTrailSkill() { return true; }
+
+        /// 攻撃を行う際に発動
+        protected override IEnumerator OnWillThrow(CharacterBase thrower, int index, WeaponParameterData param)
+        {
+            // A single throw that always uses the Knife type, whatever the slot holds.
+            thrower.ThrowWeaponBySkill(index, 0.0f, this, WeaponType.Knife);
+            yield break; //触ってるだけのイテレータだから回避のため
+        }
+
+    }
+
+}

@@ -1,0 +1,11 @@
+namespace UniLinq
+{
+	/// <summary>
+	/// Order for sorting.
+	/// </summary>
+	internal enum SortDirection
+	{
+		Ascending,
+		Descending,
+	}
+}
