@@ -95,6 +95,15 @@ namespace PRIVEREL
             Debug.Log(assetName + (prefab == null ? " was not" : " was") + " loaded successfully in " + elapsedTime + " seconds");
         }
 
+        /// <summary>
+        /// Requests the asset as UnityEngine.Object, so an asset of any type loads (skeleton data,
+        /// materials, textures).
+        /// </summary>
+        public IEnumerator LoadObject(string assetBundleName, string assetName, Action<UnityEngine.Object> onFinished)
+        {
+            yield return StartCoroutine(LoadAssetBundle<UnityEngine.Object>(assetBundleName, assetName, typeof(UnityEngine.Object), onFinished));
+        }
+
         public IEnumerator LoadLevelAsync(string sceneAssetBundleName,string levelName, bool isAdditive) 
         {
             var startTime = Time.realtimeSinceStartup;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AssetBundles;
 using CalviVio;
+using UnityEngine;
 
 namespace PRIVEREL
 {

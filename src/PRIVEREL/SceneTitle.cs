@@ -48,7 +48,7 @@ namespace PRIVEREL
                 // シーン遷移をする
                 System.Collections.Generic.List<object> args = new System.Collections.Generic.List<object>();
                 args.Add("Tutorial");
-                SceneAdventure.ChangeAdventureScene("prologue_start", SceneId.Battle, FadeId.Black, true, args: args);
+                SceneAdventure.ChangeAdventureScene("prologue_start", SceneId.Battle, FadeId.Black, true, nextSceneArgs: args);
             }
             else
             {

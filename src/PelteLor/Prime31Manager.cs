@@ -1,3 +1,4 @@
+using UnityEngine;
 using Prime31;
 using CalviVio;
 
