@@ -49,6 +49,7 @@ namespace AudioFramework
 
 	public class AudioObject
 	{
+		public AudioController controller;
 		public string audioID;
 		public float volume;
 		public AudioItem audioItem;
@@ -72,14 +73,17 @@ namespace AudioFramework
 			_controllers.Remove(this);
 		}
 
+		/// <summary>
+		/// Music stops with the controller that played it.
+		/// </summary>
 		public static AudioObject GetCurrentMusic()
 		{
-			return _currentMusic;
+			return _currentMusic != null && _currentMusic.controller != null ? _currentMusic : null;
 		}
 
 		public static AudioCategory GetCategory(string name)
 		{
-			foreach (AudioController controller in _controllers)
+			foreach (AudioController controller in Live())
 			{
 				AudioCategory category = controller.AudioCategories.Find(x => x.Name == name);
 				if (category != null)
@@ -129,16 +133,22 @@ namespace AudioFramework
 			AudioCategories.ForEach(c => c.AudioItems.ForEach(i => i.clips.Clear()));
 		}
 
+		private static List<AudioController> Live()
+		{
+			_controllers.RemoveAll(x => x == null);
+			return _controllers;
+		}
+
 		private static AudioObject Play(string audioID, bool warn)
 		{
-			foreach (AudioController controller in _controllers)
+			foreach (AudioController controller in Live())
 			{
 				foreach (AudioCategory category in controller.AudioCategories)
 				{
 					AudioItem item = category.AudioItems.Find(x => x.Name == audioID);
 					if (item != null)
 					{
-						return new AudioObject { audioID = audioID, volume = item.Volume * category.Volume, audioItem = item, category = category };
+						return new AudioObject { controller = controller, audioID = audioID, volume = item.Volume * category.Volume, audioItem = item, category = category };
 					}
 				}
 			}
