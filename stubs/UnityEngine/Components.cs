@@ -7,33 +7,12 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] bool m_Enabled = true;
-		[SerializeField] Material m_Material;
-		[SerializeField] int m_SortingOrder;
 
 		public bool enabled
 		{
 			get { return m_Enabled; }
 			set { m_Enabled = value; }
 		}
-
-		public Material material
-		{
-			get { return m_Material; }
-			set { m_Material = value; }
-		}
-
-		public Material sharedMaterial
-		{
-			get { return m_Material; }
-			set { m_Material = value; }
-		}
-
-		public int sortingOrder
-		{
-			get { return m_SortingOrder; }
-			set { m_SortingOrder = value; }
-		}
-
 	}
 
 	public sealed class SpriteRenderer : Renderer
@@ -57,28 +36,16 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string m_Name;
 		internal float m_NormalizedTime;
-		internal float m_Length;
 
 		public float normalizedTime
 		{
 			get { return m_NormalizedTime; }
 		}
-
-		public float length
-		{
-			get { return m_Length; }
-		}
-
-		public bool IsName(string name)
-		{
-			return m_Name != null && (name == m_Name || name == "Base Layer." + m_Name);
-		}
 	}
 
 	// Plays named states with a length from StateLengths / DefaultStateLengths (else 0.5 s); at the end of
-	// a state its events (StateEvents) are sent by name to the GameObject. Reset to DefaultState on enable.
+	// a state its events (StateEvents) are sent by name to the GameObject.
 	public class Animator : Behaviour
 	{
 		public static Dictionary<string, float> DefaultStateLengths = new Dictionary<string, float>();
@@ -86,7 +53,6 @@ namespace UnityEngine
 
 		public Dictionary<string, float> StateLengths = new Dictionary<string, float>();
 		public Dictionary<string, List<string>> StateEvents = new Dictionary<string, List<string>>();
-		public string DefaultState;
 
 		[SerializeField] float m_Speed = 1f;
 		string m_State;
@@ -97,13 +63,6 @@ namespace UnityEngine
 		{
 			get { return m_Speed; }
 			set { m_Speed = value; }
-		}
-
-
-
-		public string CurrentState
-		{
-			get { return m_State; }
 		}
 
 		internal override void CopyEngineState(Component source)
@@ -117,14 +76,6 @@ namespace UnityEngine
 				{
 					StateEvents[p.Key] = p.Value != null ? new List<string>(p.Value) : null;
 				}
-			}
-		}
-
-		internal override void OnEngineEnable()
-		{
-			if (!string.IsNullOrEmpty(DefaultState))
-			{
-				Enter(DefaultState, 0f);
 			}
 		}
 
@@ -187,8 +138,6 @@ namespace UnityEngine
 		{
 			float len = GetStateLength(m_State);
 			AnimatorStateInfo info = new AnimatorStateInfo();
-			info.m_Name = m_State;
-			info.m_Length = len;
 			info.m_NormalizedTime = m_State == null ? 0f : len > 0f ? m_Elapsed / len : 1f;
 			return info;
 		}
@@ -242,12 +191,6 @@ namespace UnityEngine
 			set { m_IsTrigger = value; }
 		}
 
-		public Vector2 offset
-		{
-			get { return m_Offset; }
-			set { m_Offset = value; }
-		}
-
 		public Bounds bounds
 		{
 			get
@@ -264,78 +207,15 @@ namespace UnityEngine
 
 	}
 
-	public sealed class BoxCollider2D : Collider2D
-	{
-		[SerializeField] Vector2 m_Size = Vector2.one;
-
-		public Vector2 size
-		{
-			get { return m_Size; }
-			set { m_Size = value; }
-		}
-
-		internal override Vector3 Extent()
-		{
-			Vector3 s = transform.lossyScale;
-			return new Vector3(m_Size.x * Math.Abs(s.x), m_Size.y * Math.Abs(s.y), 0f);
-		}
-	}
-
-	public sealed class CircleCollider2D : Collider2D
-	{
-		[SerializeField] float m_Radius = 0.5f;
-
-		public float radius
-		{
-			get { return m_Radius; }
-			set { m_Radius = value; }
-		}
-
-		internal override Vector3 Extent()
-		{
-			Vector3 s = transform.lossyScale;
-			float d = 2f * m_Radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-			return new Vector3(d, d, 0f);
-		}
-	}
-
-	public enum RenderMode
-	{
-		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2,
-	}
-
-	public sealed class Canvas : Behaviour
-	{
-		public RenderMode renderMode;
-		public int sortingOrder;
-
-	}
-
 	public sealed class CanvasGroup : Behaviour
 	{
-		[SerializeField] float m_Alpha = 1f;
 		[SerializeField] bool m_Interactable = true;
-		[SerializeField] bool m_BlocksRaycasts = true;
 		[SerializeField] bool m_IgnoreParentGroups;
-
-		public float alpha
-		{
-			get { return m_Alpha; }
-			set { m_Alpha = Mathf.Clamp01(value); }
-		}
 
 		public bool interactable
 		{
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
-		}
-
-		public bool blocksRaycasts
-		{
-			get { return m_BlocksRaycasts; }
-			set { m_BlocksRaycasts = value; }
 		}
 
 		public bool ignoreParentGroups

@@ -22,19 +22,9 @@ namespace UnityEngine
 			get { return (1f / 60f) * s_TimeScale; }
 		}
 
-		public static float unscaledDeltaTime
-		{
-			get { return 1f / 60f; }
-		}
-
 		public static float time
 		{
 			get { return (float)EngineRuntime.s_Time; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return (float)EngineRuntime.s_UnscaledTime; }
 		}
 
 		public static float realtimeSinceStartup
@@ -51,7 +41,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4,
@@ -74,17 +63,7 @@ namespace UnityEngine
 			Write(LogType.Log, message, null);
 		}
 
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(LogType.Log, string.Format(format, args), null);
-		}
-
 		public static void LogWarning(object message)
-		{
-			Write(LogType.Warning, message, null);
-		}
-
-		public static void LogWarning(object message, Object context)
 		{
 			Write(LogType.Warning, message, null);
 		}
@@ -94,19 +73,9 @@ namespace UnityEngine
 			Write(LogType.Error, message, null);
 		}
 
-		public static void LogError(object message, Object context)
-		{
-			Write(LogType.Error, message, null);
-		}
-
 		public static void LogException(Exception exception)
 		{
 			Write(LogType.Exception, exception.GetType().FullName + ": " + exception.Message, exception.ToString());
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
 		}
 
 		static void Write(LogType type, object message, string stack)
@@ -134,61 +103,20 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-		WebGLPlayer = 17,
 	}
 
 	public enum SystemLanguage
 	{
 		Afrikaans = 0,
-		Arabic = 1,
-		Basque = 2,
-		Belarusian = 3,
-		Bulgarian = 4,
-		Catalan = 5,
 		Chinese = 6,
-		Czech = 7,
-		Danish = 8,
-		Dutch = 9,
 		English = 10,
-		Estonian = 11,
-		Faroese = 12,
-		Finnish = 13,
-		French = 14,
-		German = 15,
-		Greek = 16,
-		Hebrew = 17,
-		Icelandic = 19,
-		Indonesian = 20,
-		Italian = 21,
 		Japanese = 22,
 		Korean = 23,
-		Latvian = 24,
-		Lithuanian = 25,
-		Norwegian = 26,
-		Polish = 27,
-		Portuguese = 28,
-		Romanian = 29,
-		Russian = 30,
-		SerboCroatian = 31,
-		Slovak = 32,
-		Slovenian = 33,
-		Spanish = 34,
-		Swedish = 35,
-		Thai = 36,
-		Turkish = 37,
-		Ukrainian = 38,
-		Vietnamese = 39,
 		ChineseSimplified = 40,
 		ChineseTraditional = 41,
 		Unknown = 42,
-		Hungarian = 18,
 	}
 
 	public static class Application
@@ -223,11 +151,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform
 		{
 			get { return RuntimePlatform.Android; }
-		}
-
-		public static bool isEditor
-		{
-			get { return false; }
 		}
 
 		public static bool isPlaying
@@ -334,63 +257,9 @@ namespace UnityEngine
 			Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			return TryGet(key, 'i', out string v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return TryGet(key, 'f', out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		}
-
-		public static void SetString(string key, string value)
-		{
-			Set(key, 's', value ?? "");
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return TryGet(key, 's', out string v) ? v : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return key != null && Data.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (key != null && Data.Remove(key))
-			{
-				Save();
-			}
-		}
-
-		public static void DeleteAll()
-		{
-			Data.Clear();
-			Save();
 		}
 
 		public static void Save()
@@ -413,11 +282,6 @@ namespace UnityEngine
 	{
 		Unknown = 0,
 		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		Landscape = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
 	}
 
 	public static class Screen
@@ -445,40 +309,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
-
-		public static int touchCount
-		{
-			get { return 0; }
-		}
-
-		public static Vector3 mousePosition
-		{
-			get { return Vector3.zero; }
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return false;
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return false;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return false;
-		}
 	}
 
 	// ---- attributes ----
 
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	public sealed class HideInInspector : Attribute
 	{
 	}
 
@@ -493,19 +328,6 @@ namespace UnityEngine
 		{
 			m_Type0 = requiredComponent;
 		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
-			m_Type2 = requiredComponent3;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
@@ -517,55 +339,6 @@ namespace UnityEngine
 
 		public AddComponentMenu(string menuName, int order)
 		{
-		}
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
-	public sealed class DisallowMultipleComponent : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
-	public sealed class ExecuteInEditMode : Attribute
-	{
-	}
-
-	public abstract class PropertyAttribute : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-	public class HeaderAttribute : PropertyAttribute
-	{
-		public readonly string header;
-
-		public HeaderAttribute(string header)
-		{
-			this.header = header;
-		}
-	}
-
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public sealed class RangeAttribute : PropertyAttribute
-	{
-		public readonly float min;
-		public readonly float max;
-
-		public RangeAttribute(float min, float max)
-		{
-			this.min = min;
-			this.max = max;
-		}
-	}
-
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public class TooltipAttribute : PropertyAttribute
-	{
-		public readonly string tooltip;
-
-		public TooltipAttribute(string tooltip)
-		{
-			this.tooltip = tooltip;
 		}
 	}
 }

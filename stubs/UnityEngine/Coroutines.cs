@@ -47,20 +47,12 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_IsDone;
-		internal float m_Progress;
 		bool m_AllowSceneActivation = true;
 
 		public bool isDone
 		{
 			get { return m_IsDone; }
 		}
-
-		public float progress
-		{
-			get { return m_IsDone ? 1f : m_Progress; }
-		}
-
-		public int priority { get; set; }
 
 		public bool allowSceneActivation
 		{
@@ -73,7 +65,6 @@ namespace UnityEngine
 		internal void Complete()
 		{
 			m_IsDone = true;
-			m_Progress = 1f;
 			Action<AsyncOperation> c = completed;
 			if (c != null)
 			{
@@ -92,13 +83,10 @@ namespace UnityEngine
 	// Reads a local file (path or file:// URL) at construction.
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		readonly string m_Url;
 		byte[] m_Bytes;
-		string m_Error;
 
 		public WWW(string url)
 		{
-			m_Url = url;
 			try
 			{
 				string path = url;
@@ -112,31 +100,10 @@ namespace UnityEngine
 				}
 				m_Bytes = File.ReadAllBytes(path);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				m_Error = e.Message;
 				m_Bytes = new byte[0];
 			}
-		}
-
-		public string url
-		{
-			get { return m_Url; }
-		}
-
-		public bool isDone
-		{
-			get { return true; }
-		}
-
-		public float progress
-		{
-			get { return 1f; }
-		}
-
-		public string error
-		{
-			get { return m_Error; }
 		}
 
 		public byte[] bytes
@@ -147,11 +114,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return TextAsset.Decode(m_Bytes); }
-		}
-
-		public Texture2D texture
-		{
-			get { return new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(m_Url) }; }
 		}
 
 		public override bool keepWaiting
@@ -178,7 +140,6 @@ namespace UnityEngine
 		}
 
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
 		internal bool m_Running;
@@ -357,7 +318,6 @@ namespace UnityEngine
 		{
 			Coroutine c = new Coroutine();
 			c.m_Owner = owner;
-			c.m_Root = routine;
 			c.m_Stack.Push(routine);
 			s_All.Add(c);
 			c.Advance();

@@ -155,11 +155,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Building
-		{
-			get { return s_BuildDepth > 0; }
-		}
-
 		// ---- registry ----
 
 		internal static void RegisterGameObject(GameObject go)
@@ -230,11 +225,6 @@ namespace UnityEngine
 					}
 				}
 			}
-		}
-
-		internal static IEnumerable<GameObject> AllGameObjects()
-		{
-			return s_GameObjects.ToArray();
 		}
 
 		// After an object's active state or parent changed: Awake/OnEnable/OnDisable for its subtree.

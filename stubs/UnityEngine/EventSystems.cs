@@ -24,19 +24,9 @@ namespace UnityEngine.EventSystems
 		void OnPointerClick(PointerEventData eventData);
 	}
 
-	public interface IBeginDragHandler : IEventSystemHandler
-	{
-		void OnBeginDrag(PointerEventData eventData);
-	}
-
 	public interface IDragHandler : IEventSystemHandler
 	{
 		void OnDrag(PointerEventData eventData);
-	}
-
-	public interface IEndDragHandler : IEventSystemHandler
-	{
-		void OnEndDrag(PointerEventData eventData);
 	}
 
 	public interface ISelectHandler : IEventSystemHandler
@@ -51,53 +41,18 @@ namespace UnityEngine.EventSystems
 
 	public abstract class AbstractEventData
 	{
-		protected bool m_Used;
-
-		public virtual void Reset()
-		{
-			m_Used = false;
-		}
-
-		public virtual void Use()
-		{
-			m_Used = true;
-		}
-
-		public virtual bool used
-		{
-			get { return m_Used; }
-		}
 	}
 
 	public class BaseEventData : AbstractEventData
 	{
-		readonly EventSystem m_EventSystem;
-
 		public BaseEventData(EventSystem eventSystem)
 		{
-			m_EventSystem = eventSystem;
-		}
-
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set
-			{
-				if (m_EventSystem != null)
-				{
-					m_EventSystem.SetSelectedGameObject(value, this);
-				}
-			}
 		}
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public BaseRaycaster module;
-		public float distance;
-		public Vector3 worldPosition;
-		public Vector2 screenPosition;
 	}
 
 	public class PointerEventData : BaseEventData
@@ -105,26 +60,17 @@ namespace UnityEngine.EventSystems
 		public enum InputButton
 		{
 			Left = 0,
-			Right = 1,
-			Middle = 2,
 		}
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
 		{
 		}
 
-		public GameObject pointerDrag { get; set; }
 		public RaycastResult pointerCurrentRaycast { get; set; }
-		public RaycastResult pointerPressRaycast { get; set; }
-		public bool eligibleForClick { get; set; }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		public Vector2 pressPosition { get; set; }
-		public int clickCount { get; set; }
-		public bool dragging { get; set; }
 		public InputButton button { get; set; }
-		public GameObject pointerPress { get; set; }
 	}
 
 	public class UIBehaviour : MonoBehaviour
@@ -133,18 +79,6 @@ namespace UnityEngine.EventSystems
 		{
 			return isActiveAndEnabled;
 		}
-	}
-
-	public abstract class BaseRaycaster : UIBehaviour
-	{
-	}
-
-	public abstract class BaseInputModule : UIBehaviour
-	{
-	}
-
-	public class StandaloneInputModule : BaseInputModule
-	{
 	}
 
 	public class EventSystem : UIBehaviour
@@ -170,11 +104,6 @@ namespace UnityEngine.EventSystems
 		public GameObject currentSelectedGameObject
 		{
 			get { return m_CurrentSelected != null ? m_CurrentSelected : null; }
-		}
-
-		public bool alreadySelecting
-		{
-			get { return m_SelectionGuard; }
 		}
 
 		internal override void OnEngineEnable()
@@ -232,23 +161,12 @@ namespace UnityEngine.EventSystems
 				m_SelectionGuard = false;
 			}
 		}
-
-		public bool IsPointerOverGameObject()
-		{
-			return false;
-		}
 	}
 
 	public static class ExecuteEvents
 	{
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
-		public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, e) => h.OnPointerDown((PointerEventData)e);
-		public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, e) => h.OnPointerUp((PointerEventData)e);
-		public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, e) => h.OnPointerClick((PointerEventData)e);
-		public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, e) => h.OnBeginDrag((PointerEventData)e);
-		public static readonly EventFunction<IDragHandler> dragHandler = (h, e) => h.OnDrag((PointerEventData)e);
-		public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, e) => h.OnEndDrag((PointerEventData)e);
 		public static readonly EventFunction<ISelectHandler> selectHandler = (h, e) => h.OnSelect(e);
 		public static readonly EventFunction<IDeselectHandler> deselectHandler = (h, e) => h.OnDeselect(e);
 
@@ -279,140 +197,6 @@ namespace UnityEngine.EventSystems
 				}
 			}
 			return handlers.Count > 0;
-		}
-
-		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-		{
-			GameObject handler = GetEventHandler<T>(root);
-			if (handler != null)
-			{
-				Execute(handler, eventData, callbackFunction);
-			}
-			return handler;
-		}
-
-		public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-		{
-			if (go == null || !go.activeInHierarchy)
-			{
-				return false;
-			}
-			foreach (Component c in go.GetComponents<Component>())
-			{
-				if (c is T && (!(c is Behaviour b) || b.isActiveAndEnabled))
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-		{
-			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
-			{
-				if (CanHandleEvent<T>(t.gameObject))
-				{
-					return t.gameObject;
-				}
-			}
-			return null;
-		}
-	}
-
-	public enum EventTriggerType
-	{
-		PointerEnter = 0,
-		PointerExit = 1,
-		PointerDown = 2,
-		PointerUp = 3,
-		PointerClick = 4,
-		Drag = 5,
-		Drop = 6,
-		Scroll = 7,
-		UpdateSelected = 8,
-		Select = 9,
-		Deselect = 10,
-		Move = 11,
-		InitializePotentialDrag = 12,
-		BeginDrag = 13,
-		EndDrag = 14,
-		Submit = 15,
-		Cancel = 16,
-	}
-
-	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IBeginDragHandler,
-		IDragHandler, IEndDragHandler, ISelectHandler, IDeselectHandler
-	{
-		[Serializable]
-		public class TriggerEvent : UnityEvent<BaseEventData>
-		{
-		}
-
-		[Serializable]
-		public class Entry
-		{
-			public EventTriggerType eventID = EventTriggerType.PointerClick;
-			public TriggerEvent callback = new TriggerEvent();
-		}
-
-		[SerializeField] List<Entry> m_Delegates = new List<Entry>();
-
-		public List<Entry> triggers
-		{
-			get { return m_Delegates; }
-			set { m_Delegates = value; }
-		}
-
-		void Fire(EventTriggerType id, BaseEventData eventData)
-		{
-			foreach (Entry e in m_Delegates.ToArray())
-			{
-				if (e.eventID == id && e.callback != null)
-				{
-					e.callback.Invoke(eventData);
-				}
-			}
-		}
-
-		public virtual void OnPointerDown(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.PointerDown, eventData);
-		}
-
-		public virtual void OnPointerUp(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.PointerUp, eventData);
-		}
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.PointerClick, eventData);
-		}
-
-		public virtual void OnBeginDrag(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.BeginDrag, eventData);
-		}
-
-		public virtual void OnDrag(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.Drag, eventData);
-		}
-
-		public virtual void OnEndDrag(PointerEventData eventData)
-		{
-			Fire(EventTriggerType.EndDrag, eventData);
-		}
-
-		public virtual void OnSelect(BaseEventData eventData)
-		{
-			Fire(EventTriggerType.Select, eventData);
-		}
-
-		public virtual void OnDeselect(BaseEventData eventData)
-		{
-			Fire(EventTriggerType.Deselect, eventData);
 		}
 	}
 }

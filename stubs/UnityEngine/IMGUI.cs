@@ -6,14 +6,10 @@ namespace UnityEngine
 	public enum ImagePosition
 	{
 		ImageLeft = 0,
-		ImageAbove = 1,
-		ImageOnly = 2,
-		TextOnly = 3,
 	}
 
 	public sealed class GUIStyle
 	{
-		public string name = "";
 		public int fontSize;
 		public float fixedWidth;
 		public float fixedHeight;
@@ -28,7 +24,6 @@ namespace UnityEngine
 		{
 			if (other != null)
 			{
-				name = other.name;
 				fontSize = other.fontSize;
 				fixedWidth = other.fixedWidth;
 				fixedHeight = other.fixedHeight;
@@ -40,19 +35,18 @@ namespace UnityEngine
 
 	public sealed class GUISkin : ScriptableObject
 	{
-		public GUIStyle box = new GUIStyle { name = "box" };
-		public GUIStyle label = new GUIStyle { name = "label" };
-		public GUIStyle textField = new GUIStyle { name = "textfield" };
-		public GUIStyle textArea = new GUIStyle { name = "textarea" };
-		public GUIStyle button = new GUIStyle { name = "button" };
-		public GUIStyle toggle = new GUIStyle { name = "toggle" };
-		public GUIStyle window = new GUIStyle { name = "window" };
-		public GUIStyle horizontalSlider = new GUIStyle { name = "horizontalslider" };
-		public GUIStyle horizontalSliderThumb = new GUIStyle { name = "horizontalsliderthumb" };
-		public GUIStyle horizontalScrollbar = new GUIStyle { name = "horizontalscrollbar" };
-		public GUIStyle horizontalScrollbarThumb = new GUIStyle { name = "horizontalscrollbarthumb" };
-		public GUIStyle verticalScrollbar = new GUIStyle { name = "verticalscrollbar" };
-		public GUIStyle verticalScrollbarThumb = new GUIStyle { name = "verticalscrollbarthumb" };
+		public GUIStyle box = new GUIStyle();
+		public GUIStyle label = new GUIStyle();
+		public GUIStyle textArea = new GUIStyle();
+		public GUIStyle button = new GUIStyle();
+		public GUIStyle toggle = new GUIStyle();
+		public GUIStyle window = new GUIStyle();
+		public GUIStyle horizontalSlider = new GUIStyle();
+		public GUIStyle horizontalSliderThumb = new GUIStyle();
+		public GUIStyle horizontalScrollbar = new GUIStyle();
+		public GUIStyle horizontalScrollbarThumb = new GUIStyle();
+		public GUIStyle verticalScrollbar = new GUIStyle();
+		public GUIStyle verticalScrollbarThumb = new GUIStyle();
 	}
 
 	public sealed class GUILayoutOption
@@ -87,16 +81,6 @@ namespace UnityEngine
 			color = Color.white;
 		}
 
-		public static void Label(Rect position, string text)
-		{
-			Show(text);
-		}
-
-		public static bool Button(Rect position, string text)
-		{
-			return Press(text);
-		}
-
 		// Every text shown is recorded for the host; a button is pressed when the host named it.
 		internal static void Show(string text)
 		{
@@ -120,11 +104,6 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static void Label(string text, params GUILayoutOption[] options)
-		{
-			GUI.Show(text);
-		}
-
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
 			GUI.Show(text);
@@ -138,11 +117,6 @@ namespace UnityEngine
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
 			return GUI.Press(text);
-		}
-
-		public static string TextField(string text, params GUILayoutOption[] options)
-		{
-			return text;
 		}
 
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
@@ -179,20 +153,12 @@ namespace UnityEngine
 			return value;
 		}
 
-		public static void BeginHorizontal(params GUILayoutOption[] options)
-		{
-		}
-
 		public static void BeginHorizontal(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
 			GUI.Show(text);
 		}
 
 		public static void EndHorizontal()
-		{
-		}
-
-		public static void BeginVertical(params GUILayoutOption[] options)
 		{
 		}
 
@@ -212,16 +178,6 @@ namespace UnityEngine
 
 		public static void EndScrollView()
 		{
-		}
-
-		public static GUILayoutOption Width(float width)
-		{
-			return new GUILayoutOption();
-		}
-
-		public static GUILayoutOption Height(float height)
-		{
-			return new GUILayoutOption();
 		}
 	}
 }

@@ -19,29 +19,9 @@ namespace UnityEngine
 			return Math.Abs(value);
 		}
 
-		public static float Sqrt(float f)
-		{
-			return (float)Math.Sqrt(f);
-		}
-
 		public static float Pow(float f, float p)
 		{
 			return (float)Math.Pow(f, p);
-		}
-
-		public static float Sin(float f)
-		{
-			return (float)Math.Sin(f);
-		}
-
-		public static float Cos(float f)
-		{
-			return (float)Math.Cos(f);
-		}
-
-		public static float Sign(float f)
-		{
-			return f >= 0f ? 1f : -1f;
 		}
 
 		public static float Ceil(float f)
@@ -49,29 +29,9 @@ namespace UnityEngine
 			return (float)Math.Ceiling(f);
 		}
 
-		public static float Floor(float f)
-		{
-			return (float)Math.Floor(f);
-		}
-
-		public static float Round(float f)
-		{
-			return (float)Math.Round(f, MidpointRounding.ToEven);
-		}
-
 		public static int CeilToInt(float f)
 		{
 			return (int)Math.Ceiling(f);
-		}
-
-		public static int FloorToInt(float f)
-		{
-			return (int)Math.Floor(f);
-		}
-
-		public static int RoundToInt(float f)
-		{
-			return (int)Math.Round(f, MidpointRounding.ToEven);
 		}
 
 		public static float Min(float a, float b)
@@ -79,59 +39,9 @@ namespace UnityEngine
 			return a < b ? a : b;
 		}
 
-		public static int Min(int a, int b)
-		{
-			return a < b ? a : b;
-		}
-
 		public static float Max(float a, float b)
 		{
 			return a > b ? a : b;
-		}
-
-		public static int Max(int a, int b)
-		{
-			return a > b ? a : b;
-		}
-
-		public static float Min(params float[] values)
-		{
-			float m = values.Length > 0 ? values[0] : 0f;
-			foreach (float v in values)
-			{
-				m = v < m ? v : m;
-			}
-			return m;
-		}
-
-		public static int Min(params int[] values)
-		{
-			int m = values.Length > 0 ? values[0] : 0;
-			foreach (int v in values)
-			{
-				m = v < m ? v : m;
-			}
-			return m;
-		}
-
-		public static float Max(params float[] values)
-		{
-			float m = values.Length > 0 ? values[0] : 0f;
-			foreach (float v in values)
-			{
-				m = v > m ? v : m;
-			}
-			return m;
-		}
-
-		public static int Max(params int[] values)
-		{
-			int m = values.Length > 0 ? values[0] : 0;
-			foreach (int v in values)
-			{
-				m = v > m ? v : m;
-			}
-			return m;
 		}
 
 		public static float Clamp(float value, float min, float max)
@@ -152,11 +62,6 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t)
 		{
 			return a + (b - a) * Clamp01(t);
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 		}
 	}
 
@@ -182,110 +87,14 @@ namespace UnityEngine
 			get { return new Vector2(1f, 1f); }
 		}
 
-		public static Vector2 up
-		{
-			get { return new Vector2(0f, 1f); }
-		}
-
-		public static Vector2 down
-		{
-			get { return new Vector2(0f, -1f); }
-		}
-
-		public static Vector2 left
-		{
-			get { return new Vector2(-1f, 0f); }
-		}
-
-		public static Vector2 right
-		{
-			get { return new Vector2(1f, 0f); }
-		}
-
 		public float magnitude
 		{
 			get { return (float)Math.Sqrt(x * x + y * y); }
 		}
 
-		public float sqrMagnitude
-		{
-			get { return x * x + y * y; }
-		}
-
-		public Vector2 normalized
-		{
-			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
-		}
-
-		public static float Distance(Vector2 a, Vector2 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public static float Dot(Vector2 a, Vector2 b)
-		{
-			return a.x * b.x + a.y * b.y;
-		}
-
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return a + (b - a) * t;
-		}
-
-		public static Vector2 Scale(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x * b.x, a.y * b.y);
-		}
-
-		public static float Angle(Vector2 from, Vector2 to)
-		{
-			float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (d < 1E-15f)
-			{
-				return 0f;
-			}
-			return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-		}
-
 		public static Vector2 operator +(Vector2 a, Vector2 b)
 		{
 			return new Vector2(a.x + b.x, a.y + b.y);
-		}
-
-		public static Vector2 operator -(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x - b.x, a.y - b.y);
-		}
-
-		public static Vector2 operator -(Vector2 a)
-		{
-			return new Vector2(-a.x, -a.y);
-		}
-
-		public static Vector2 operator *(Vector2 a, float d)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator *(float d, Vector2 a)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator /(Vector2 a, float d)
-		{
-			return new Vector2(a.x / d, a.y / d);
-		}
-
-		public static bool operator ==(Vector2 a, Vector2 b)
-		{
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector2 a, Vector2 b)
-		{
-			return !(a == b);
 		}
 
 		public static implicit operator Vector2(Vector3 v)
@@ -345,34 +154,9 @@ namespace UnityEngine
 			get { return new Vector3(1f, 1f, 1f); }
 		}
 
-		public static Vector3 up
-		{
-			get { return new Vector3(0f, 1f, 0f); }
-		}
-
-		public static Vector3 down
-		{
-			get { return new Vector3(0f, -1f, 0f); }
-		}
-
-		public static Vector3 left
-		{
-			get { return new Vector3(-1f, 0f, 0f); }
-		}
-
 		public static Vector3 right
 		{
 			get { return new Vector3(1f, 0f, 0f); }
-		}
-
-		public static Vector3 forward
-		{
-			get { return new Vector3(0f, 0f, 1f); }
-		}
-
-		public static Vector3 back
-		{
-			get { return new Vector3(0f, 0f, -1f); }
 		}
 
 		public float magnitude
@@ -383,11 +167,6 @@ namespace UnityEngine
 		public float sqrMagnitude
 		{
 			get { return x * x + y * y + z * z; }
-		}
-
-		public Vector3 normalized
-		{
-			get { float m = magnitude; return m > 1E-05f ? this / m : zero; }
 		}
 
 		public static float Distance(Vector3 a, Vector3 b)
@@ -441,26 +220,6 @@ namespace UnityEngine
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
 
-		public static Vector3 operator *(float d, Vector3 a)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator /(Vector3 a, float d)
-		{
-			return new Vector3(a.x / d, a.y / d, a.z / d);
-		}
-
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
-			return !(a == b);
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Vector3 v && x == v.x && y == v.y && z == v.z;
@@ -510,44 +269,6 @@ namespace UnityEngine
 				(float)(cy * cx * cz + sy * sx * sz));
 		}
 
-		public static Quaternion Euler(Vector3 euler)
-		{
-			return Euler(euler.x, euler.y, euler.z);
-		}
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double sinx = 2.0 * (w * x - y * z);
-				double ex, ey, ez;
-				if (Math.Abs(sinx) >= 0.99999)
-				{
-					ex = Math.Sign(sinx) * Math.PI / 2;
-					ey = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-					ez = 0;
-				}
-				else
-				{
-					ex = Math.Asin(sinx);
-					ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-					ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-				}
-				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-			}
-			set { this = Euler(value); }
-		}
-
-		static float Degrees(double rad)
-		{
-			double d = (rad * 180.0 / Math.PI) % 360.0;
-			if (d < 0)
-			{
-				d += 360.0;
-			}
-			return d > 359.9999 ? 0f : (float)d;
-		}
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);
@@ -566,22 +287,6 @@ namespace UnityEngine
 				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
-
-		public static Vector3 operator *(Quaternion q, Vector3 v)
-		{
-			Quaternion p = q * new Quaternion(v.x, v.y, v.z, 0f) * new Quaternion(-q.x, -q.y, -q.z, q.w);
-			return new Vector3(p.x, p.y, p.z);
-		}
-
-		public static bool operator ==(Quaternion a, Quaternion b)
-		{
-			return Dot(a, b) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion a, Quaternion b)
-		{
-			return !(a == b);
 		}
 
 		public override bool Equals(object other)
@@ -635,19 +340,9 @@ namespace UnityEngine
 			get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
 		}
 
-		public static Color grey
-		{
-			get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
-		}
-
 		public static Color clear
 		{
 			get { return new Color(0f, 0f, 0f, 0f); }
-		}
-
-		public static Color red
-		{
-			get { return new Color(1f, 0f, 0f, 1f); }
 		}
 
 		public static Color green
@@ -660,27 +355,6 @@ namespace UnityEngine
 			get { return new Color(0f, 0f, 1f, 1f); }
 		}
 
-		public static Color yellow
-		{
-			get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); }
-		}
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color operator *(Color a, Color b)
-		{
-			return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		}
-
-		public static Color operator *(Color a, float f)
-		{
-			return new Color(a.r * f, a.g * f, a.b * f, a.a * f);
-		}
-
 		public static bool operator ==(Color a, Color b)
 		{
 			return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
@@ -689,11 +363,6 @@ namespace UnityEngine
 		public static bool operator !=(Color a, Color b)
 		{
 			return !(a == b);
-		}
-
-		public static implicit operator Color(Color32 c)
-		{
-			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
 
 		public override bool Equals(object other)
@@ -713,33 +382,6 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Color32
-	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
-		public Color32(byte r, byte g, byte b, byte a)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
-
-		public static implicit operator Color32(Color c)
-		{
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		static byte ToByte(float f)
-		{
-			return (byte)Math.Round(Mathf.Clamp01(f) * 255f);
-		}
-	}
-
-	[Serializable]
 	public struct Rect
 	{
 		float m_X;
@@ -753,14 +395,6 @@ namespace UnityEngine
 			m_Y = y;
 			m_Width = width;
 			m_Height = height;
-		}
-
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_X = position.x;
-			m_Y = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
 		}
 
 		public float x
@@ -785,48 +419,6 @@ namespace UnityEngine
 		{
 			get { return m_Height; }
 			set { m_Height = value; }
-		}
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_X, m_Y); }
-			set { m_X = value.x; m_Y = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_Width, m_Height); }
-			set { m_Width = value.x; m_Height = value.y; }
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(m_X + m_Width / 2f, m_Y + m_Height / 2f); }
-		}
-
-		public float xMin
-		{
-			get { return m_X; }
-		}
-
-		public float yMin
-		{
-			get { return m_Y; }
-		}
-
-		public float xMax
-		{
-			get { return m_X + m_Width; }
-		}
-
-		public float yMax
-		{
-			get { return m_Y + m_Height; }
-		}
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
 
 		public static bool operator ==(Rect a, Rect b)
@@ -867,23 +459,6 @@ namespace UnityEngine
 			m_Extents = size * 0.5f;
 		}
 
-		public Vector3 center
-		{
-			get { return m_Center; }
-			set { m_Center = value; }
-		}
-
-		public Vector3 size
-		{
-			get { return m_Extents * 2f; }
-			set { m_Extents = value * 0.5f; }
-		}
-
-		public Vector3 extents
-		{
-			get { return m_Extents; }
-		}
-
 		public Vector3 min
 		{
 			get { return m_Center - m_Extents; }
@@ -892,12 +467,6 @@ namespace UnityEngine
 		public Vector3 max
 		{
 			get { return m_Center + m_Extents; }
-		}
-
-		public bool Intersects(Bounds other)
-		{
-			Vector3 a = min, b = max, c = other.min, d = other.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
 	}
 

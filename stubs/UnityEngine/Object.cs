@@ -19,17 +19,6 @@ namespace UnityEngine
 			set { m_Name = value ?? ""; }
 		}
 
-
-		public int GetInstanceID()
-		{
-			return m_InstanceId;
-		}
-
-		internal bool IsAlive
-		{
-			get { return !m_Destroyed; }
-		}
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.m_Destroyed;
@@ -76,24 +65,9 @@ namespace UnityEngine
 
 		// ---- Instantiate ----
 
-		public static Object Instantiate(Object original)
-		{
-			return Clone.Instantiate(original, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Clone.Instantiate(original, parent);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Clone.Instantiate(original, null);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Clone.Instantiate(original, parent);
 		}
 
 		// ---- Destroy ----
@@ -156,11 +130,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(EngineRuntime.FindLive(type)).ToArray();
-		}
 	}
 
 	// Copies objects the way Unity's Instantiate does: serialized fields only, references into the
@@ -221,7 +190,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.m_Name, src.transform is RectTransform);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.m_Tag = src.m_Tag;
-			go.layer = src.layer;
 			map[src] = go;
 			Transform st = src.transform, dt = go.transform;
 			map[st] = dt;

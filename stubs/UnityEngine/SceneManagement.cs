@@ -68,16 +68,6 @@ namespace UnityEngine.SceneManagement
 			return EngineRuntime.RootsOf(m_Data).ToArray();
 		}
 
-		public static bool operator ==(Scene a, Scene b)
-		{
-			return a.m_Data == b.m_Data;
-		}
-
-		public static bool operator !=(Scene a, Scene b)
-		{
-			return a.m_Data != b.m_Data;
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Scene s && s.m_Data == m_Data;
@@ -147,21 +137,6 @@ namespace UnityEngine.SceneManagement
 			return s_Active;
 		}
 
-		public static int sceneCount
-		{
-			get { return s_Loaded.Count; }
-		}
-
-		public static Scene GetSceneAt(int index)
-		{
-			return new Scene(s_Loaded[index]);
-		}
-
-		public static Scene GetActiveScene()
-		{
-			return new Scene(s_Active);
-		}
-
 		public static bool SetActiveScene(Scene scene)
 		{
 			SceneData d = scene.Data;
@@ -195,11 +170,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
 		{
 			LoadSceneAsync(sceneName, mode);
-		}
-
-		public static AsyncOperation LoadSceneAsync(string sceneName)
-		{
-			return LoadSceneAsync(sceneName, LoadSceneMode.Single);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -245,7 +215,6 @@ namespace UnityEngine.SceneManagement
 			{
 				if (!op.op.allowSceneActivation && !op.unload)
 				{
-					op.op.m_Progress = 0.9f;
 					s_Ops.Add(op);
 					continue;
 				}

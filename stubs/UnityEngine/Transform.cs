@@ -247,9 +247,6 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
-		internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-		internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
-		internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
 		internal override void CopyFrom(Transform src)
 		{
@@ -257,9 +254,6 @@ namespace UnityEngine
 			if (src is RectTransform r)
 			{
 				m_SizeDelta = r.m_SizeDelta;
-				m_AnchorMin = r.m_AnchorMin;
-				m_AnchorMax = r.m_AnchorMax;
-				m_Pivot = r.m_Pivot;
 			}
 		}
 
@@ -269,36 +263,12 @@ namespace UnityEngine
 			set { m_SizeDelta = value; }
 		}
 
-		// Anchors and pivot are kept as data; the anchored position is the local position's x/y.
+		// The anchored position is the local position's x/y.
 		public Vector2 anchoredPosition
 		{
 			get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
 			set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
 		}
-
-		public Vector2 anchorMin
-		{
-			get { return m_AnchorMin; }
-			set { m_AnchorMin = value; }
-		}
-
-		public Vector2 anchorMax
-		{
-			get { return m_AnchorMax; }
-			set { m_AnchorMax = value; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return m_Pivot; }
-			set { m_Pivot = value; }
-		}
-
-		public Rect rect
-		{
-			get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); }
-		}
-
 	}
 
 	public class UnityException : Exception

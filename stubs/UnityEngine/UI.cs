@@ -23,15 +23,6 @@ namespace UnityEngine
 	public struct UIVertex
 	{
 		public Vector3 position;
-		public Vector3 normal;
-		public Color32 color;
-		public Vector2 uv0;
-		public Vector2 uv1;
-
-		public static UIVertex simpleVert
-		{
-			get { return new UIVertex { normal = Vector3.back, color = new Color32(255, 255, 255, 255) }; }
-		}
 	}
 }
 
@@ -46,62 +37,10 @@ namespace UnityEngine.UI
 		{
 		}
 
-		public int currentVertCount
-		{
-			get { return m_Verts.Count; }
-		}
-
-		public int currentIndexCount
-		{
-			get { return m_Indices.Count; }
-		}
-
 		public void Clear()
 		{
 			m_Verts.Clear();
 			m_Indices.Clear();
-		}
-
-		public void AddVert(UIVertex v)
-		{
-			m_Verts.Add(v);
-		}
-
-		public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-		{
-			UIVertex v = UIVertex.simpleVert;
-			v.position = position;
-			v.color = color;
-			v.uv0 = uv0;
-			m_Verts.Add(v);
-		}
-
-		public void AddTriangle(int idx0, int idx1, int idx2)
-		{
-			m_Indices.Add(idx0);
-			m_Indices.Add(idx1);
-			m_Indices.Add(idx2);
-		}
-
-		public void AddUIVertexQuad(UIVertex[] verts)
-		{
-			int start = m_Verts.Count;
-			for (int i = 0; i < 4; i++)
-			{
-				m_Verts.Add(verts[i]);
-			}
-			AddTriangle(start, start + 1, start + 2);
-			AddTriangle(start + 2, start + 3, start);
-		}
-
-		public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-		{
-			int start = m_Verts.Count;
-			m_Verts.AddRange(verts);
-			foreach (int i in indices)
-			{
-				m_Indices.Add(start + i);
-			}
 		}
 
 		public void AddUIVertexTriangleStream(List<UIVertex> verts)
@@ -122,16 +61,6 @@ namespace UnityEngine.UI
 			{
 				stream.Add(m_Verts[i]);
 			}
-		}
-
-		public void PopulateUIVertex(ref UIVertex vertex, int i)
-		{
-			vertex = m_Verts[i];
-		}
-
-		public void SetUIVertex(UIVertex vertex, int i)
-		{
-			m_Verts[i] = vertex;
 		}
 
 		public void Dispose()
@@ -168,7 +97,7 @@ namespace UnityEngine.UI
 		public abstract void ModifyMesh(VertexHelper vh);
 	}
 
-	// Holds what would be drawn. Building a mesh runs the object's mesh effects (BaseMeshEffect).
+	// Holds what would be drawn.
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] protected Material m_Material;
@@ -206,9 +135,6 @@ namespace UnityEngine.UI
 			get { return transform as RectTransform; }
 		}
 
-		// Non-Unity: how many times the vertices were marked dirty.
-		public int VerticesDirtyCount { get; private set; }
-
 		public virtual void SetAllDirty()
 		{
 			SetLayoutDirty();
@@ -222,7 +148,6 @@ namespace UnityEngine.UI
 
 		public virtual void SetVerticesDirty()
 		{
-			VerticesDirtyCount++;
 		}
 
 		public virtual void SetMaterialDirty()
@@ -235,50 +160,10 @@ namespace UnityEngine.UI
 			c.a = alpha;
 			m_Color = c;
 		}
-
-		// Non-Unity: builds this graphic's vertex stream and runs the mesh effects on it, as a redraw would.
-		public VertexHelper BuildMesh()
-		{
-			VertexHelper vh = new VertexHelper();
-			OnPopulateMesh(vh);
-			foreach (IMeshModifier m in GetComponents<IMeshModifier>())
-			{
-				if (!(m is Behaviour b) || b.isActiveAndEnabled)
-				{
-					m.ModifyMesh(vh);
-				}
-			}
-			return vh;
-		}
-
-		protected virtual void OnPopulateMesh(VertexHelper vh)
-		{
-			vh.Clear();
-			Rect r = rectTransform != null ? rectTransform.rect : new Rect(0f, 0f, 0f, 0f);
-			AddQuad(vh, r.xMin, r.yMin, r.xMax, r.yMax, m_Color);
-		}
-
-		internal static void AddQuad(VertexHelper vh, float x0, float y0, float x1, float y1, Color color)
-		{
-			int start = vh.currentVertCount;
-			vh.AddVert(new Vector3(x0, y0), color, new Vector2(0f, 0f));
-			vh.AddVert(new Vector3(x0, y1), color, new Vector2(0f, 1f));
-			vh.AddVert(new Vector3(x1, y1), color, new Vector2(1f, 1f));
-			vh.AddVert(new Vector3(x1, y0), color, new Vector2(1f, 0f));
-			vh.AddTriangle(start, start + 1, start + 2);
-			vh.AddTriangle(start + 2, start + 3, start);
-		}
 	}
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		[SerializeField] bool m_Maskable = true;
-
-		public bool maskable
-		{
-			get { return m_Maskable; }
-			set { m_Maskable = value; }
-		}
 	}
 
 	public class Text : MaskableGraphic
@@ -287,7 +172,6 @@ namespace UnityEngine.UI
 		[SerializeField] Font m_Font;
 		[SerializeField] int m_FontSize = 14;
 		[SerializeField] TextAnchor m_Alignment;
-		[SerializeField] float m_LineSpacing = 1f;
 
 		public virtual string text
 		{
@@ -320,55 +204,11 @@ namespace UnityEngine.UI
 			get { return m_Alignment; }
 			set { m_Alignment = value; }
 		}
-
-		public float lineSpacing
-		{
-			get { return m_LineSpacing; }
-			set { m_LineSpacing = value; }
-		}
-
-		// One quad (6 triangle-stream vertices) per character, newlines included, laid out left to right.
-		protected override void OnPopulateMesh(VertexHelper vh)
-		{
-			vh.Clear();
-			float y = 0f;
-			foreach (string line in m_Text.Split('\n'))
-			{
-				float x = 0f;
-				foreach (char c in line)
-				{
-					AddQuad(vh, x, y - m_FontSize, x + m_FontSize, y, color);
-					x += m_FontSize;
-				}
-				AddQuad(vh, x, y - m_FontSize, x, y, color);
-				y -= m_FontSize * m_LineSpacing;
-			}
-		}
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type
-		{
-			Simple = 0,
-			Sliced = 1,
-			Tiled = 2,
-			Filled = 3,
-		}
-
-		public enum FillMethod
-		{
-			Horizontal = 0,
-			Vertical = 1,
-			Radial90 = 2,
-			Radial180 = 3,
-			Radial360 = 4,
-		}
-
 		[SerializeField] Sprite m_Sprite;
-		[SerializeField] Type m_Type;
-		[SerializeField] bool m_PreserveAspect;
-		[SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
 		[SerializeField] float m_FillAmount = 1f;
 
 		public Sprite sprite
@@ -379,24 +219,6 @@ namespace UnityEngine.UI
 				m_Sprite = value;
 				SetAllDirty();
 			}
-		}
-
-		public Type type
-		{
-			get { return m_Type; }
-			set { m_Type = value; }
-		}
-
-		public bool preserveAspect
-		{
-			get { return m_PreserveAspect; }
-			set { m_PreserveAspect = value; }
-		}
-
-		public FillMethod fillMethod
-		{
-			get { return m_FillMethod; }
-			set { m_FillMethod = value; }
 		}
 
 		public float fillAmount
@@ -411,18 +233,11 @@ namespace UnityEngine.UI
 	public class Selectable : UIBehaviour
 	{
 		[SerializeField] bool m_Interactable = true;
-		[SerializeField] Graphic m_TargetGraphic;
 
 		public bool interactable
 		{
 			get { return m_Interactable; }
 			set { m_Interactable = value; }
-		}
-
-		public Graphic targetGraphic
-		{
-			get { return m_TargetGraphic; }
-			set { m_TargetGraphic = value; }
 		}
 
 		public virtual bool IsInteractable()
@@ -447,15 +262,6 @@ namespace UnityEngine.UI
 			}
 			return true;
 		}
-
-		public virtual void Select()
-		{
-			EventSystem es = EventSystem.current;
-			if (es != null && !es.alreadySelecting)
-			{
-				es.SetSelectedGameObject(gameObject);
-			}
-		}
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -466,12 +272,6 @@ namespace UnityEngine.UI
 		}
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-		public ButtonClickedEvent onClick
-		{
-			get { return m_OnClick; }
-			set { m_OnClick = value; }
-		}
 
 		void Press()
 		{
@@ -557,28 +357,10 @@ namespace UnityEngine.UI
 		[SerializeField] protected float m_Value;
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set { m_MinValue = value; Set(m_Value, true); }
-		}
-
-		public float maxValue
-		{
-			get { return m_MaxValue; }
-			set { m_MaxValue = value; Set(m_Value, true); }
-		}
-
 		public virtual float value
 		{
 			get { return m_Value; }
 			set { Set(value, true); }
-		}
-
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
 		}
 
 		protected virtual void Set(float input, bool sendCallback)
@@ -598,79 +380,9 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : UIBehaviour, IDragHandler
 	{
-		[Serializable]
-		public class ScrollRectEvent : UnityEvent<Vector2>
-		{
-		}
-
 		[SerializeField] RectTransform m_Content;
 		[SerializeField] bool m_Horizontal = true;
 		[SerializeField] bool m_Vertical = true;
-		[SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-		[SerializeField] Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-		Vector2 m_Velocity;
-
-		public RectTransform content
-		{
-			get { return m_Content; }
-			set { m_Content = value; }
-		}
-
-		public bool horizontal
-		{
-			get { return m_Horizontal; }
-			set { m_Horizontal = value; }
-		}
-
-		public bool vertical
-		{
-			get { return m_Vertical; }
-			set { m_Vertical = value; }
-		}
-
-		public ScrollRectEvent onValueChanged
-		{
-			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
-		}
-
-		public Vector2 velocity
-		{
-			get { return m_Velocity; }
-			set { m_Velocity = value; }
-		}
-
-		// Scroll position kept as a value (0..1 per axis; vertical 1 = top), without layout.
-		public Vector2 normalizedPosition
-		{
-			get { return m_NormalizedPosition; }
-			set
-			{
-				if (m_NormalizedPosition == value)
-				{
-					return;
-				}
-				m_NormalizedPosition = value;
-				m_OnValueChanged.Invoke(value);
-			}
-		}
-
-		public float horizontalNormalizedPosition
-		{
-			get { return m_NormalizedPosition.x; }
-			set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-		}
-
-		public float verticalNormalizedPosition
-		{
-			get { return m_NormalizedPosition.y; }
-			set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
-		}
-
-		public void StopMovement()
-		{
-			m_Velocity = Vector2.zero;
-		}
 
 		public virtual void OnDrag(PointerEventData eventData)
 		{
@@ -686,54 +398,12 @@ namespace UnityEngine.UI
 
 	public class LayoutElement : UIBehaviour
 	{
-		[SerializeField] bool m_IgnoreLayout;
-		[SerializeField] float m_MinWidth = -1f;
-		[SerializeField] float m_MinHeight = -1f;
-		[SerializeField] float m_PreferredWidth = -1f;
 		[SerializeField] float m_PreferredHeight = -1f;
-		[SerializeField] float m_FlexibleWidth = -1f;
-		[SerializeField] float m_FlexibleHeight = -1f;
-
-		public virtual bool ignoreLayout
-		{
-			get { return m_IgnoreLayout; }
-			set { m_IgnoreLayout = value; }
-		}
-
-		public virtual float minWidth
-		{
-			get { return m_MinWidth; }
-			set { m_MinWidth = value; }
-		}
-
-		public virtual float minHeight
-		{
-			get { return m_MinHeight; }
-			set { m_MinHeight = value; }
-		}
-
-		public virtual float preferredWidth
-		{
-			get { return m_PreferredWidth; }
-			set { m_PreferredWidth = value; }
-		}
 
 		public virtual float preferredHeight
 		{
 			get { return m_PreferredHeight; }
 			set { m_PreferredHeight = value; }
-		}
-
-		public virtual float flexibleWidth
-		{
-			get { return m_FlexibleWidth; }
-			set { m_FlexibleWidth = value; }
-		}
-
-		public virtual float flexibleHeight
-		{
-			get { return m_FlexibleHeight; }
-			set { m_FlexibleHeight = value; }
 		}
 	}
 
@@ -742,13 +412,10 @@ namespace UnityEngine.UI
 		public enum ScaleMode
 		{
 			ConstantPixelSize = 0,
-			ScaleWithScreenSize = 1,
-			ConstantPhysicalSize = 2,
 		}
 
 		[SerializeField] ScaleMode m_UiScaleMode;
 		[SerializeField] protected float m_ScaleFactor = 1f;
-		[SerializeField] protected Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
 
 		public ScaleMode uiScaleMode
 		{
@@ -761,12 +428,5 @@ namespace UnityEngine.UI
 			get { return m_ScaleFactor; }
 			set { m_ScaleFactor = Math.Max(0.01f, value); }
 		}
-
-		public Vector2 referenceResolution
-		{
-			get { return m_ReferenceResolution; }
-			set { m_ReferenceResolution = value; }
-		}
 	}
-
 }
