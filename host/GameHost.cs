@@ -160,10 +160,7 @@ namespace Host
 
 		public static Component Find(string typeName)
 		{
-			Type type = typeof(SceneTable).Assembly.GetReferencedAssemblies()
-				.Select(Assembly.Load)
-				.SelectMany(a => a.GetTypes())
-				.FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
 			if (type == null)
 			{
 				throw new ArgumentException("no component type " + typeName);
