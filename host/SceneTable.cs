@@ -13,10 +13,17 @@ namespace Host
 	/// <summary>
 	/// The scenes and prefabs the game loads by name: their root objects and component types, and
 	/// only what the code cannot run without. Null serialized references are filled as Unity's
-	/// loader would from a scene (see Fill).
+	/// loader would from a scene (see Fill). Each area of the game adds its scenes and prefabs in its
+	/// own file (SceneTable.Area.cs).
 	/// </summary>
-	public static class SceneTable
+	public static partial class SceneTable
 	{
+		private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+		private static readonly Dictionary<string, Func<GameObject>> ResourcePrefabs = new Dictionary<string, Func<GameObject>>
+		{
+			{ "CutScene", CutSceneRoot },
+		};
+
 		private static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
 		{
 			{ "prefabs/simpledialog/SimpleDialog", SimpleDialogPrefab },
@@ -28,15 +35,26 @@ namespace Host
 
 		public static void Install()
 		{
-			EngineRuntime.SceneTable = new Dictionary<string, Action>
+			Scenes["AppBoot"] = () => Scene(Root<SceneAppBoot>("SceneAppBoot"));
+			Scenes["Resident"] = Resident;
+			Scenes["Logo"] = Logo;
+			Scenes["Title"] = () => Scene(Root<SceneTitleInit>("SceneTitleInit"));
+			Scenes["TitleMain"] = () => Scene(Root<SceneTitle>("SceneTitle"), Root<TitleMainPanel>("TitleMainPanel"));
+			InstallHome();
+			InstallAdventure();
+			InstallQuest();
+			InstallBattle();
+			InstallArena();
+			InstallCharacter();
+			InstallShop();
+			InstallAchivement();
+			InstallSamples();
+			EngineRuntime.SceneTable = Scenes;
+			EngineRuntime.ResourceTable = path =>
 			{
-				{ "AppBoot", () => Scene(Root<SceneAppBoot>("SceneAppBoot")) },
-				{ "Resident", Resident },
-				{ "Logo", Logo },
-				{ "Title", () => Scene(Root<SceneTitleInit>("SceneTitleInit")) },
-				{ "TitleMain", () => Scene(Root<SceneTitle>("SceneTitle"), Root<TitleMainPanel>("TitleMainPanel")) },
+				Func<GameObject> prefab;
+				return ResourcePrefabs.TryGetValue(path, out prefab) ? prefab() : null;
 			};
-			EngineRuntime.ResourceTable = path => path == "CutScene" ? CutSceneRoot() : null;
 			AssetBundleManager.AssetTable = (bundle, asset) =>
 			{
 				Func<GameObject> prefab;
@@ -49,6 +67,16 @@ namespace Host
 			Animator.DefaultStateLengths["close"] = 0.25f;
 			Animator.DefaultStateLengths["action"] = 3f;
 		}
+
+		static partial void InstallHome();
+		static partial void InstallAdventure();
+		static partial void InstallQuest();
+		static partial void InstallBattle();
+		static partial void InstallArena();
+		static partial void InstallCharacter();
+		static partial void InstallShop();
+		static partial void InstallAchivement();
+		static partial void InstallSamples();
 
 		private static void Resident()
 		{
