@@ -149,11 +149,12 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Every active Text with its text, then the IMGUI labels of the last frame.
+		/// Every active Text with its text, in hierarchy (drawing) order, then the IMGUI labels of
+		/// the last frame.
 		/// </summary>
 		public List<string> Show()
 		{
-			List<string> lines = UnityEngine.Object.FindObjectsOfType<Text>().Select(x => x.gameObject.name + ": " + x.text).ToList();
+			List<string> lines = InHierarchyOrder(UnityEngine.Object.FindObjectsOfType<Text>()).Select(x => x.gameObject.name + ": " + x.text).ToList();
 			lines.AddRange(EngineRuntime.GuiLabels.Select(x => "gui: " + x));
 			return lines;
 		}
@@ -165,12 +166,28 @@ namespace Host
 			{
 				throw new ArgumentException("no component type " + typeName);
 			}
-			Component component = UnityEngine.Object.FindObjectOfType(type) as Component;
+			Component component = InHierarchyOrder(UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType)).FirstOrDefault();
 			if (component == null)
 			{
 				throw new ArgumentException("no active " + typeName);
 			}
 			return component;
+		}
+
+		/// <summary>
+		/// Roots in the order found, then each tree depth first by sibling index, as drawn: the
+		/// first of several rows is the top one.
+		/// </summary>
+		private static IEnumerable<T> InHierarchyOrder<T>(IEnumerable<T> components) where T : Component
+		{
+			List<T> list = components.ToList();
+			List<Transform> roots = list.Select(x => x.transform.root).Distinct().ToList();
+			return list.OrderBy(x => roots.IndexOf(x.transform.root)).ThenBy(x => SiblingPath(x.transform), StringComparer.Ordinal);
+		}
+
+		private static string SiblingPath(Transform transform)
+		{
+			return transform.parent == null ? "" : SiblingPath(transform.parent) + transform.GetSiblingIndex().ToString("D5");
 		}
 
 		private static object Parse(string text, Type type)

@@ -512,8 +512,7 @@ namespace PRIVEREL
 
 
         /// <summary>
-        /// The flag is set and saved only after the dialog closes. SaveGameData runs before the
-        /// reward is added, so this save does not include the new money or medals.
+        /// The flag is set and saved only after the dialog closes, together with the reward.
         /// </summary>
         public IEnumerator OnTapGetItem()
         {
@@ -523,10 +522,10 @@ namespace PRIVEREL
 
             GameDataAchivement._setAchivementClear((AchivementID -1), true);
 
-            CalviVio.Singleton<GameDataManager>.Instance.SaveGameData();
-
             //ゲームデータの報酬を受け取って
             GetAchivementItem();
+
+            CalviVio.Singleton<GameDataManager>.Instance.SaveGameData();
 
             //リストを更新しないと新規項目が見つからない
             SetAchivementUpdate();
