@@ -20,7 +20,7 @@ public class AccesaryStatus : Singleton<AccesaryStatus>{
 
     private AccessoryStatusUp playerAccessoryStatusUp = new AccessoryStatusUp();     //プレイヤー装備中アクセサリーのステータス効果
 
-    public bool[] resistance = new bool[(int)BadStatus.Num];
+    public bool[] resistance = new bool[(int)BadStatus.Max];
     /// <summary>
     /// Lower case, so Unity does not call this as Awake; the totals are only built by the methods
     /// that call SetPlayerAccessoryList and allAccessoryStatusSum.
@@ -182,10 +182,10 @@ public class AccesaryStatus : Singleton<AccesaryStatus>{
         playerAccessoryStatusUp.gainExperienceRate += accessoryMasterData.gainExperienceRate;
         playerAccessoryStatusUp.gainAllParameterRate += accessoryMasterData.gainAllParameterRate;
 
-        resistance[(int)BadStatus.Sick] = resistance[(int)BadStatus.Sick] || (accessoryMasterData.torerance_Poison);
-        resistance[(int)BadStatus.Seal] = resistance[(int)BadStatus.Seal] || (accessoryMasterData.torerance_SealSkill);
-        resistance[(int)BadStatus.Stun] = resistance[(int)BadStatus.Stun] || (accessoryMasterData.torerance_Paralysis);
-        resistance[(int)BadStatus.Dead] = resistance[(int)BadStatus.Dead] || (accessoryMasterData.torerance_Death);
+        resistance[(int)BadStatus.Poison] = resistance[(int)BadStatus.Poison] || (accessoryMasterData.torerance_Poison);
+        resistance[(int)BadStatus.SealSkill] = resistance[(int)BadStatus.SealSkill] || (accessoryMasterData.torerance_SealSkill);
+        resistance[(int)BadStatus.Paralysis] = resistance[(int)BadStatus.Paralysis] || (accessoryMasterData.torerance_Paralysis);
+        resistance[(int)BadStatus.Death] = resistance[(int)BadStatus.Death] || (accessoryMasterData.torerance_Death);
 
 
     }

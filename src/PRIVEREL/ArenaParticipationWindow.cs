@@ -99,7 +99,7 @@ namespace PRIVEREL
                     Singleton<DungeonPlayerStatus>.Instance.battleAuto = false;
                     Singleton<DungeonPlayerStatus>.Instance.battleFast = false;
                     SingletonMonoBehaviour<SceneChanger>.Instance.SetArgs(new object[] { "Arena", Singleton<MasterDataArena>.Instance.GetArenaRankDataList(Singleton<masterDataArenaInfo>.Instance._ArenaSelectContest) });
-                    SingletonMonoBehaviour<SceneChanger>.Instance.ChangeRequest(SceneId.Battle, SubSceneId.BattleArena);
+                    SingletonMonoBehaviour<SceneChanger>.Instance.ChangeRequest(SceneId.Battle, subSceneId: SubSceneId.BattleArena);
                     yield break;
                 }
             }

@@ -1,3 +1,4 @@
+using CalviVio;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

@@ -315,7 +315,7 @@ namespace PRIVEREL {
                         }
                     }
                 }
-                else if(item.itemType == ItemType.ConsumeItem)
+                else if(item.itemType == (int)ItemType.Consume)
                 {
                     var needBp = item.paramaters[Item.ItemParamaterIndexConsumeNum];
                     if(needBp > 0)
@@ -481,7 +481,7 @@ namespace PRIVEREL {
                             // UpdateUI compares against the same value the button shows.
                             weaponConsumeBpDic.Add(i, AccesaryStatus.Instance.PlayerAccessorBattlePointRate(userWepon.status.useBattlePoint));
                         }
-                        else if(itemData.itemType == ItemType.ConsumeItem)
+                        else if(itemData.itemType == (int)ItemType.Consume)
                         {
                             var sprite = ResidentResourceManager.Instance.GetComsumeItemSprite(itemData.id);
                             BattleUi.Instance.WeaponButtons[i].SetItemSprite(sprite);
@@ -708,7 +708,7 @@ namespace PRIVEREL {
                     Item item = new Item();
                     // The slot index makes each monster weapon guid unique within one monster.
                     item.guid = "EnemyWeapon" + i;
-                    item.itemType = ItemType.Weapon;
+                    item.itemType = (int)ItemType.Weapon;
                     item.id = weaponArray[i, 0];
                     List<int> paramList = new List<int>();
                     // For a monster weapon, the first parameter is its level.
@@ -835,7 +835,7 @@ namespace PRIVEREL {
         {
             foreach(Item item in player.Slots)
             {
-                if(item.itemType != ItemType.Weapon)
+                if(item.itemType != (int)ItemType.Weapon)
                 {
                     continue;
                 }
@@ -849,7 +849,7 @@ namespace PRIVEREL {
             // 10 pooled objects.
             foreach(Item item in this.enemy.Slots)
             {
-                if(item.itemType != ItemType.Weapon)
+                if(item.itemType != (int)ItemType.Weapon)
                 {
                     continue;
                 }
@@ -870,7 +870,7 @@ namespace PRIVEREL {
         {
             foreach(Item item in this.enemy.Slots)
             {
-                if (item.itemType != ItemType.Weapon || item.id <= 0)
+                if (item.itemType != (int)ItemType.Weapon || item.id <= 0)
                 {
                     continue;
                 }
@@ -1275,7 +1275,7 @@ namespace PRIVEREL {
             for(int i = 0; i < slotCount; ++i)
             {
                 Item item = slots[i];
-                if(item.itemType == ItemType.ConsumeItem)
+                if(item.itemType == (int)ItemType.Consume)
                 {
                     // Consumables with stock left are saved. Used-up ones are deleted and their
                     // slot is cleared.

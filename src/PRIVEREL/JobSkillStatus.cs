@@ -50,13 +50,13 @@ namespace PRIVEREL{
             JobParameterSkillUp JobParameter = UseJobStatusUp();
             // Weapon types without a case keep their attack unchanged.
             switch(statusParam.type){
-                case Weapon.Knife:
+                case (int)WeaponType.Knife:
                     statusParam.attack = (int)( statusParam.attack * ((100 + JobParameter.knifeDamageUp) / 100d ));
                     break;
-                case Weapon.Sword:
+                case (int)WeaponType.Sword:
                      statusParam.attack = (int)( statusParam.attack * ((100 + JobParameter.swordDamageUp) / 100d ));
                     break;
-                case Weapon.Axe:
+                case (int)WeaponType.Axe:
                      statusParam.attack = (int)( statusParam.attack * ((100 + JobParameter.axeDamageUp) / 100d ));
                 break;
             }

@@ -322,7 +322,7 @@ namespace PRIVEREL
                 case (int)WeaponType.Sword:
                     retVector2 = new Vector2(0.8f, 0.8f);
                     break;
-                case (int)WeaponType.Ax:
+                case (int)WeaponType.Axe:
                     retVector2 = new Vector2(0.9f, 0.9f);
                     break;
                 default:

@@ -35,14 +35,14 @@ namespace PRIVEREL
             var language = (LanguageColumnId)Singleton<LanguageManager>.Instance.Current;
             switch (language)
             {
-                case LanguageColumnId.TEXT_JP:
+                case LanguageColumnId.Japanese:
                     // When no sprite is assigned for the language, the Image keeps the sprite it
                     // already had.
                     image.sprite = _spriteJp ?? image.sprite;
                     break;
                 // Every language other than Japanese, including any unmapped value, uses the
                 // English sprite.
-                case LanguageColumnId.TEXT_EN:
+                case LanguageColumnId.English:
                 default:
                     image.sprite = _spriteEn ?? image.sprite;
                     break;

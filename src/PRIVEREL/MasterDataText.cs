@@ -10,6 +10,13 @@ namespace PRIVEREL
 	/// </summary>
 	public class MasterDataText :Singleton<MasterDataText> {
 
+		/// <summary>
+		/// UI texts named by their index.
+		/// </summary>
+		public enum TextType {
+			UiText_1079 = 1079,
+		}
+
 		private Dictionary<int, string[] > texts = new Dictionary<int, string[] >( );
 
 		public MasterDataText( )
@@ -57,10 +64,20 @@ namespace PRIVEREL
 			return texts[index][idx] ;
 		}
 
+		public string GetLocalizedText( TextType textType , LanguageColumnId language )
+		{
+			return GetLocalizedText( (int)textType , language );
+		}
+
 		public string GetLocalizedText( TextId textId , LanguageColumnId language )
 		{
 			var id = (int)textId;
 			return GetLocalizedText( id , language );
+		}
+
+		public string GetLocalizedText( TextId textId , Language language , params object[] args )
+		{
+			return GetLocalizedText( textId , (LanguageColumnId)language , args );
 		}
 
 		public string GetLocalizedText( TextId textId , LanguageColumnId language , params object[] args )

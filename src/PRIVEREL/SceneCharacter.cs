@@ -44,7 +44,7 @@ namespace PRIVEREL
         /// <summary>
         public override IEnumerator LoadResourcesRoutine()
         {
-            SoundManager.PlayBgm(BgmId.Home, isLoop: false);
+            SoundManager.PlayBgm(BgmId.Home, restart: false);
 
             Debug.Log("SceneCharacter.LoadResourcesRoutine");
             // Common sprites must finish loading before the panels below build their views.

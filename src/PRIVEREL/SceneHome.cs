@@ -90,7 +90,7 @@ namespace PRIVEREL
 					Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.HomeDialogAdvertiseConfirm)
 					, DialogPanel.Type.YesNo
 					, DialogPanel.Size.Normal
-					, isOK =>
+					, onClose: isOK =>
 					{
 						if (isOK)
 						{

@@ -318,7 +318,7 @@ namespace PRIVEREL {
           var result = ShopBarterSystem.BarterItem( detail.itemType, detail.itemId );
           // Barter reports success through its result code, not isSuccess, so both checks must
           // stay consistent with ShopBarterSystem.
-          if( result.code == ShopBarterSystem.ResultCode.Success )
+          if( result.code == ShopBarterSystem.ResultCodeBarter.None )
           {
             SoundManager.PlaySe( SeId.SE29_Purchase );
             // The detail and then the whole barter shelf are reloaded, since a trade changes the

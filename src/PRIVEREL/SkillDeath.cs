@@ -17,7 +17,7 @@ namespace PRIVEREL
         protected override void OnThrown(ref WeaponBase weapon)
         {
             // Marks the weapon so that it carries the Death bad status.
-            weapon.SetBadStatus(BadStatus.Death);
+            weapon.SetBadStatus(BadStatus.Death, 100);
         }
     }
 

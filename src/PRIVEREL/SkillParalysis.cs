@@ -17,7 +17,7 @@ namespace PRIVEREL
         protected override void OnThrown(ref WeaponBase weapon)
         {
             // Marks the weapon so that it carries the Paralysis bad status.
-            weapon.SetBadStatus(BadStatus.Paralysis);
+            weapon.SetBadStatus(BadStatus.Paralysis, 100);
         }
     }
 

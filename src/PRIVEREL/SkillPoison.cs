@@ -17,7 +17,7 @@ namespace PRIVEREL
         protected override void OnThrown(ref WeaponBase weapon)
         {
             // Marks the weapon so that it carries the Poison bad status.
-            weapon.SetBadStatus(BadStatus.Poison);
+            weapon.SetBadStatus(BadStatus.Poison, 100);
         }
     }
 

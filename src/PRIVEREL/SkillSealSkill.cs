@@ -17,7 +17,7 @@ namespace PRIVEREL
         protected override void OnThrown(ref WeaponBase weapon)
         {
             // Marks the weapon so that it carries the SealSkill bad status.
-            weapon.SetBadStatus(BadStatus.SealSkill);
+            weapon.SetBadStatus(BadStatus.SealSkill, 100);
         }
     }
 

@@ -522,7 +522,7 @@ public class WeaponBase : MonoBehaviour
 				AccesaryStatus.Instance.PlayerAccessoryDrainHP(thrower, target, damage);
 			}
 
-			for( int i = 0; i < (int)BadStatus.Num; i++ )
+			for( int i = 0; i < (int)BadStatus.Max; i++ )
 			{
 				if( IsEnableBadStatus( (BadStatus)i ) )
 				{

@@ -28,6 +28,65 @@ namespace Spine
 	public class SkeletonData
 	{
 		public string name;
+		public ExposedList<Animation> animations = new ExposedList<Animation>();
+
+		public ExposedList<Animation> Animations
+		{
+			get { return animations; }
+		}
+	}
+
+	/// <summary>
+	/// A named animation: its length and its timelines (only event timelines are kept here).
+	/// </summary>
+	public class Animation
+	{
+		public string name;
+		public float duration;
+		public ExposedList<Timeline> timelines = new ExposedList<Timeline>();
+
+		public string Name
+		{
+			get { return name; }
+		}
+
+		public ExposedList<Timeline> Timelines
+		{
+			get { return timelines; }
+		}
+	}
+
+	public class EventTimeline : Timeline
+	{
+		public Event[] Events = new Event[0];
+
+		public void Apply(Skeleton skeleton, float lastTime, float time, ExposedList<Event> events, float alpha)
+		{
+			foreach (Event e in Events)
+			{
+				if (lastTime < e.Time && e.Time <= time)
+				{
+					events.Add(e);
+				}
+			}
+		}
+	}
+
+	public class AnimationStateData
+	{
+		public SkeletonData SkeletonData;
+	}
+
+	/// <summary>
+	/// An animation playing on a track: its time, and the time it ends at (its start delay plus its length).
+	/// </summary>
+	public class TrackEntry
+	{
+		public Animation animation;
+		public bool loop;
+		public float delay;
+		public float time;
+		public float endTime;
 	}
 
 	public class Skeleton
@@ -35,8 +94,79 @@ namespace Spine
 		public SkeletonData Data;
 	}
 
+	/// <summary>
+	/// Tracks of animations: set one now, queue one after the current, and advance them with time.
+	/// </summary>
 	public class AnimationState
 	{
+		public AnimationStateData Data;
+		private readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
+		private readonly Dictionary<int, Queue<TrackEntry>> queued = new Dictionary<int, Queue<TrackEntry>>();
+
+		public AnimationState(AnimationStateData data)
+		{
+			Data = data;
+		}
+
+		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
+		{
+			TrackEntry entry = NewEntry(animationName, loop, 0f);
+			current[trackIndex] = entry;
+			Queue(trackIndex).Clear();
+			return entry;
+		}
+
+		public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+		{
+			TrackEntry entry = NewEntry(animationName, loop, delay);
+			if (!current.ContainsKey(trackIndex))
+			{
+				current[trackIndex] = entry;
+			}
+			else
+			{
+				Queue(trackIndex).Enqueue(entry);
+			}
+			return entry;
+		}
+
+		public TrackEntry GetCurrent(int trackIndex)
+		{
+			TrackEntry entry;
+			return current.TryGetValue(trackIndex, out entry) ? entry : null;
+		}
+
+		public void Update(float delta)
+		{
+			foreach (int track in new List<int>(current.Keys))
+			{
+				TrackEntry entry = current[track];
+				entry.time += delta;
+				Queue<TrackEntry> next = Queue(track);
+				if (0 < next.Count && next.Peek().delay <= entry.time)
+				{
+					TrackEntry following = next.Dequeue();
+					following.time = entry.time - following.delay;
+					current[track] = following;
+				}
+			}
+		}
+
+		private Queue<TrackEntry> Queue(int trackIndex)
+		{
+			Queue<TrackEntry> queue;
+			if (!queued.TryGetValue(trackIndex, out queue))
+			{
+				queue = queued[trackIndex] = new Queue<TrackEntry>();
+			}
+			return queue;
+		}
+
+		private TrackEntry NewEntry(string animationName, bool loop, float delay)
+		{
+			Animation animation = Data.SkeletonData.animations.Find(x => x.name == animationName) ?? new Animation { name = animationName };
+			return new TrackEntry { animation = animation, loop = loop, delay = delay, endTime = delay + animation.duration };
+		}
 	}
 }
 
@@ -44,6 +174,42 @@ namespace Spine.Unity
 {
 	public class SkeletonDataAsset : ScriptableObject
 	{
+		/// <summary>
+		/// The skeleton the asset holds; a blank one named after the asset until the host gives one.
+		/// </summary>
+		public SkeletonData skeletonData;
+
+		public SkeletonData GetSkeletonData()
+		{
+			return skeletonData ?? (skeletonData = new SkeletonData { name = name });
+		}
+	}
+
+	/// <summary>
+	/// A skeleton in the world: Initialize starts it from skeletonDataAsset; its state advances each frame.
+	/// </summary>
+	public class SkeletonAnimation : MonoBehaviour
+	{
+		public SkeletonDataAsset skeletonDataAsset;
+		public float timeScale = 1f;
+		public AnimationState state;
+
+		public void Initialize(bool overwrite)
+		{
+			if (state == null || overwrite)
+			{
+				SkeletonData data = skeletonDataAsset != null ? skeletonDataAsset.GetSkeletonData() : new SkeletonData();
+				state = new AnimationState(new AnimationStateData { SkeletonData = data });
+			}
+		}
+
+		private void Update()
+		{
+			if (state != null)
+			{
+				state.Update(Time.deltaTime * timeScale);
+			}
+		}
 	}
 
 	/// <summary>
@@ -62,7 +228,7 @@ namespace Spine.Unity
 		{
 			if (Skeleton == null || overwrite)
 			{
-				Skeleton = new Skeleton { Data = new SkeletonData { name = skeletonDataAsset != null ? skeletonDataAsset.name : null } };
+				Skeleton = new Skeleton { Data = skeletonDataAsset != null ? skeletonDataAsset.GetSkeletonData() : new SkeletonData() };
 			}
 		}
 	}

@@ -211,6 +211,7 @@ namespace UnityEngine
 	{
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] bool m_IgnoreParentGroups;
+		public float alpha = 1f;
 
 		public bool interactable
 		{

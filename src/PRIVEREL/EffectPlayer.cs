@@ -1,0 +1,12 @@
+// TODO(battle): shell for the whole-tree compile; the battle area writes the real class from its callers.
+using UnityEngine;
+
+namespace PRIVEREL
+{
+	public class EffectPlayer : MonoBehaviour
+	{
+		public void Play()
+		{
+		}
+	}
+}
