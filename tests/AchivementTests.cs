@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using CalviVio;
 using PRIVEREL;
 using UnityEngine;
@@ -109,6 +110,35 @@ namespace Tests
 				// id:progress, "!" when claimable; -1 is a done-or-not kind.
 				Assert.Equal("1:2! 3:1! 4:0 5:10! 6:10! 8:2500 9:2! 11:1! 12:1! 13:1! 14:0 15:1! 16:0 17:1! 18:1 19:1! 20:0 21:0 22:2 23:-1! 25:5! 26:1",
 					string.Join(" ", OpenList(game).OrderBy(x => x.AchivementID).Select(x => x.AchivementID + ":" + x.AchivementProgress() + (x.AchivementButtonDisp ? "!" : ""))));
+			}
+		}
+
+		/// <summary>
+		/// Until the Home scene is in the table: a Home holding only the badge, its text and panel
+		/// set before Awake as the scene would.
+		/// </summary>
+		[Fact]
+		public void HomeBadgeCountsMetAchievementsNotYetClaimed()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				GameDataAchivement._setAchivementClear(8, true);
+				Text count = null;
+				EngineRuntime.SceneTable["Home"] = () =>
+				{
+					GameObject badge = new GameObject("HomeAchivementButton");
+					badge.SetActive(false);
+					HomeAchivementButton button = badge.AddComponent<HomeAchivementButton>();
+					count = new GameObject("HomeAchivemenetText").AddComponent<Text>();
+					typeof(HomeAchivementButton).GetField("HomeAchivemenetText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, count);
+					typeof(HomeAchivementButton).GetField("HomeAchivementClearPanel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, new GameObject("HomeAchivementClearPanel"));
+					badge.SetActive(true);
+				};
+				SceneChanger.Instance.ChangeRequest(SceneId.Home, FadeId.Black, true, true, true);
+				game.RunUntil(() => count != null);
+				Assert.Equal("2", count.text);
+				Assert.True(count.gameObject.activeSelf);
 			}
 		}
 
