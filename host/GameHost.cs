@@ -54,14 +54,17 @@ namespace Host
 		}
 
 		/// <summary>
-		/// As Unity's editor does: every plain master book in Assets/MasterData becomes an encrypted
-		/// TextAsset under Assets/Resources.
+		/// As Unity's editor does: every plain master book in Assets/MasterData and every story
+		/// script in Assets/Adventure becomes an encrypted TextAsset under Assets/Resources.
 		/// </summary>
 		public static void PackResources()
 		{
-			foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, "MasterData"), "*.json"))
+			foreach (string folder in new[] { "MasterData", "Adventure" })
 			{
-				LocalFileSystem.SaveToAssetDatabase("Resources/" + Path.GetFileNameWithoutExtension(path) + ".bytes", File.ReadAllText(path), true);
+				foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, folder), "*.json"))
+				{
+					LocalFileSystem.SaveToAssetDatabase("Resources/" + Path.GetFileNameWithoutExtension(path) + ".bytes", File.ReadAllText(path), true);
+				}
 			}
 		}
 

@@ -24,10 +24,13 @@ namespace Host
 			{ "CutScene", CutSceneRoot },
 		};
 
-		private static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
+		/// <summary>
+		/// Bundle assets by "bundle/asset": prefabs, and typed blank art where the code asks for any
+		/// type.
+		/// </summary>
+		private static readonly Dictionary<string, Func<UnityEngine.Object>> Prefabs = new Dictionary<string, Func<UnityEngine.Object>>
 		{
 			{ "prefabs/simpledialog/SimpleDialog", SimpleDialogPrefab },
-			{ "prefabs/adventureprologue/AdventurePrologue", () => CutScenePrefab<CutSceneItemTitlePrologue>("AdventurePrologue") },
 			{ "sound/aacsepackevent/AACSePackEvent", () => AudioPack("AACSePackEvent", "EventSE", Enum.GetNames(typeof(SeId)).Where(x => x.StartsWith("ESE")).ToArray()) },
 			{ "sound/aacbgmtitle/AACBgmTitle", () => AudioPack("AACBgmTitle", "BGM", "Title") },
 			{ "sound/aacbgmhome/AACBgmHome", () => AudioPack("AACBgmHome", "BGM", "Home") },
@@ -57,7 +60,7 @@ namespace Host
 			};
 			AssetBundleManager.AssetTable = (bundle, asset) =>
 			{
-				Func<GameObject> prefab;
+				Func<UnityEngine.Object> prefab;
 				return Prefabs.TryGetValue(bundle + "/" + asset, out prefab) ? prefab() : null;
 			};
 			Animator.DefaultStateLengths["fadein"] = 0.5f;
@@ -84,16 +87,7 @@ namespace Host
 			AddAudioController(sound, "SystemSE", Enum.GetNames(typeof(SeId)).Where(x => x.StartsWith("SE")).ToArray());
 
 			GameObject fade = Root<FadeManager>("FadeManager");
-			List<FadeAnime> fades = new List<FadeAnime>();
-			foreach (FadeId fadeId in new[] { FadeId.Black, FadeId.White, FadeId.Encount })
-			{
-				GameObject child = Child(fade, "Fade" + fadeId);
-				FadeAnime anime = child.AddComponent<FadeAnime>();
-				Set(anime, "_fadeId", fadeId);
-				Set(anime, "_animator", child.AddComponent<Animator>());
-				fades.Add(anime);
-			}
-			Set(fade.GetComponent<FadeManager>(), "fadeAnimations", fades);
+			Set(fade.GetComponent<FadeManager>(), "fadeAnimations", FadeAnimes(fade));
 
 			Scene(Root<SceneChanger>("SceneChanger"), Root<AssetLoader>("AssetLoader"), Root<Progress>("Progress"), sound, fade,
 				Root<ResidentResourceManager>("ResidentResourceManager"), Root<CutSceneManager>("CutSceneManager"));
@@ -104,6 +98,23 @@ namespace Host
 			GameObject logo = Root<SceneLogo>("SceneLogo");
 			Set(logo.GetComponent<SceneLogo>(), "_displayTime", 2f);
 			Scene(logo, Root<LogoMainPanel>("LogoMainPanel"));
+		}
+
+		/// <summary>
+		/// The black, white and encounter fades, each a child with its animator.
+		/// </summary>
+		private static List<FadeAnime> FadeAnimes(GameObject parent)
+		{
+			List<FadeAnime> fades = new List<FadeAnime>();
+			foreach (FadeId fadeId in new[] { FadeId.Black, FadeId.White, FadeId.Encount })
+			{
+				GameObject child = Child(parent, "Fade" + fadeId);
+				FadeAnime anime = child.AddComponent<FadeAnime>();
+				Set(anime, "_fadeId", fadeId);
+				Set(anime, "_animator", child.AddComponent<Animator>());
+				fades.Add(anime);
+			}
+			return fades;
 		}
 
 		private static GameObject SimpleDialogPrefab()

@@ -92,7 +92,7 @@ namespace PRIVEREL
         {
             Debug.Log("SceneAdventure.StartScene");
             yield return StartCoroutine(AdventureEngine.Instance.PlayAdventureRoutine());
-            ChangeScene();
+            if (!_skipped) ChangeScene();
             yield return 0;
         }
 
@@ -122,12 +122,16 @@ namespace PRIVEREL
             SceneChanger.Instance.ChangeRequest(setting.nextSceneId, setting.nextSceneFadeId, setting.showProgress, subSceneId: setting.nextSubSceneId);
         }
 
+        private bool _skipped;
+
         /// <summary>
-        /// Skipping changes scene straight away without stopping PlayAdventureRoutine; if that
-        /// routine still ends, ChangeScene runs a second time.
+        /// Skipping stops the script and changes scene straight away; StartScene then leaves the
+        /// change to the skip.
         /// </summary>
         private void OnTapSkipButton()
         {
+            _skipped = true;
+            StopAllCoroutines();
             ChangeScene();
         }
     }

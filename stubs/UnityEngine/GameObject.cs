@@ -444,6 +444,11 @@ namespace UnityEngine
 			}
 			return Coroutines.Start(this, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			Coroutines.StopAllOf(this);
+		}
 	}
 
 	// Finds and calls message methods by reflection: any access, most-derived declaration first.
