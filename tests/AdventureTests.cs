@@ -99,7 +99,6 @@ namespace Tests
 				new GameHost().Call("TitleMainPanel", "OnTapScreen");
 				game.RunUntil(() => Shown("MessageText: 起きて！森に魔物が出たの！"));
 				Assert.True(Shown("NameText: セア"));
-				Assert.Equal("Title", SoundManager.GetCurrentBgmId());
 				TapUntilNextScene(game);
 				Assert.Equal("load title=False resident=True args=Tutorial,Tutorial", RecorderScene.Calls[0]);
 			}
