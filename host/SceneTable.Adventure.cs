@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using CalviVio;
@@ -34,14 +33,14 @@ namespace Host
 				return root;
 			};
 
-			// Cut scenes; the shop ones take their own item type once the shop's files compile.
-			Prefabs["prefabs/adventureprologue/AdventurePrologue"] = () => CutScene("AdventurePrologue", "CutSceneItemTitlePrologue", "action", "PlaySoundBird");
-			Prefabs["prefabs/shoppowerupitem/ShopPowerUpItem"] = () => CutScene("ShopPowerUpItem", "CutSceneItemShopPowerUpItem");
-			Prefabs["prefabs/shopevolveitem/ShopEvolveItem"] = () => CutScene("ShopEvolveItem", "CutSceneItemShopEvolveItem", "appear", "PlaySoundBlackSmith");
-			Prefabs["prefabs/dungeondropgold/DungeonDropGold"] = () => CutScene("DungeonDropGold", "CutSceneItem");
+			// Cut scenes.
+			Prefabs["prefabs/adventureprologue/AdventurePrologue"] = () => CutScene<CutSceneItemTitlePrologue>("AdventurePrologue", "action", "PlaySoundBird");
+			Prefabs["prefabs/shoppowerupitem/ShopPowerUpItem"] = () => CutScene<CutSceneItemShopPowerUpItem>("ShopPowerUpItem");
+			Prefabs["prefabs/shopevolveitem/ShopEvolveItem"] = () => CutScene<CutSceneItemShopEvolveItem>("ShopEvolveItem", "appear", "PlaySoundBlackSmith");
+			Prefabs["prefabs/dungeondropgold/DungeonDropGold"] = () => CutScene<CutSceneItem>("DungeonDropGold");
 			Prefabs["prefabs/dungeondropitem/DungeonDropItem"] = () =>
 			{
-				GameObject root = CutScene("DungeonDropItem", "CutSceneItem");
+				GameObject root = CutScene<CutSceneItem>("DungeonDropItem");
 				Set(root.GetComponent<CutSceneItem>(), "_images", new List<Image> { Child(root, "ItemImage").AddComponent<Image>() });
 				return root;
 			};
@@ -99,14 +98,12 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A cut scene with its item component found by type name (CutSceneItem while that type is
-		/// not compiled in), and optionally one animation event at the end of one state.
+		/// A cut scene with its item component, and optionally one animation event at the end of
+		/// one state.
 		/// </summary>
-		private static GameObject CutScene(string name, string itemType, string state = null, string animationEvent = null)
+		private static GameObject CutScene<T>(string name, string state = null, string animationEvent = null) where T : CutSceneItem
 		{
-			Type type = typeof(CutSceneItem).Assembly.GetType("PRIVEREL." + itemType) ?? typeof(CutSceneItem);
-			MethodInfo make = typeof(SceneTable).GetMethod("CutScenePrefab", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(type);
-			GameObject root = (GameObject)make.Invoke(null, new object[] { name });
+			GameObject root = CutScenePrefab<T>(name);
 			if (state != null)
 			{
 				root.GetComponent<Animator>().StateEvents[state] = new List<string> { animationEvent };
