@@ -160,12 +160,14 @@ namespace Host
 
 		public static Component Find(string typeName)
 		{
-			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+			// "Type#n": the n-th active one, in creation order (a shelf's tiles, say).
+			string[] name = typeName.Split('#');
+			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == name[0] && typeof(Component).IsAssignableFrom(t));
 			if (type == null)
 			{
 				throw new ArgumentException("no component type " + typeName);
 			}
-			Component component = UnityEngine.Object.FindObjectOfType(type) as Component;
+			Component component = UnityEngine.Object.FindObjectsOfType(type).Skip(name.Length > 1 ? int.Parse(name[1]) : 0).FirstOrDefault() as Component;
 			if (component == null)
 			{
 				throw new ArgumentException("no active " + typeName);
@@ -175,6 +177,11 @@ namespace Host
 
 		private static object Parse(string text, Type type)
 		{
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				// An object argument, as a Button wired with one passes it.
+				return Find(text);
+			}
 			if (type.IsEnum)
 			{
 				return Enum.Parse(type, text);

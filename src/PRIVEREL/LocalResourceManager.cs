@@ -322,7 +322,7 @@ namespace PRIVEREL
                 case (int)WeaponType.Sword:
                     retVector2 = new Vector2(0.8f, 0.8f);
                     break;
-                case (int)WeaponType.Ax:
+                case (int)WeaponType.Axe:
                     retVector2 = new Vector2(0.9f, 0.9f);
                     break;
                 default:
@@ -418,8 +418,7 @@ namespace PRIVEREL
                 }));
             AssetBundles.AssetBundleManager.UnloadAssetBundle(path, isUnloadForceRefCount: false);
 
-            // The array is sized from the highest id in the first sheet only, so a second-sheet id
-            // above that maximum is out of range.
+            // Sized from the highest id in the first sheet; the second sheet grows it below.
             this.accessoryCommonSprites = new Sprite[maxID + 1];
             for (int i = 0; i < Accessories01.Length; ++i)
             {
@@ -443,7 +442,9 @@ namespace PRIVEREL
                     var sprite = loadData[i] as Sprite;
                     var spriteName = sprite.name;
                     var id = int.Parse(spriteName.Replace("Accessory", string.Empty));
-                    // A sprite whose id is also in the first sheet overwrites the earlier one.
+                    // The array grows for ids above the first sheet's highest. A sprite whose id
+                    // is also in the first sheet overwrites the earlier one.
+                    if (this.accessoryCommonSprites.Length <= id) System.Array.Resize(ref this.accessoryCommonSprites, id + 1);
                     this.accessoryCommonSprites[id] = loadData[i] as Sprite;
                 }
             }));

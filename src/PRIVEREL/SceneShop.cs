@@ -209,6 +209,8 @@ namespace PRIVEREL {
         }else
         {
           SoundManager.PlaySe( SeId.SE03_Beep );
+          // Reload turns the power-up button, disabled by the tap, back on.
+          detail.Reload();
           // The offset dialog position keeps the failure message clear of the shelf detail area.
           yield return StartCoroutine( SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine( result.message, DialogPanel.Type.OK, DialogPanel.Size.Normal, new Vector3( 0, -128, 0 ) ) );
         }
@@ -316,9 +318,7 @@ namespace PRIVEREL {
         if( SingletonMonoBehaviour<CharaCheck>.Instance.checkInventoryInShop() )
         {
           var result = ShopBarterSystem.BarterItem( detail.itemType, detail.itemId );
-          // Barter reports success through its result code, not isSuccess, so both checks must
-          // stay consistent with ShopBarterSystem.
-          if( result.code == ShopBarterSystem.ResultCode.Success )
+          if( result.isSuccess )
           {
             SoundManager.PlaySe( SeId.SE29_Purchase );
             // The detail and then the whole barter shelf are reloaded, since a trade changes the
@@ -434,6 +434,7 @@ namespace PRIVEREL {
         else
         {
           SoundManager.PlaySe( SeId.SE03_Beep );
+          SingletonMonoBehaviour<ShopEvolvePanel>.Instance.Setup( baseItemGuid, sourceItemGuid );
           StartCoroutine( SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine( result.message, DialogPanel.Type.OK, DialogPanel.Size.Normal ) );
         }
       };

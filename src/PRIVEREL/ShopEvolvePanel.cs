@@ -45,10 +45,10 @@ namespace PRIVEREL
 
         public void OnTapEvolveButton()
         {
-            _onTapEvolveButton();
-            // Locked after the handler runs so repeated taps cannot start another evolve. Only
-            // Setup turns it back on.
+            // Locked before the handler runs so repeated taps cannot start another evolve. Only
+            // Setup turns it back on (the handler calls it when the evolve is refused).
             EvolveButton.interactable = false;
+            _onTapEvolveButton();
         }
 
         public void Setup(string baseItemGuid, string sourceItemGuid)

@@ -334,7 +334,7 @@ namespace PRIVEREL
 						item.guid,
 						MasterDataUtility.GetItemBaseData((ItemType)item.itemType, item.id).rarity,
 						0,
-						item.paramaters[Item.ItemParamaterIndexWeaponLevel],
+						item.GetParameter(Item.ItemParamaterIndexWeaponLevel),
 						item.getTime.Ticks);
 
 						// 進化できるアイテムか判定
@@ -371,7 +371,7 @@ namespace PRIVEREL
 						item.guid,
 						MasterDataUtility.GetItemBaseData((ItemType)item.itemType, item.id).rarity,
 						0,
-						item.paramaters[Item.ItemParamaterIndexWeaponLevel],
+						item.GetParameter(Item.ItemParamaterIndexWeaponLevel),
 						item.getTime.Ticks);
 
 						list.Add(data);
@@ -392,7 +392,7 @@ namespace PRIVEREL
 						item.guid,
 						MasterDataUtility.GetItemBaseData((ItemType)item.itemType, item.id).rarity,
 						price,
-						item.paramaters[Item.ItemParamaterIndexWeaponLevel],
+						item.GetParameter(Item.ItemParamaterIndexWeaponLevel),
 						item.getTime.Ticks);
 
 						list.Add(data);
@@ -605,12 +605,11 @@ namespace PRIVEREL
 		// 「購入」「交換」ボタンがタップされたとき
 		public void OnTapActionButton(ShopShelfItemDetail itemDetail)
 		{
-			// The save runs after the action, so a purchase or exchange is stored before the
-			// caller's callback reacts to it.
+			// The save runs after the caller's callback, so an exchange (which does not save
+			// itself) is stored too.
 			itemDetail.OnTapActionButton();
-			Singleton<GameDataManager>.Instance.SaveGameData();
-			
 			_onTapAction(itemDetail);
+			Singleton<GameDataManager>.Instance.SaveGameData();
 		}
 
 		// アイテム情報を表示

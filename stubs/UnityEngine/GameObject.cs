@@ -153,6 +153,11 @@ namespace UnityEngine
 			{
 				throw new ArgumentException("AddComponent: cannot add " + componentType.Name);
 			}
+			if (typeof(UI.Graphic).IsAssignableFrom(componentType))
+			{
+				// As Unity's [RequireComponent(typeof(RectTransform))] on Graphic.
+				AddComponentInternal(typeof(RectTransform));
+			}
 			Component c = (Component)EngineRuntime.CreateComponentInstance(componentType, this);
 			c.m_GameObject = this;
 			m_Components.Add(c);
