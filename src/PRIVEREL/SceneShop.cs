@@ -318,7 +318,9 @@ namespace PRIVEREL {
         if( SingletonMonoBehaviour<CharaCheck>.Instance.checkInventoryInShop() )
         {
           var result = ShopBarterSystem.BarterItem( detail.itemType, detail.itemId );
-          if( result.isSuccess )
+          // Barter reports success through its result code, not isSuccess, so both checks must
+          // stay consistent with ShopBarterSystem.
+          if( result.code == ShopBarterSystem.ResultCodeBarter.None )
           {
             SoundManager.PlaySe( SeId.SE29_Purchase );
             // The detail and then the whole barter shelf are reloaded, since a trade changes the
