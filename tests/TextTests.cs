@@ -17,8 +17,8 @@ namespace Tests
 
 				Assert.Equal("行動力が全回復しました！", texts.GetLocalizedTextFromCurrentLanguage(TextId.LocalNotificationMessage));
 				Assert.Equal("Your action points are full!", texts.GetLocalizedText(TextId.LocalNotificationMessage, LanguageColumnId.English));
-				Assert.Equal(string.Empty, texts.GetLocalizedTextFromCurrentLanguage(TextId.ShopPurchaseSuccess));
-				Assert.Contains(game.Log, x => x.StartsWith("Warning") && x.Contains("index:6010"));
+				Assert.Equal(string.Empty, texts.GetLocalizedTextFromCurrentLanguage((TextId)999999));
+				Assert.Contains(game.Log, x => x.StartsWith("Warning") && x.Contains("index:999999"));
 			}
 		}
 	}
