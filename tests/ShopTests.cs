@@ -56,6 +56,11 @@ namespace Tests
 			return new GameHost().Show().Contains(line);
 		}
 
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+		}
+
 		private static void CloseDialog()
 		{
 			DialogPanel dialog = Object.FindObjectOfType<DialogPanel>();
@@ -210,10 +215,218 @@ namespace Tests
 				ShopMainPanel.Instance.OnTapBlacksmithButton();
 				Act(Tiles().First(x => x.itemGuid == Data.slotsGuid[0]));
 				Assert.True(Shown("_messageSimple: お金が足りません"));
-				Button button = (Button)typeof(ShopShelfItemDetailBlacksmithWeapon).GetField("PowerUpButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-					.GetValue(Object.FindObjectOfType<ShopShelfItemDetailBlacksmithWeapon>());
-				Assert.True(button.interactable);
+				Assert.True(Field<Button>(Object.FindObjectOfType<ShopShelfItemDetailBlacksmithWeapon>(), "PowerUpButton").interactable);
 				Assert.Equal(1, GameDataEquipment.GetUserWeapon(Data.slotsGuid[0]).level);
+			}
+		}
+
+		/// <summary>
+		/// Blacksmith: the base's evolve tile, the source tile, then the evolve button, with the
+		/// roll seeded.
+		/// </summary>
+		private static void Evolve(string baseGuid, string sourceGuid, int seed)
+		{
+			ShopMainPanel.Instance.OnTapBlacksmithButton();
+			Act(Tiles().First(x => x.itemGuid == baseGuid));
+			Act(Tiles().First(x => x.itemGuid == sourceGuid));
+			UnityEngine.Random.InitState(seed);
+			ShopEvolvePanel.Instance.OnTapEvolveButton();
+			EngineRuntime.Run(4f);
+		}
+
+		[Fact]
+		public void EvolvePaysAndTakesTheSourceEitherWayAndOnSuccessReplacesTheBaseInItsSlot()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game, 1000);
+				string knife = Data.slotsGuid[0];
+				Data.items.First(x => x.guid == knife).SetParameter(Item.ItemParamaterIndexWeaponLevel, 9);
+				Item[] sources = { Weapon(1, 1), Weapon(1, 1) };
+
+				Evolve(knife, sources[0].guid, 2);
+				Assert.NotNull(Object.FindObjectOfType<ShopEvolveFailedPanel>());
+				Assert.Equal(500, Saved(x => x.money));
+				Assert.DoesNotContain(Data.items, x => x.guid == sources[0].guid);
+				Assert.Equal(knife, Data.slotsGuid[0]);
+				ShopEvolveFailedPanel.Instance.OnTapOKButton();
+
+				Evolve(knife, sources[1].guid, 1);
+				Assert.NotNull(Object.FindObjectOfType<ShopEvolveSuccessPanel>());
+				Assert.Equal(0, Saved(x => x.money));
+				Item evolved = Data.items.Single(x => x.guid == Data.slotsGuid[0]);
+				Assert.Contains(evolved.id, new[] { 2, 3 });
+				Assert.Equal(3, Data.items.Count);
+				Assert.True(Shown("_itemNameText: " + MasterDataUtility.GetItemBaseData(ItemType.Weapon, evolved.id).itemName));
+				Assert.True(Shown("_valueText: " + MasterDataWeapon.Instance.GetWeaponParameterData(evolved.id, 1).attack));
+			}
+		}
+
+		[Fact]
+		public void EvolveNeedsTheCapAnEvolveTableAndAnUnequippedSourceOfTheSameTypeAndRarity()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game, 0);
+				string knife = Data.slotsGuid[0], sword = Data.slotsGuid[1];
+				Assert.False(GameDataEquipment.IsEvolveItem(knife));
+				Data.items.First(x => x.guid == knife).SetParameter(Item.ItemParamaterIndexWeaponLevel, 9);
+				Data.items.First(x => x.guid == sword).SetParameter(Item.ItemParamaterIndexWeaponLevel, 2);
+				Assert.True(GameDataEquipment.IsEvolveItem(knife));
+				Assert.False(GameDataEquipment.IsEvolveItem(sword));
+
+				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, knife));
+				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, sword));
+				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, Weapon(2, 1).guid));
+				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, GameDataAccessor.AddItem(ItemType.Armor, 1).guid));
+				Assert.False(GameDataEquipment.ExistEvolveSourceItem(knife));
+
+				ShopMainPanel.Instance.OnTapBlacksmithButton();
+				Act(Tiles().First(x => x.itemGuid == knife));
+				Assert.True(Shown("_messageSimple: 進化の素材がありません"));
+				CloseDialog();
+				string source = Weapon(24, 1).guid;
+				Assert.True(GameDataEquipment.IsSuitableEvolveSource(knife, source));
+				Act(Tiles().First(x => x.itemGuid == knife));
+				Assert.Equal(new[] { source }, Tiles().Select(x => x.itemGuid));
+				Act(Tiles()[0]);
+				ShopEvolvePanel.Instance.OnTapEvolveButton();
+				EngineRuntime.Run(0.5f);
+				Assert.True(Shown("_messageSimple: お金が足りません"));
+				Assert.True(Field<Button>(ShopEvolvePanel.Instance, "EvolveButton").interactable);
+				Assert.Contains(Data.items, x => x.guid == source);
+			}
+		}
+
+		[Fact]
+		public void TheEvolvedItemIsDrawnByTheRatesOfTheNextRarity()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				UnityEngine.Random.InitState(7);
+				int[] draws = Enumerable.Range(0, 1000).Select(x => ShopEvolveSystem.LotteryEvolvedItem(ItemType.Weapon, 1, 2).itemId).ToArray();
+				Assert.Equal(new[] { 2, 3 }, draws.Distinct().OrderBy(x => x));
+				Assert.InRange(draws.Count(x => x == 2), 250, 350);
+				Assert.Null(ShopEvolveSystem.LotteryEvolvedItem(ItemType.Weapon, 24, 2));
+			}
+		}
+
+		[Fact]
+		public void BarterGrantsTheItemOrSlotSpendsMedalsCountsToTheLimitAndSaves()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game);
+				Data.medal = 150;
+				ShopMainPanel.Instance.OnTapBarterShopButton();
+				ShopShelfContent weaponSlot = Tiles().First(x => x.itemId == 9999 && x.itemType == ItemType.Weapon);
+				Act(weaponSlot);
+				Assert.True(Shown("_messageSimple: 武器スロットと交換しました"));
+				Assert.Equal(new[] { 100, 4, 1 }, new[] { Saved(x => x.medal), Data.slotNum, Data.GetMedalChangeLimit(2) });
+				CloseDialog();
+
+				Act(Tiles().First(x => x.itemId == 9999 && x.itemType == ItemType.Weapon));
+				CloseDialog();
+				Assert.Equal(new[] { 50, 5, 2 }, new[] { Data.medal, Data.slotNum, Data.GetMedalChangeLimit(2) });
+				Assert.False(Field<Image>(Tiles().First(x => x.itemId == 9999 && x.itemType == ItemType.Weapon), "_colliderImage").raycastTarget);
+
+				Act(Tiles().First(x => x.itemType == ItemType.Consume));
+				CloseDialog();
+				Assert.Equal(new[] { 40, 1 }, new[] { Data.medal, Data.items.Single(x => x.itemType == (int)ItemType.Consume).id });
+				Act(Tiles().First(x => x.itemId == 9999 && x.itemType == ItemType.Accessory));
+				Assert.True(Data.accessories[2].opened);
+				CloseDialog();
+				Act(Tile(3));
+				Assert.True(Shown("_messageSimple: メダルが足りません"));
+				Assert.Equal(10, Saved(x => x.medal));
+			}
+		}
+
+		[Fact]
+		public void PetsUnlockedByAreaAndArenaWinsAreBoughtThenPoweredUpToTheirCap()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game, 3000);
+				Assert.Equal(new[] { true, false, false }, new[] { 1, 2, 3 }.Select(GameDataEquipment.IsUnlockPet));
+				ShopMainPanel.Instance.OnTapPetShopButton();
+				Act(Tile(1));
+				Assert.True(Shown("_messageSimple: ペットを購入しました"));
+				Assert.Equal(2000, Saved(x => x.money));
+				Assert.True(Data.pets.Single(x => x.petId == PetId.Mummy).unlocked);
+				Assert.Equal(ShopContentType.PetPowerUp, Tile(1).shopContentType);
+				CloseDialog();
+
+				for (int i = 0; i < 3; i++)
+				{
+					Act(Tile(1));
+					CloseDialog();
+				}
+				Assert.Equal(new[] { 500, 3 }, new[] { Saved(x => x.money), Data.pets.Single(x => x.petId == PetId.Mummy).level });
+
+				ReachArea(2);
+				GameDataArena.GetArenaProgress();
+				Data.arenaProgresses.Single(x => x.arenaId == 0).progress = 9;
+				Assert.Equal(new[] { true, false }, new[] { 2, 3 }.Select(GameDataEquipment.IsUnlockPet));
+				Data.arenaProgresses.Single(x => x.arenaId == 0).progress = 10;
+				Assert.True(GameDataEquipment.IsUnlockPet(3));
+			}
+		}
+
+		[Fact]
+		public void EachShelfSortsByItsButtonAndPagesEightAtATime()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game);
+				for (int i = 0; i < 9; i++)
+				{
+					Weapon(i % 2 == 0 ? 2 : 24, 1);
+				}
+				ShopMainPanel.Instance.OnTapPawnShopButton();
+				Assert.Equal(8, Tiles().Length);
+				Assert.Equal(new[] { 2, 2, 2, 2, 2, 1, 24, 24 }, Tiles().Select(x => x.itemId));
+				Shelf.ChangePage(1);
+				Assert.Equal(new[] { 24, 24, 24, 47 }, Tiles().Select(x => x.itemId));
+
+				Shelf.onTapSortButton();
+				Shelf.onTapSortButton();
+				Shelf.onTapSortButton();
+				Shelf.onTapSortButton();
+				Assert.True(Shown("ShopButton: 高い順"));
+				Shelf.ChangePage(-1);
+				Assert.Equal(new[] { 200, 200, 200, 200, 200, 50, 50, 50 }, Tiles().Select(x => x.Price));
+
+				ShopMainPanel.Instance.OnTapWeaponShopButton();
+				Shelf.onTapSortButton();
+				Assert.True(Shown("ShopButton: 種類順"));
+			}
+		}
+
+		[Fact]
+		public void EachShelfShowsItsTipOnceAndBackRequestsHome()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game);
+				ShopMainPanel main = ShopMainPanel.Instance;
+				foreach (System.Action open in new System.Action[] { main.OnTapWeaponShopButton, main.OnTapBlacksmithButton, main.OnTapPawnShopButton, main.OnTapBarterShopButton, main.OnTapPetShopButton })
+				{
+					open();
+					Assert.NotNull(Object.FindObjectOfType<ShopTutrialPanel>().GetComponentInChildren<Text>());
+					ShopTutrialPanel.Instance.tutrialButton();
+					open();
+					Assert.Null(Object.FindObjectOfType<ShopTutrialPanel>().GetComponentInChildren<Text>());
+				}
+				main.OnTapArmorShopButton();
+				Assert.Null(Object.FindObjectOfType<ShopTutrialPanel>().GetComponentInChildren<Text>());
+				ShopTutrial tips = Data.shopTutrial;
+				Assert.True(tips.showShopTutrial && tips.showShopBlackSmithTutrial && tips.showShopPawnTutrial && tips.showShopBarterTutrial && tips.showShopPetTutrial);
+
+				RecorderScene.AddToTable("Home");
+				main.OnTapBackButton();
+				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
 			}
 		}
 	}
