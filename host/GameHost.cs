@@ -161,14 +161,21 @@ namespace Host
 			return lines;
 		}
 
+		/// <summary>
+		/// The active component of that type; "Type@Name" picks the one on the object of that name,
+		/// "Type#N" the N-th (from 0, in order of creation).
+		/// </summary>
 		public static Component Find(string typeName)
 		{
-			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+			string[] parts = typeName.Split('@', '#');
+			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t));
 			if (type == null)
 			{
-				throw new ArgumentException("no component type " + typeName);
+				throw new ArgumentException("no component type " + parts[0]);
 			}
-			Component component = UnityEngine.Object.FindObjectOfType(type) as Component;
+			IEnumerable<Component> found = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>();
+			Component component = parts.Length == 1 ? found.FirstOrDefault()
+				: typeName.Contains('@') ? found.FirstOrDefault(x => x.gameObject.name == parts[1]) : found.ElementAtOrDefault(int.Parse(parts[1]));
 			if (component == null)
 			{
 				throw new ArgumentException("no active " + typeName);
@@ -181,6 +188,10 @@ namespace Host
 			if (type.IsEnum)
 			{
 				return Enum.Parse(type, text);
+			}
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				return Find(text);
 			}
 			return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}

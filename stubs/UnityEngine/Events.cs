@@ -72,6 +72,11 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
+		public void AddListener(UnityAction call)
+		{
+			m_Runtime.Add(call);
+		}
+
 		public void Invoke()
 		{
 			InvokeAll(new object[0]);

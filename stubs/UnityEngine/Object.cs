@@ -121,6 +121,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return new List<Object>(EngineRuntime.FindLive(type)).ToArray();
+		}
+
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> list = new List<T>();

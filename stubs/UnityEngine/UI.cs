@@ -98,6 +98,7 @@ namespace UnityEngine.UI
 	}
 
 	// Holds what would be drawn.
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] protected Material m_Material;
@@ -272,6 +273,11 @@ namespace UnityEngine.UI
 		}
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick
+		{
+			get { return m_OnClick; }
+		}
 
 		void Press()
 		{
