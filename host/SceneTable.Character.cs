@@ -102,7 +102,8 @@ namespace Host
 			}
 			Set(panel, "_contents", tiles);
 
-			Set(Child(top, "CharacterView").AddComponent<CharacterView>(), "_character", JobCharacter(top));
+			GameObject view = Child(top, "CharacterView");
+			Set(view.AddComponent<CharacterView>(), "_character", JobCharacter(view));
 			Child(top, "CharacterJobView").AddComponent<CharacterJobView>();
 
 			GameObject skills = Child(top, "JobSKLlistPanel");

@@ -630,7 +630,7 @@ namespace PRIVEREL
 				case ItemType.Consume:
 					// Consumables show their stack count instead of a level. GetUserConsume
 					// returns a default Item when the guid is not found.
-					result = "×" + GetUserConsume(guid).paramaters[Item.ItemParamaterIndexConsumeNum];
+					result = "×" + GetUserConsume(guid).GetParameter(Item.ItemParamaterIndexConsumeNum);
 					break;
 			}
 			return result;
@@ -640,7 +640,7 @@ namespace PRIVEREL
 		{
 			string result = string.Empty;
 
-			result = "×" + GetUserConsume(guid).paramaters[Item.ItemParamaterIndexConsumeNum];
+			result = "×" + GetUserConsume(guid).GetParameter(Item.ItemParamaterIndexConsumeNum);
 	
 			return result;
 		}
