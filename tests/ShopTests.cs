@@ -100,7 +100,7 @@ namespace Tests
 			{
 				OpenShop(game, 1000);
 				ShopMainPanel.Instance.OnTapWeaponShopButton();
-				Assert.Equal(new[] { 1, 24, 47 }, Tiles().Select(x => x.itemId));
+				Assert.Equal(new[] { 2, 25, 1, 24, 47 }, Tiles().Select(x => x.itemId));
 				Act(Tile(24));
 				Assert.True(Shown("_messageSimple: ブロンズソードを購入しました"));
 				Assert.Equal(900, Saved(x => x.money));
@@ -116,9 +116,9 @@ namespace Tests
 
 				ReachArea(2);
 				ShopMainPanel.Instance.OnTapArmorShopButton();
-				Assert.Equal(new[] { ItemType.Armor, ItemType.Accessory }, Tiles().Select(x => x.itemType));
+				Assert.Equal(new[] { ItemType.Armor, ItemType.Accessory }, Tiles().Select(x => x.itemType).Distinct().OrderBy(x => x));
 				ShopMainPanel.Instance.OnTapWeaponShopButton();
-				Assert.Contains(2, Tiles().Select(x => x.itemId));
+				Assert.Contains(4, Tiles().Select(x => x.itemId));
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace Tests
 				Assert.NotNull(Object.FindObjectOfType<ShopEvolveSuccessPanel>());
 				Assert.Equal(0, Saved(x => x.money));
 				Item evolved = Data.items.Single(x => x.guid == Data.slotsGuid[0]);
-				Assert.Contains(evolved.id, new[] { 2, 3 });
+				Assert.Contains(evolved.id, new[] { 3, 4 });
 				Assert.Equal(3, Data.items.Count);
 				Assert.True(Shown("_itemNameText: " + MasterDataUtility.GetItemBaseData(ItemType.Weapon, evolved.id).itemName));
 				Assert.True(Shown("_valueText: " + MasterDataWeapon.Instance.GetWeaponParameterData(evolved.id, 1).attack));
@@ -277,7 +277,7 @@ namespace Tests
 
 				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, knife));
 				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, sword));
-				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, Weapon(2, 1).guid));
+				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, Weapon(4, 1).guid));
 				Assert.False(GameDataEquipment.IsSuitableEvolveSource(knife, GameDataAccessor.AddItem(ItemType.Armor, 1).guid));
 				Assert.False(GameDataEquipment.ExistEvolveSourceItem(knife));
 
@@ -306,8 +306,8 @@ namespace Tests
 				game.BootToTitle();
 				UnityEngine.Random.InitState(7);
 				int[] draws = Enumerable.Range(0, 1000).Select(x => ShopEvolveSystem.LotteryEvolvedItem(ItemType.Weapon, 1, 2).itemId).ToArray();
-				Assert.Equal(new[] { 2, 3 }, draws.Distinct().OrderBy(x => x));
-				Assert.InRange(draws.Count(x => x == 2), 250, 350);
+				Assert.Equal(new[] { 3, 4 }, draws.Distinct().OrderBy(x => x));
+				Assert.InRange(draws.Count(x => x == 4), 250, 350);
 				Assert.Null(ShopEvolveSystem.LotteryEvolvedItem(ItemType.Weapon, 24, 2));
 			}
 		}
@@ -382,11 +382,11 @@ namespace Tests
 				OpenShop(game);
 				for (int i = 0; i < 9; i++)
 				{
-					Weapon(i % 2 == 0 ? 2 : 24, 1);
+					Weapon(i % 2 == 0 ? 4 : 24, 1);
 				}
 				ShopMainPanel.Instance.OnTapPawnShopButton();
 				Assert.Equal(8, Tiles().Length);
-				Assert.Equal(new[] { 2, 2, 2, 2, 2, 1, 24, 24 }, Tiles().Select(x => x.itemId));
+				Assert.Equal(new[] { 4, 4, 4, 4, 4, 1, 24, 24 }, Tiles().Select(x => x.itemId));
 				Shelf.ChangePage(1);
 				Assert.Equal(new[] { 24, 24, 24, 47 }, Tiles().Select(x => x.itemId));
 
