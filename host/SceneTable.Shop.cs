@@ -63,6 +63,10 @@ namespace Host
 				details.Add(detail);
 			}
 			Set(panel, "_shopShelfItemDetails", details);
+			// The sort button's label is its child.
+			GameObject sort = Child(shelf, "ShopSortButton");
+			Set(panel, "ShopSortButton", sort.AddComponent<Button>());
+			Set(panel, "ShopButton", Child(sort, "ShopButton").AddComponent<Text>());
 
 			GameObject tips = Root<ShopTutrialPanel>("ShopTutrialPanel");
 			GameObject tipsPanel = Child(tips, "TutrialPanel");
