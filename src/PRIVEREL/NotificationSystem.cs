@@ -1,12 +1,31 @@
-// TODO(home): shell for the whole-tree compile; the home area writes the real class from its callers.
+using System;
 using CalviVio;
+using PelteLor;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// The local "action points full" notification: called after action points are spent, it
+	/// replaces the pending one with one at the time the points are full again.
+	/// </summary>
 	public class NotificationSystem : Singleton<NotificationSystem>
 	{
 		public void SetAPNotification()
 		{
+			GameData gameData = GameDataManager.Instance.GameData;
+			// The option switch in the menu turns the notification off.
+			if (!gameData.APLocalPushFlag)
+			{
+				return;
+			}
+			Prime31Manager.Instance.CancelLocalNotification(gameData.localNotificationId);
+
+			int seconds = (int)(DateTime.Parse(gameData.recoveryActionPointTime) - DateTime.Now).TotalSeconds;
+			MasterDataText text = MasterDataText.Instance;
+			gameData.localNotificationId = Prime31Manager.Instance.ScheduleLocalNotification(seconds,
+				text.GetLocalizedTextFromCurrentLanguage(TextId.LocalNotificationTitle),
+				text.GetLocalizedTextFromCurrentLanguage(TextId.LocalNotificationMessage),
+				text.GetLocalizedTextFromCurrentLanguage(TextId.LocalNotificationTickerText));
 		}
 	}
 }

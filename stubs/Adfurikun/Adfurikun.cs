@@ -1,6 +1,7 @@
 // Stand-in for the Adfurikun ad SDK (an ad service, not rebuilt): it shows a blank ad. The reward video
-// reports StartPlaying, then FinishedPlaying, then AdClose to the registered object's MovieRewardCallback;
-// the interstitial opens and is closed.
+// reports StartPlaying, then FinishedPlaying, then AdClose, a frame apart, to the registered object's
+// MovieRewardCallback with the status list {status, name, time}; the interstitial opens and is closed
+// on the next frame (AdfurikunIntersAdClose). The SDK's objects live for the whole run, one of each.
 using System.Collections;
 using UnityEngine;
 
@@ -16,7 +17,13 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 		AdClose,
 	}
 
+	private static AdfurikunMovieRewardUtility s_Kept;
 	private GameObject _srcObject;
+
+	private void Awake()
+	{
+		s_Kept = AdfurikunAdUtility.Keep(this, s_Kept);
+	}
 
 	public void setMovieRewardSrcObject(GameObject srcObject)
 	{
@@ -30,6 +37,7 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 
 	private IEnumerator PlayRoutine()
 	{
+		Debug.Log("Adfurikun: reward video (blank) played");
 		foreach (ADF_MovieStatus status in new[] { ADF_MovieStatus.StartPlaying, ADF_MovieStatus.FinishedPlaying, ADF_MovieStatus.AdClose })
 		{
 			if (_srcObject != null)
@@ -43,17 +51,45 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
 
 public class AdfurikunAdUtility : MonoBehaviour
 {
+	private static AdfurikunAdUtility s_Kept;
 	private GameObject _srcObject;
 	private int _index;
 
 	public bool IsShowing { get; private set; }
+
+	private void Awake()
+	{
+		s_Kept = Keep(this, s_Kept);
+	}
+
+	/// <summary>
+	/// Keeps the first SDK object of a kind across scene loads; a later copy (a scene loaded again)
+	/// is dropped.
+	/// </summary>
+	internal static T Keep<T>(T created, T kept) where T : MonoBehaviour
+	{
+		if (kept != null && kept != created)
+		{
+			DestroyImmediate(created.gameObject);
+			return kept;
+		}
+		DontDestroyOnLoad(created.gameObject);
+		return created;
+	}
 
 	public void showIntersAd(GameObject srcObject, int index)
 	{
 		_srcObject = srcObject;
 		_index = index;
 		IsShowing = true;
-		Debug.Log("Adfurikun: interstitial ad shown");
+		Debug.Log("Adfurikun: interstitial ad (blank) shown");
+		StartCoroutine(CloseRoutine());
+	}
+
+	private IEnumerator CloseRoutine()
+	{
+		yield return null;
+		cancelIntersAd();
 	}
 
 	public void cancelIntersAd()
@@ -62,7 +98,10 @@ public class AdfurikunAdUtility : MonoBehaviour
 		{
 			IsShowing = false;
 			Debug.Log("Adfurikun: interstitial ad closed");
-			_srcObject.SendMessage("AdfurikunIntersAdClose", _index, SendMessageOptions.DontRequireReceiver);
+			if (_srcObject != null)
+			{
+				_srcObject.SendMessage("AdfurikunIntersAdClose", _index, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

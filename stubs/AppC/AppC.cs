@@ -31,7 +31,7 @@ public static class AppC
 
 		public static void OpenItemStoreView()
 		{
-			Debug.Log("AppC: the store view is not available on this machine");
+			Debug.Log("AppC: item store view opened (it shows nothing here)");
 		}
 
 		public static int GetItemCount(string groupId)
