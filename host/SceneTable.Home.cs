@@ -45,8 +45,9 @@ namespace Host
 			MenuFAQ menuFaq = faq.AddComponent<MenuFAQ>();
 			Label(faq, (int)TextId.MenuFAQBar);
 			GameObject template = Child(Child(faq, "Content"), "FAQButton");
-			Set(menuFaq, "DummyFAQPanel", template.AddComponent<MenuFAQButton>());
-			template.AddComponent<LayoutElement>();
+			MenuFAQButton button = template.AddComponent<MenuFAQButton>();
+			Set(button, "ButtonLE", template.AddComponent<LayoutElement>());
+			Set(menuFaq, "DummyFAQPanel", button);
 			List<MenuFAQContent> questions = new List<MenuFAQContent>();
 			for (int i = 0; i < 3; i++)
 			{
@@ -56,10 +57,11 @@ namespace Host
 
 			GameObject option = Panel("OptionObject");
 			option.AddComponent<MenuOPtion>();
+			// The AP notification switch is a 0/1 slider, made first so that it is the Slider the host finds.
+			Set(option.AddComponent<MenuAPHeal>(), "APHealSlider", Child(option, "APHealSlider").AddComponent<Slider>());
 			MenuSound sound = option.AddComponent<MenuSound>();
 			Set(sound, "BgmSlider", VolumeSlider(option, "BgmSlider"));
 			Set(sound, "SeSlider", VolumeSlider(option, "SeSlider"));
-			option.AddComponent<MenuAPHeal>();
 			Label(option, 8101);
 			Label(option, 8102);
 			Label(option, 8103);
