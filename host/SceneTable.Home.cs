@@ -57,8 +57,7 @@ namespace Host
 
 			GameObject option = Panel("OptionObject");
 			option.AddComponent<MenuOPtion>();
-			// The AP notification switch is a 0/1 slider, made first so that it is the Slider the host finds.
-			Set(option.AddComponent<MenuAPHeal>(), "APHealSlider", Child(option, "APHealSlider").AddComponent<Slider>());
+			option.AddComponent<MenuAPHeal>();
 			MenuSound sound = option.AddComponent<MenuSound>();
 			Set(sound, "BgmSlider", VolumeSlider(option, "BgmSlider"));
 			Set(sound, "SeSlider", VolumeSlider(option, "SeSlider"));

@@ -99,10 +99,10 @@ namespace Tests
 				Assert.Equal(0.1f, SoundManager.GetVolumeBgm(), 3);
 
 				Assert.True(data.APLocalPushFlag);
-				_host.Call("Slider", "set_value", "1");
+				_host.Call("Slider@APHealSlider", "set_value", "1");
 				Assert.False(data.APLocalPushFlag);
 				Assert.Contains("APHealText: 通知しない", _host.Show());
-				_host.Call("Slider", "set_value", "0");
+				_host.Call("Slider@APHealSlider", "set_value", "0");
 				Assert.True(data.APLocalPushFlag);
 			}
 		}
