@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using CalviVio;
 using Host;
@@ -150,7 +149,10 @@ namespace Tests
 				Answer(true);
 				Assert.Equal(2500, data.money);
 				Assert.Equal("Home", SoundManager.GetCurrentBgmId());
-				Assert.True(File.Exists(Path.Combine(game.DataPath, "game01.dat")) && File.Exists(Path.Combine(game.DataPath, "game02.dat")));
+				foreach (int slot in new[] { 1, 2 })
+				{
+					Assert.Contains("\"money\": 2500", Singleton<GameDataManager>.Instance.LoadGameDataNo(slot));
+				}
 				Assert.InRange(DateTime.Parse(data.recoveryAdvertiseTime), DateTime.Now.AddMinutes(89), DateTime.Now.AddMinutes(90));
 				Assert.False(HomeMainPanel.Instance.homeAdvertise.gameObject.activeSelf);
 
