@@ -3,7 +3,8 @@ using UnityEngine;
 namespace PRIVEREL
 {
 	/// <summary>
-	/// A cubic Bezier curve through four control points.
+	/// Cubic Bezier curve through the control points p0..p3 (WeaponBase keeps one per weapon and
+	/// moves its points for each throw).
 	/// </summary>
 	public class Bezier
 	{
@@ -25,8 +26,8 @@ namespace PRIVEREL
 		/// </summary>
 		public Vector3 GetPointAtTime(float t)
 		{
-			float u = 1f - t;
-			return p0 * (u * u * u) + p1 * (3f * u * u * t) + p2 * (3f * u * t * t) + p3 * (t * t * t);
+			float u = 1.0f - t;
+			return p0 * (u * u * u) + p1 * (3.0f * u * u * t) + p2 * (3.0f * u * t * t) + p3 * (t * t * t);
 		}
 	}
 }

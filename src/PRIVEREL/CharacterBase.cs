@@ -302,7 +302,7 @@ namespace PRIVEREL
                     }
                     else
                     {
-                        WeaponParameterData weaponParam = Singleton<MasterDataWeapon>.Instance.GetWeaponParameterData(slot.id, slot.paramaters[Item.ItemParamaterIndexWeaponLevel]);
+                        WeaponParameterData weaponParam = Singleton<MasterDataWeapon>.Instance.GetWeaponParameterData(slot.id, slot.GetParameter(Item.ItemParamaterIndexWeaponLevel));
                         recast = (1000.0f / (weaponParam.time * param.agility));
                     }
 
@@ -841,7 +841,7 @@ namespace PRIVEREL
                     }
 
                     // 回復した後はアイテムを減らしておく
-                    slot.paramaters[Item.ItemParamaterIndexConsumeNum] -= 1;
+                    slot.SetParameter(Item.ItemParamaterIndexConsumeNum, slot.GetParameter(Item.ItemParamaterIndexConsumeNum) - 1);
 
                     // Healing items return false, so they never start the WaitAction lockout.
                     result = false;
@@ -925,7 +925,7 @@ namespace PRIVEREL
             if (!isSkill && !IsEnableBadStatus(BadStatus.SealSkill))
             {
                 // 力UP(2枚)
-                if (slot.paramaters[Item.ItemParamaterIndexWeaponLevel] >= 9 && weaponStatus.skillB > 0)
+                if (slot.GetParameter(Item.ItemParamaterIndexWeaponLevel) >= 9 && weaponStatus.skillB > 0)
                 {
                     invokedSkillData = Singleton<MasterDataSkill>.Instance.GetSkillData(weaponStatus.skillB);
                     float randValue = UnityEngine.Random.Range(0.0f, 100.0f);
@@ -938,7 +938,7 @@ namespace PRIVEREL
                 }
 
                 // 発動リセット(1枚),特効(1枚)
-                if (!isInvokeSecondSkill && slot.paramaters[Item.ItemParamaterIndexWeaponLevel] >= 5 && weaponStatus.skillA > 0)
+                if (!isInvokeSecondSkill && slot.GetParameter(Item.ItemParamaterIndexWeaponLevel) >= 5 && weaponStatus.skillA > 0)
                 {
                     invokedSkillData = Singleton<MasterDataSkill>.Instance.GetSkillData(weaponStatus.skillA);
                     float randValue = UnityEngine.Random.Range(0.0f, 100.0f);
@@ -1087,7 +1087,7 @@ namespace PRIVEREL
             else
             {
                 WeaponBase weaponObj = SingletonMonoBehaviour<WeaponPool>.Instance.Pop(slot.id);
-                weaponObj.Init(weaponParamData, slot.id, slot.paramaters[Item.ItemParamaterIndexWeaponLevel], this, target, throwStartPositions, targetTrans.position,
+                weaponObj.Init(weaponParamData, slot.id, slot.GetParameter(Item.ItemParamaterIndexWeaponLevel), this, target, throwStartPositions, targetTrans.position,
                     trail);
                 weaponObj.Throw(skill, trail, throwStartPositions);
                 RegisterThrownWeapon(weaponObj);
@@ -1117,7 +1117,7 @@ namespace PRIVEREL
             }
             else
             {
-                weaponStatus = GameDataStatus.GetWeaponStatusParam(slot.id, slot.paramaters[Item.ItemParamaterIndexWeaponLevel]);
+                weaponStatus = GameDataStatus.GetWeaponStatusParam(slot.id, slot.GetParameter(Item.ItemParamaterIndexWeaponLevel));
             }
             return weaponStatus;
         }

@@ -317,7 +317,7 @@ namespace PRIVEREL {
                 }
                 else if(item.itemType == (int)ItemType.Consume)
                 {
-                    var needBp = item.paramaters[Item.ItemParamaterIndexConsumeNum];
+                    var needBp = item.GetParameter(Item.ItemParamaterIndexConsumeNum);
                     if(needBp > 0)
                     {
                         BattleUi.Instance.WeaponButtons[i].SetConsumeItemNumText(needBp);
@@ -486,7 +486,7 @@ namespace PRIVEREL {
                             var sprite = ResidentResourceManager.Instance.GetComsumeItemSprite(itemData.id);
                             BattleUi.Instance.WeaponButtons[i].SetItemSprite(sprite);
                             BattleUi.Instance.WeaponButtons[i].SetConsumeItemFrame();
-                            BattleUi.Instance.WeaponButtons[i].SetConsumeItemNumText(itemData.paramaters[Item.ItemParamaterIndexConsumeNum]);
+                            BattleUi.Instance.WeaponButtons[i].SetConsumeItemNumText(itemData.GetParameter(Item.ItemParamaterIndexConsumeNum));
                         }
                     }
                 }
@@ -1279,7 +1279,7 @@ namespace PRIVEREL {
                 {
                     // Consumables with stock left are saved. Used-up ones are deleted and their
                     // slot is cleared.
-                    if(item.paramaters[Item.ItemParamaterIndexConsumeNum] > 0)
+                    if(item.GetParameter(Item.ItemParamaterIndexConsumeNum) > 0)
                     {
                         GameDataManager.Instance.SetItemParamater(item.guid, item.paramaters);
                     }

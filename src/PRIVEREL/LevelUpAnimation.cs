@@ -1,14 +1,33 @@
-// TODO(battle): shell for the whole-tree compile; the battle area writes the real class from its callers.
 using System.Collections;
+using CalviVio;
 using UnityEngine;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// The level-up display after a won battle: shown with its sound while the "LevelUp" state
+	/// plays, then hidden.
+	/// </summary>
+	[RequireComponent(typeof(Animator))]
 	public class LevelUpAnimation : MonoBehaviour
 	{
+		[SerializeField]
+		private Animator anim;
+
 		public IEnumerator PlayLevelUp()
 		{
-			yield break;
+			gameObject.SetActive(true);
+			if (anim == null)
+			{
+				anim = GetComponent<Animator>();
+			}
+			SoundManager.PlaySe(SeId.SE11_LevelUp);
+			anim.Play("LevelUp");
+
+			yield return null;
+
+			yield return new WaitForAnimation(anim, 0);
+			gameObject.SetActive(false);
 		}
 	}
 }

@@ -1,12 +1,20 @@
-// TODO(battle): shell for the whole-tree compile; the battle area writes the real class from its callers.
 using UnityEngine;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// Tutorial mask over the battle screen with one window (x, y = its position, w, h = its size)
+	/// through which the control below stays visible and touchable.
+	/// </summary>
 	public class TutorialRectMask : MonoBehaviour
 	{
-		public void SetRect(float x, float y, float w, float h)
+		[SerializeField]
+		private RectTransform window;
+
+		public void SetRect(int x, int y, int w, int h)
 		{
+			window.anchoredPosition = new Vector2(x, y);
+			window.sizeDelta = new Vector2(w, h);
 		}
 	}
 }

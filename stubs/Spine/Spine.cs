@@ -1,6 +1,7 @@
 // Stand-in for the Spine runtime (namespaces Spine, Spine.Unity): the types the game's Spine
 // fragments and resource managers name. No drawing (a renderer).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Spine
@@ -78,7 +79,7 @@ namespace Spine
 	}
 
 	/// <summary>
-	/// An animation playing on a track: its time, and the time it ends at (its start delay plus its length).
+	/// An animation playing on a track: its time since it started, and the time it ends at (its length).
 	/// </summary>
 	public class TrackEntry
 	{
@@ -116,10 +117,19 @@ namespace Spine
 			return entry;
 		}
 
+		/// <summary>
+		/// Queues after the last entry of the track: delay is the last entry's time to start at;
+		/// 0 or less starts it when the last entry ends (plus delay).
+		/// </summary>
 		public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
 		{
+			TrackEntry last = 0 < Queue(trackIndex).Count ? Queue(trackIndex).Last() : GetCurrent(trackIndex);
+			if (delay <= 0f)
+			{
+				delay = last != null ? delay + last.endTime : 0f;
+			}
 			TrackEntry entry = NewEntry(animationName, loop, delay);
-			if (!current.ContainsKey(trackIndex))
+			if (last == null)
 			{
 				current[trackIndex] = entry;
 			}
@@ -165,7 +175,7 @@ namespace Spine
 		private TrackEntry NewEntry(string animationName, bool loop, float delay)
 		{
 			Animation animation = Data.SkeletonData.animations.Find(x => x.name == animationName) ?? new Animation { name = animationName };
-			return new TrackEntry { animation = animation, loop = loop, delay = delay, endTime = delay + animation.duration };
+			return new TrackEntry { animation = animation, loop = loop, delay = delay, endTime = animation.duration };
 		}
 	}
 }
@@ -179,9 +189,19 @@ namespace Spine.Unity
 		/// </summary>
 		public SkeletonData skeletonData;
 
+		/// <summary>
+		/// The animations a blank skeleton gets (the host's table, as Animator.DefaultStateLengths).
+		/// </summary>
+		public static List<Animation> DefaultAnimations = new List<Animation>();
+
 		public SkeletonData GetSkeletonData()
 		{
-			return skeletonData ?? (skeletonData = new SkeletonData { name = name });
+			if (skeletonData == null)
+			{
+				skeletonData = new SkeletonData { name = name };
+				skeletonData.animations.AddRange(DefaultAnimations);
+			}
+			return skeletonData;
 		}
 	}
 
@@ -193,6 +213,11 @@ namespace Spine.Unity
 		public SkeletonDataAsset skeletonDataAsset;
 		public float timeScale = 1f;
 		public AnimationState state;
+		/// <summary>
+		/// The animation started on track 0 at Initialize (none if empty), looped if loop.
+		/// </summary>
+		[SerializeField] string _animationName;
+		public bool loop;
 
 		public void Initialize(bool overwrite)
 		{
@@ -200,6 +225,10 @@ namespace Spine.Unity
 			{
 				SkeletonData data = skeletonDataAsset != null ? skeletonDataAsset.GetSkeletonData() : new SkeletonData();
 				state = new AnimationState(new AnimationStateData { SkeletonData = data });
+				if (!string.IsNullOrEmpty(_animationName))
+				{
+					state.SetAnimation(0, _animationName, loop);
+				}
 			}
 		}
 

@@ -207,6 +207,24 @@ namespace UnityEngine
 
 	}
 
+	// A box of size (in its object's scale) around the object's position plus offset.
+	public sealed class BoxCollider2D : Collider2D
+	{
+		[SerializeField] Vector2 m_Size = Vector2.one;
+
+		public Vector2 size
+		{
+			get { return m_Size; }
+			set { m_Size = value; }
+		}
+
+		internal override Vector3 Extent()
+		{
+			Vector3 scale = transform.lossyScale;
+			return new Vector3(Mathf.Abs(m_Size.x * scale.x), Mathf.Abs(m_Size.y * scale.y), 0f);
+		}
+	}
+
 	public sealed class CanvasGroup : Behaviour
 	{
 		[SerializeField] bool m_Interactable = true;
