@@ -3,8 +3,7 @@ using UnityEngine;
 namespace PRIVEREL
 {
 	/// <summary>
-	/// Cubic Bezier curve through the control points p0..p3 (WeaponBase keeps one per weapon and
-	/// moves its points for each throw).
+	/// A cubic Bezier curve through four control points.
 	/// </summary>
 	public class Bezier
 	{
@@ -26,8 +25,8 @@ namespace PRIVEREL
 		/// </summary>
 		public Vector3 GetPointAtTime(float t)
 		{
-			float u = 1.0f - t;
-			return p0 * (u * u * u) + p1 * (3.0f * u * u * t) + p2 * (3.0f * u * t * t) + p3 * (t * t * t);
+			float u = 1f - t;
+			return p0 * (u * u * u) + p1 * (3f * u * u * t) + p2 * (3f * u * t * t) + p3 * (t * t * t);
 		}
 	}
 }

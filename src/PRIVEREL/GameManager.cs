@@ -208,11 +208,8 @@ namespace PRIVEREL {
                 paramData = AccesaryStatus.Instance.PlayerAccessoryStatusUp(paramData);
 
                 // 勝利スキルで体力回復
+                // HealHp pops the heal up itself (OnHealHpEvent).
                 float hitPointByBattle = JobSkillStatus.Instance.healHitpointPerBattle(paramData.maxHp);
-                if(hitPointByBattle > 0.0f)
-                {
-                    BattleUi.Instance.PopupHealHpPlayer((int)hitPointByBattle);
-                }
                 this.player.HealHp(hitPointByBattle);
 
                 BattleUi.Instance.EnableButtonBlockAll(true);
@@ -343,8 +340,8 @@ namespace PRIVEREL {
 
             BattleUi.Instance.UpdateDmageText(delta);
             BattleUi.Instance.UpdateTrails(delta);
-            BattleUi.Instance.UdpatePlayerStatusAliment(delta, this.player.IsEnableBadStatus(BadStatus.Poison), this.player.IsEnableBadStatus(BadStatus.Paralysis), this.player.IsEnableBadStatus(BadStatus.SealSkill));
-            BattleUi.Instance.UdpateMonsterStatusAliment(delta, this.enemy.IsEnableBadStatus(BadStatus.Poison), this.enemy.IsEnableBadStatus(BadStatus.Paralysis), this.enemy.IsEnableBadStatus(BadStatus.SealSkill));
+            BattleUi.Instance.UdpatePlayerStatusAliment(delta, this.player.IsEnableBadStatus(BadStatus.Poison), this.player.IsEnableBadStatus(BadStatus.SealSkill), this.player.IsEnableBadStatus(BadStatus.Paralysis));
+            BattleUi.Instance.UdpateMonsterStatusAliment(delta, this.enemy.IsEnableBadStatus(BadStatus.Poison), this.enemy.IsEnableBadStatus(BadStatus.SealSkill), this.enemy.IsEnableBadStatus(BadStatus.Paralysis));
         }
 
         // ----------------------------------------
@@ -1073,7 +1070,12 @@ namespace PRIVEREL {
                     int dropItemId = 0;
                     int dropGold = JobSkillStatus.Instance.coinGetSkillUp(this.encountData.monsterData.gold);
                     var dropData = this.encountData.dropData;
-                    if(dropData.itemType != DungeonDropItemType.None)
+                    if(dropData.itemType == DungeonDropItemType.Coin)
+                    {
+                        // Coins are shown with the gold (as an ItemType, Coin's value 4 would be Pet).
+                        dropGold += dropData.itemValue;
+                    }
+                    else if(dropData.itemType != DungeonDropItemType.None)
                     {
                         dropItemType = (int)dropData.itemType;
                         dropItemId = dropData.itemValue;
@@ -1378,9 +1380,9 @@ namespace PRIVEREL {
             else
             {
                 string message = MasterDataText.Instance.GetLocalizedText((TextId)3017, (LanguageColumnId)LanguageManager.Instance.Current); // もう一度挑戦しますか?
-                StartCoroutine(BattleUi.Instance.OpenTipsDialogRoutine(message, DialogPanel.Type.OK, DialogPanel.Size.Normal, new Vector3(0.0f, 0.0f, 0.0f), (bool isOK) =>
+                StartCoroutine(BattleUi.Instance.OpenTipsDialogRoutine(message, DialogPanel.Type.YesNo, DialogPanel.Size.Normal, new Vector3(0.0f, 0.0f, 0.0f), (bool isOK) =>
                 {
-                    // OK goes to the shop, and any other choice returns home.
+                    // Yes goes to the shop, No returns home.
                     if (isOK)
                     {
                         SoundManager.StopBgm(1f);

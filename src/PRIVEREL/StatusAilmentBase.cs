@@ -100,11 +100,8 @@ namespace PRIVEREL
 
 		protected override void OnHappend( ref CharacterBase character )
 		{
-			CharacterParameter param = character.Param;
-			// CharacterParameter is read, modified and written back through the Param property. If
-			// it is a struct, setting hp on the returned copy alone would be lost.
-			param.hp = 0.0f;
-			character.Param = param;
+			// Through Hurt, so that the defeat is seen (OnDefeated and its event).
+			character.Hurt( character.Param.hp, false );
 		}
 
 		public override void Reset( float start )

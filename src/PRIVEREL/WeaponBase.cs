@@ -547,7 +547,8 @@ public class WeaponBase : MonoBehaviour
 				return;
 			}
 
-			if( otherSword.Throwing == false )
+			// Unity calls both weapons of a clash; the second call finds one of them done.
+			if( otherSword.Throwing == false || throwing == false )
 			{
 				return;
 			}

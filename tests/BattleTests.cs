@@ -1,0 +1,108 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using AssetBundles;
+using CalviVio;
+using Host;
+using PRIVEREL;
+using Spine.Unity;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class BattleTests
+	{
+		/// <summary>
+		/// A level-1 slime with one knife, as the dungeon's master data rows give it.
+		/// </summary>
+		private static DungeonMonsterData Slime(int hitpoint = 200)
+		{
+			return new DungeonMonsterData { monsterId = 1, level = 1, hitpoint = hitpoint, battlePoint = 10, strength = 1, defence = 4, agility = 5,
+				weaponId01 = 1, weaponLevel01 = 1, aiType = 1, tolerance = "", monsterType = "monster", experience = 20 };
+		}
+
+		/// <summary>
+		/// Boots to the title, then starts a battle as SceneDungeon does: player status, encounter
+		/// data and the monster's skeleton registered, Battle requested; runs until it has started.
+		/// </summary>
+		private static void StartBattle(TestGame game, DungeonMonsterData monster, Action setup = null)
+		{
+			game.BootToTitle();
+			setup?.Invoke();
+			StartNextBattle(game, monster);
+		}
+
+		private static void StartNextBattle(TestGame game, DungeonMonsterData monster)
+		{
+			JobSkillStatus.Instance.jobStatusUpdate();
+			DungeonSetting.Instance.areaId = 1;
+			DungeonPlayerStatus.Instance.currentHp = 100;
+			DungeonEncounterData encounter = DungeonEncounterData.Instance;
+			encounter.battleLog = new DungeonBattleLog();
+			encounter.monsterData = monster;
+			encounter.dropData = new DungeonDropData { itemType = DungeonDropItemType.None };
+			encounter.bgmId = BgmId.BattleNormal;
+			string bundle = MasterDataMonster.Instance.GetMonsterAssetBundleName(MasterDataMonster.Instance.GetMonsterData(monster.monsterId));
+			TemporaryResourceManager.Instance.RegisterScriptableObject(bundle, AssetBundleManager.LoadAssetAsync(bundle, "skeleton_SkeletonData", typeof(ScriptableObject)).GetAsset<SkeletonDataAsset>());
+			SceneChanger.Instance.ChangeRequest(SceneId.Battle, FadeId.Encount, true, true, true);
+			game.RunUntil(() => !TestGame.SceneChangerIsBusy() && UnityEngine.Object.FindObjectOfType<GameManager>() != null && Field<bool>(GameManager.Instance, "started"));
+		}
+
+		private static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static CharacterBase Player { get { return GameManager.Instance.Player; } }
+		private static CharacterBase Enemy { get { return GameManager.Instance.Enemy; } }
+
+		private static void Call(string method)
+		{
+			new GameHost().Call("SceneBattle", method);
+		}
+
+		/// <summary>
+		/// Puts a weapon or consumable into a battle slot (1-based), opening slots up to it.
+		/// </summary>
+		private static void Slot(int slot, Item item)
+		{
+			while (GameDataManager.Instance.GameData.slotNum < slot)
+			{
+				GameDataManager.Instance.IncreaceWeaponSlot();
+			}
+			GameDataEquipment.ChangeItemSlot(slot, item);
+			GameDataManager.Instance.SaveGameData();
+		}
+
+		[Fact]
+		public void DungeonBattleThrowsHitsByTheFormulaHealsFromASlotAndTheMonsterThrowsByItsAi()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(2, 3)));
+				Enemy.AutoMode = false;
+
+				Call("OnClickWeapon00");
+				Assert.Equal(15f, Player.Param.bp, 0);
+				Assert.True(Player.IsRecasting(0));
+				EngineRuntime.Run(1.5f);
+				// (strength 10 + attack 10 - defence 4 / 2) x level 1/1.
+				Assert.Equal(200f - 18f, Enemy.Param.hp);
+				Assert.Empty(Player.ThrownWeapons);
+
+				Player.Param = new CharacterParameter { hp = 50, maxHp = 100, bp = 0, maxBp = 20, level = 1, strength = 10, defence = 5, agility = 5, tolerances = new bool[4] };
+				Player.SetBadStatus(BadStatus.Poison, true);
+				Call("OnClickWeapon03");
+				Assert.Equal(70f, Player.Param.hp);
+				Assert.Equal(10f, Player.Param.bp, 0);
+				Assert.False(Player.IsEnableBadStatus(BadStatus.Poison));
+				Assert.Equal(2, Player.Slots[3].GetParameter(Item.ItemParamaterIndexConsumeNum));
+
+				Enemy.AutoMode = true;
+				EngineRuntime.Run(5f);
+				Assert.True(Player.Param.hp < 70f);
+			}
+		}
+	}
+}
