@@ -104,5 +104,94 @@ namespace Tests
 				Assert.True(Player.Param.hp < 70f);
 			}
 		}
-	}
+	
+		[Fact]
+		public void AutoLetsThePlayerThrowAndSpeedDoublesTimeBothKeptForTheNextBattle()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(2000));
+				Enemy.AutoMode = false;
+				Call("OnClickAutoButton");
+				Call("OnClickBattleSpeedButton");
+				Assert.True(DungeonPlayerStatus.Instance.battleAuto && DungeonPlayerStatus.Instance.battleFast);
+				EngineRuntime.Run(2f);
+				Assert.True(Enemy.Param.hp < 2000f);
+				Assert.Equal(2f, Field<float>(GameManager.Instance, "gameTimeScale"));
+
+				StartNextBattle(game, Slime(2000));
+				Assert.True(Player.AutoMode);
+				Assert.Equal(2f, Field<float>(GameManager.Instance, "gameTimeScale"));
+			}
+		}
+
+		[Fact]
+		public void WeaponSkillRollsByLevelAndItsAilmentTicksBlocksAndExpires()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(2000), () =>
+				{
+					Slot(4, GameDataManager.Instance.AddWeaponData(2, 5));
+					Slot(5, GameDataManager.Instance.AddWeaponData(2, 9));
+				});
+				Enemy.AutoMode = false;
+				Call("OnClickWeapon00");
+				EngineRuntime.Run(0.1f);
+				Assert.Single(Player.ThrownWeapons);
+				EngineRuntime.Run(1.5f);
+				// Lv5: skill A, a double throw.
+				Call("OnClickWeapon03");
+				EngineRuntime.Run(0.3f);
+				Assert.Equal(2, Player.ThrownWeapons.Count);
+				EngineRuntime.Run(1.5f);
+				// Lv9: skill B, poison.
+				Call("OnClickWeapon04");
+				EngineRuntime.Run(1.5f);
+				Assert.True(Enemy.IsEnableBadStatus(BadStatus.Poison));
+				float hp = Enemy.Param.hp;
+				EngineRuntime.Run(5.1f);
+				Assert.Equal(hp - 100f, Enemy.Param.hp);
+				EngineRuntime.Run(55f);
+				Assert.False(Enemy.IsEnableBadStatus(BadStatus.Poison));
+
+				Player.SetBadStatus(BadStatus.SealSkill, true);
+				Player.SetBadStatus(BadStatus.Paralysis, true);
+				Assert.False(Player.UseItem(1));
+				EngineRuntime.Run(15.1f);
+				Assert.False(Player.IsEnableBadStatus(BadStatus.Paralysis));
+				Call("OnClickWeapon04");
+				EngineRuntime.Run(1.5f);
+				// Sealed: the Lv9 weapon's poison does not fire.
+				Assert.False(Enemy.IsEnableBadStatus(BadStatus.Poison));
+				EngineRuntime.Run(15f);
+				Assert.False(Player.IsEnableBadStatus(BadStatus.SealSkill));
+
+				Enemy.SetBadStatus(BadStatus.Death, true);
+				Assert.True(Enemy.IsHpZero());
+				game.RunUntil(() => Enemy.Defeated);
+			}
+		}
+
+		[Fact]
+		public void EveryUnlockedPetActsAtItsInterval()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(2000), () =>
+				{
+					GameDataManager.Instance.AddPet(PetId.Mummy);
+					GameDataManager.Instance.AddPet(PetId.Unicorn);
+				});
+				Enemy.AutoMode = false;
+				Player.Param = new CharacterParameter { hp = 10, maxHp = 100, bp = 20, maxBp = 20, level = 1, strength = 10, defence = 5, agility = 5, tolerances = new bool[4] };
+				EngineRuntime.Run(4.9f);
+				Assert.Equal(2000f, Enemy.Param.hp);
+				EngineRuntime.Run(7.5f);
+				// The attacker throws at 5 s and 10 s, the healer (skill always) heals at 6 s and 12 s.
+				Assert.True(Enemy.Param.hp < 2000f);
+				Assert.True(Player.Param.hp > 10f);
+			}
+		}
+}
 }
