@@ -193,5 +193,65 @@ namespace Tests
 				Assert.True(Player.Param.hp > 10f);
 			}
 		}
+
+		[Fact]
+		public void WinAddsExperiencePlaysTheLevelUpRefillsAndReturnsToTheDungeon()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(10), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(2, 1)));
+				RecorderScene.AddToTable("Dungeon");
+				Enemy.AutoMode = false;
+				Call("OnClickWeapon03");
+				Call("OnClickWeapon00");
+				game.RunUntil(() => RecorderScene.Calls.Count > 0);
+				Assert.Equal(2, GameDataPlayer.GetPlayerLevelData().level);
+				Assert.Equal(120f, DungeonPlayerStatus.Instance.currentHp);
+				Assert.True(DungeonEncounterData.Instance.battleLog.isEncount);
+				Assert.Contains(game.Log, x => x.Contains("LevelUp"));
+				// The used-up consumable left its slot.
+				Assert.Equal("empty", GameDataManager.Instance.GameData.slotsGuid[3]);
+			}
+		}
+
+		[Fact]
+		public void LoseShowsTheTipsDialogAndYesGoesToTheShop()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime());
+				RecorderScene.AddToTable("Shop");
+				Player.Param = new CharacterParameter { hp = 1, maxHp = 100, bp = 20, maxBp = 20, level = 1, strength = 10, defence = 5, agility = 5, tolerances = new bool[4] };
+				game.RunUntil(() => BattleUiDialog("tipsDialog").gameObject.activeInHierarchy, 60f);
+				EngineRuntime.Run(0.5f);
+				Assert.Contains(game.Log, x => x.Contains("Lose..."));
+				BattleUiDialog("tipsDialog").OnTapButtonOK();
+				game.RunUntil(() => RecorderScene.Calls.Count > 0);
+			}
+		}
+
+		[Fact]
+		public void MenuQuitPausesAndYesSavesTheConsumablesAndReturnsHome()
+		{
+			using (TestGame game = new TestGame())
+			{
+				Item item = default(Item);
+				StartBattle(game, Slime(), () => Slot(4, item = GameDataManager.Instance.AddComsumeItemData(2, 3)));
+				RecorderScene.AddToTable("Home");
+				Call("OnClickWeapon03");
+				Call("OnClickMenuButton");
+				float hp = Player.Param.hp;
+				EngineRuntime.Run(3f);
+				Assert.Equal(hp, Player.Param.hp);
+				new GameHost().Call("DialogPanel", "OnTapButtonOK");
+				game.RunUntil(() => RecorderScene.Calls.Count > 0);
+				Assert.Equal(2, GameDataManager.Instance.GetItem(item.guid).GetParameter(Item.ItemParamaterIndexConsumeNum));
+			}
+		}
+
+		private static DialogPanel BattleUiDialog(string name)
+		{
+			return Field<DialogPanel>(BattleUi.Instance, name);
+		}
 }
 }
