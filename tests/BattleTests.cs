@@ -253,5 +253,82 @@ namespace Tests
 		{
 			return Field<DialogPanel>(BattleUi.Instance, name);
 		}
+
+		[Fact]
+		public void DamageRecastAndBpFollowTheirFormulas()
+		{
+			using (TestGame game = new TestGame())
+			{
+				StartBattle(game, Slime(2000));
+				Enemy.AutoMode = false;
+				CharacterParameter enemy = Enemy.Param;
+				// Level ratio (attacker / defender) clamped to 0.5..1.5: (10 + 10 - 4 / 2) x 0.5.
+				enemy.level = 10;
+				Enemy.Param = enemy;
+				Assert.Equal(9f, Enemy.Hurt(10, 10, 1f));
+				enemy.level = 1;
+				enemy.defence = 1000;
+				Enemy.Param = enemy;
+				Assert.Equal(1f, Enemy.Hurt(10, 10, 1f));
+				Assert.Equal(1f, Enemy.Hurt(10, 10, 1f, false) * 1f);
+				Assert.Equal(30f, Enemy.Hurt(10, 10, 1.5f, true));
+
+				// Recast 1000 / (time 40 x agility 5) = 5 s.
+				Call("OnClickWeapon00");
+				EngineRuntime.Run(4.9f);
+				Assert.True(Player.IsRecasting(0));
+				EngineRuntime.Run(0.2f);
+				Assert.False(Player.IsRecasting(0));
+
+				// BP: maxBp x maxBp^0.25 x 5 % a second: 16 x 2 x 0.05 = 1.6.
+				Player.Param = new CharacterParameter { hp = 100, maxHp = 100, bp = 0, maxBp = 16, level = 1, strength = 10, defence = 5, agility = 5, tolerances = new bool[4] };
+				EngineRuntime.Run(1f);
+				Assert.Equal(1.6f, Player.Param.bp, 1);
+			}
+		}
+
+		[Fact]
+		public void TutorialBattleRunsItsSevenDialogsAndTheScriptedThrowThenPlaysPrologueEnd()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				DungeonEncounterData.Instance.monsterData = new DungeonMonsterData { tolerance = "" };
+				DungeonEncounterData.Instance.battleLog = new DungeonBattleLog();
+				GameHost host = new GameHost();
+				host.Call("TitleMainPanel", "OnTapScreen");
+				game.RunUntil(() => UnityEngine.Object.FindObjectOfType<AdventureMainPanel>() != null && !TestGame.SceneChangerIsBusy());
+				host.Call("AdventureMainPanel", "OnTapSkipButton");
+				game.RunUntil(() => UnityEngine.Object.FindObjectOfType<GameManager>() != null && Field<bool>(GameManager.Instance, "started"));
+				string[] steps = { "", "OnClickWeapon00", "", "", "OnClickWeapon01", "", "" };
+				foreach (string step in steps)
+				{
+					EngineRuntime.Run(2f);
+					if (step == "")
+					{
+						host.Call("BattleUi", "OnTouchScreen");
+					}
+					else
+					{
+						Call(step);
+					}
+				}
+				SceneBattle battle = UnityEngine.Object.FindObjectOfType<SceneBattle>();
+				Assert.Equal(6, Field<int>(battle, "tutorialStep"));
+				game.RunUntil(() =>
+				{
+					Call("OnClickWeapon00");
+					Call("OnClickWeapon02");
+					return Field<int>(battle, "tutorialStep") == 7;
+				});
+				RecorderScene.AddToTable("Home");
+				EngineRuntime.Run(1f);
+				host.Call("BattleUi", "OnTouchScreen");
+				game.RunUntil(() => UnityEngine.Object.FindObjectOfType<AdventureMainPanel>() != null && !TestGame.SceneChangerIsBusy());
+				Assert.Contains(game.Log, x => x.Contains("prologue_end"));
+				host.Call("AdventureMainPanel", "OnTapSkipButton");
+				game.RunUntil(() => RecorderScene.Calls.Count > 0);
+			}
+		}
 }
 }
