@@ -27,7 +27,6 @@ namespace Host
 			}
 			Prefabs["sound/aacsepackbattle/AACSePackBattle"] = () => AudioPack("AACSePackBattle", "Jingle", Enum.GetNames(typeof(JingleId)));
 			Prefabs["spineuniqueskeleton/golem01/skeleton_SkeletonData"] = () => Named(ScriptableObject.CreateInstance<SkeletonDataAsset>(), "golem01");
-			SubAssets["texture/pets/pets"] = () => Enumerable.Range(1, 7).Select(i => (UnityEngine.Object)Named(new Sprite(), "pet" + i)).ToArray();
 
 			// Every battle skeleton: the throw is released at the "attack" event of "attack".
 			SkeletonDataAsset.DefaultAnimations = new List<Spine.Animation>

@@ -36,11 +36,6 @@ namespace Host
 			{ "sound/aacbgmhome/AACBgmHome", () => AudioPack("AACBgmHome", "BGM", "Home") },
 		};
 
-		/// <summary>
-		/// Bundle assets loaded with their sub-assets (sprite sheets) by "bundle/asset".
-		/// </summary>
-		private static readonly Dictionary<string, Func<UnityEngine.Object[]>> SubAssets = new Dictionary<string, Func<UnityEngine.Object[]>>();
-
 		public static void Install()
 		{
 			Scenes["AppBoot"] = () => Scene(Root<SceneAppBoot>("SceneAppBoot"));
@@ -67,11 +62,6 @@ namespace Host
 			{
 				Func<UnityEngine.Object> prefab;
 				return Prefabs.TryGetValue(bundle + "/" + asset, out prefab) ? prefab() : null;
-			};
-			AssetBundleManager.SubAssetTable = (bundle, asset) =>
-			{
-				Func<UnityEngine.Object[]> assets;
-				return SubAssets.TryGetValue(bundle + "/" + asset, out assets) ? assets() : null;
 			};
 			Animator.DefaultStateLengths["fadein"] = 0.5f;
 			Animator.DefaultStateLengths["fadeout"] = 0.5f;

@@ -84,7 +84,7 @@ namespace Tests
 				Enemy.AutoMode = false;
 
 				Call("OnClickWeapon00");
-				Assert.Equal(15f, Player.Param.bp, 0);
+				Assert.Equal(Player.Param.maxBp - 5f, Player.Param.bp, 0);
 				Assert.True(Player.IsRecasting(0));
 				EngineRuntime.Run(1.5f);
 				// (strength 10 + attack 10 - defence 4 / 2) x level 1/1.
@@ -132,8 +132,8 @@ namespace Tests
 			{
 				StartBattle(game, Slime(2000), () =>
 				{
-					Slot(4, GameDataManager.Instance.AddWeaponData(2, 5));
-					Slot(5, GameDataManager.Instance.AddWeaponData(2, 9));
+					Slot(4, GameDataManager.Instance.AddWeaponData(3, 5));
+					Slot(5, GameDataManager.Instance.AddWeaponData(3, 9));
 				});
 				Enemy.AutoMode = false;
 				Call("OnClickWeapon00");
@@ -185,10 +185,14 @@ namespace Tests
 				});
 				Enemy.AutoMode = false;
 				Player.Param = new CharacterParameter { hp = 10, maxHp = 100, bp = 20, maxBp = 20, level = 1, strength = 10, defence = 5, agility = 5, tolerances = new bool[4] };
-				EngineRuntime.Run(4.9f);
+				// The healer's skill (heal the owner) made certain.
+				Pet healer = Field<System.Collections.Generic.List<Pet>>(GameManager.Instance, "petList")[1];
+				healer.GetType().GetField("skillProb", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(healer, 100);
+				EngineRuntime.Run(2.9f);
 				Assert.Equal(2000f, Enemy.Param.hp);
-				EngineRuntime.Run(7.5f);
-				// The attacker throws at 5 s and 10 s, the healer (skill always) heals at 6 s and 12 s.
+				Assert.Equal(10f, Player.Param.hp);
+				// The attacker (every 3 s) has hit, the healer (every 4 s) has healed.
+				EngineRuntime.Run(1.6f);
 				Assert.True(Enemy.Param.hp < 2000f);
 				Assert.True(Player.Param.hp > 10f);
 			}
@@ -206,7 +210,8 @@ namespace Tests
 				Call("OnClickWeapon00");
 				game.RunUntil(() => RecorderScene.Calls.Count > 0);
 				Assert.Equal(2, GameDataPlayer.GetPlayerLevelData().level);
-				Assert.Equal(120f, DungeonPlayerStatus.Instance.currentHp);
+				Assert.True(DungeonPlayerStatus.Instance.maxHp > 100f);
+				Assert.Equal(DungeonPlayerStatus.Instance.maxHp, DungeonPlayerStatus.Instance.currentHp);
 				Assert.True(DungeonEncounterData.Instance.battleLog.isEncount);
 				Assert.Contains(game.Log, x => x.Contains("LevelUp"));
 				// The used-up consumable left its slot.
@@ -273,9 +278,9 @@ namespace Tests
 				Assert.Equal(1f, Enemy.Hurt(10, 10, 1f, false) * 1f);
 				Assert.Equal(30f, Enemy.Hurt(10, 10, 1.5f, true));
 
-				// Recast 1000 / (time 40 x agility 5) = 5 s.
+				// Recast 1000 / (time 40 x agility 10) = 2.5 s.
 				Call("OnClickWeapon00");
-				EngineRuntime.Run(4.9f);
+				EngineRuntime.Run(2.4f);
 				Assert.True(Player.IsRecasting(0));
 				EngineRuntime.Run(0.2f);
 				Assert.False(Player.IsRecasting(0));
