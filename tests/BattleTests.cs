@@ -19,7 +19,7 @@ namespace Tests
 		private static DungeonMonsterData Slime(int hitpoint = 200)
 		{
 			return new DungeonMonsterData { monsterId = 1, level = 1, hitpoint = hitpoint, battlePoint = 10, strength = 1, defence = 4, agility = 5,
-				weaponId01 = 1, weaponLevel01 = 1, aiType = 1, tolerance = "", monsterType = "monster", experience = 20 };
+				weaponId01 = 1, weaponLevel01 = 1, aiType = 1, tolerance = "", monsterType = "monster", experience = 100 };
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace Tests
 		{
 			using (TestGame game = new TestGame())
 			{
-				StartBattle(game, Slime(), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(2, 3)));
+				StartBattle(game, Slime(), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(3, 3)));
 				Enemy.AutoMode = false;
 
 				Call("OnClickWeapon00");
@@ -132,8 +132,8 @@ namespace Tests
 			{
 				StartBattle(game, Slime(2000), () =>
 				{
-					Slot(4, GameDataManager.Instance.AddWeaponData(3, 5));
-					Slot(5, GameDataManager.Instance.AddWeaponData(3, 9));
+					Slot(4, GameDataManager.Instance.AddWeaponData(5, 5));
+					Slot(5, GameDataManager.Instance.AddWeaponData(5, 9));
 				});
 				Enemy.AutoMode = false;
 				Call("OnClickWeapon00");
@@ -203,7 +203,7 @@ namespace Tests
 		{
 			using (TestGame game = new TestGame())
 			{
-				StartBattle(game, Slime(10), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(2, 1)));
+				StartBattle(game, Slime(10), () => Slot(4, GameDataManager.Instance.AddComsumeItemData(3, 1)));
 				RecorderScene.AddToTable("Dungeon");
 				Enemy.AutoMode = false;
 				Call("OnClickWeapon03");
@@ -241,7 +241,7 @@ namespace Tests
 			using (TestGame game = new TestGame())
 			{
 				Item item = default(Item);
-				StartBattle(game, Slime(), () => Slot(4, item = GameDataManager.Instance.AddComsumeItemData(2, 3)));
+				StartBattle(game, Slime(), () => Slot(4, item = GameDataManager.Instance.AddComsumeItemData(3, 3)));
 				RecorderScene.AddToTable("Home");
 				Call("OnClickWeapon03");
 				Call("OnClickMenuButton");

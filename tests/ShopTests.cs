@@ -185,7 +185,7 @@ namespace Tests
 					Assert.Equal(level, GameDataEquipment.GetUserWeapon(knife).level);
 					if (level == 5)
 					{
-						Assert.True(Shown("SkillNameDispText: パワースロー") && Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5"));
+						Assert.True(Shown("SkillNameDispText: ダブルスロー") && Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5"));
 					}
 					cutScene.OnTapOkButton();
 					cutScene.OnTapOkButton();

@@ -36,7 +36,7 @@ namespace UnityEngine
 
 		public static void Reset(string persistentDataPath, string dataPath, int randomSeed)
 		{
-			foreach (GameObject go in s_GameObjects)
+			foreach (GameObject go in s_GameObjects.ToArray())
 			{
 				MarkDestroyed(go);
 			}
@@ -550,7 +550,7 @@ namespace UnityEngine
 		internal static List<GameObject> RootsOf(SceneData scene)
 		{
 			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in s_GameObjects)
+			foreach (GameObject go in s_GameObjects.ToArray())
 			{
 				if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_Scene == scene)
 				{
