@@ -55,13 +55,18 @@ namespace Host
 
 		/// <summary>
 		/// As Unity's editor does: every plain master book in Assets/MasterData becomes an encrypted
-		/// TextAsset under Assets/Resources.
+		/// TextAsset under Assets/Resources; the Tiled maps of Assets/DungeonMap go plain to
+		/// Resources/DungeonMap.
 		/// </summary>
 		public static void PackResources()
 		{
 			foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, "MasterData"), "*.json"))
 			{
 				LocalFileSystem.SaveToAssetDatabase("Resources/" + Path.GetFileNameWithoutExtension(path) + ".bytes", File.ReadAllText(path), true);
+			}
+			foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, "DungeonMap"), "*.json"))
+			{
+				LocalFileSystem.SaveToAssetDatabase("Resources/DungeonMap/" + Path.GetFileName(path), File.ReadAllText(path));
 			}
 		}
 

@@ -83,7 +83,7 @@ namespace PRIVEREL
                 int num = 100 - queue.Count;
                 for (int i = 0; i < num; ++i)
                 {
-                    queue.Add(new DungeonDropData());
+                    queue.Add(new DungeonDropData() { itemType = DungeonDropItemType.None });
                 }
             }
 

@@ -1,15 +1,18 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using CalviVio;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// The monster met on the map, handed from the dungeon to the battle (the tutorial battle
+	/// fills in the defaults).
+	/// </summary>
 	public class DungeonEncounterData : Singleton<DungeonEncounterData>
 	{
-		public DungeonBattleLog battleLog;
+		public DungeonBattleLog battleLog = new DungeonBattleLog();
 		public int monsterId;
 		public DungeonChipId chipId;
-		public DungeonMonsterData monsterData;
-		public DungeonDropData dropData;
+		public DungeonMonsterData monsterData = new DungeonMonsterData();
+		public DungeonDropData dropData = new DungeonDropData { itemType = DungeonDropItemType.None };
 		public BgmId bgmId;
 	}
 }

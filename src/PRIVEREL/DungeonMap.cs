@@ -290,7 +290,7 @@ namespace PRIVEREL {
 
 			// ミニマップ更新
 			for (var i = 0; i < _projectData.width; i++) {
-				for (var j = 0; j < _projectData.width; j++) {
+				for (var j = 0; j < _projectData.height; j++) {
 					var minimapTraceLog = _dungeonLog.GetDungeonTraceLog(i, j);
 					var chip = DungeonLoader.Instance.GetDungeonMinimapChip(i, j);
 					if (chip != null) {

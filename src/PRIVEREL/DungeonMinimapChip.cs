@@ -1,9 +1,11 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// One cell of the minimap; its icon shows once the chip has been seen.
+	/// </summary>
 	public class DungeonMinimapChip : MonoBehaviour
 	{
 		public Image imageIcon;

@@ -1,8 +1,11 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using CalviVio;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// The player's state through one quest (or arena run): HP and BP carried from battle to
+	/// battle, level, job and the battle speed and auto choices.
+	/// </summary>
 	public class DungeonPlayerStatus : Singleton<DungeonPlayerStatus>
 	{
 		public float currentHp;

@@ -1,8 +1,10 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using CalviVio;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// The quest chosen on the Quest screen, carried into the dungeon, its battles and the result.
+	/// </summary>
 	public class DungeonSetting : Singleton<DungeonSetting>
 	{
 		public Job jobId;

@@ -1,16 +1,27 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using UnityEngine;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// A bar gauge drawn through a rect mask: the mask is as wide as the filled part.
+	/// </summary>
 	public class RectMaskGauge : MonoBehaviour
 	{
-		public void UpdateGaugeImmediate(float rate)
+		[SerializeField] private RectTransform _mask;
+		[SerializeField] private float _width = 100f;
+
+		private float _ratio = 1f;
+		public float ratio { get { return _ratio; } }
+
+		public void UpdateGaugeImmediate(float ratio)
 		{
+			_ratio = Mathf.Clamp01(ratio);
+			_mask.sizeDelta = new Vector2(_width * _ratio, _mask.sizeDelta.y);
 		}
 
-		public void UpdateGaugeImmediate(int value, int max)
+		public void UpdateGaugeImmediate(int current, int max)
 		{
+			UpdateGaugeImmediate(max > 0 ? (float)current / max : 0f);
 		}
 	}
 }

@@ -1,22 +1,47 @@
-// TODO(quest): shell for the whole-tree compile; the quest area writes the real class from its callers.
 using System.Collections.Generic;
 
 namespace PRIVEREL
 {
+	/// <summary>
+	/// A dungeon map as the Tiled map editor exports it (JSON): its size in chips and its tile
+	/// layers. Tile values are DungeonChipId values (the corridor tileset starts at 1, the gimmick
+	/// tileset at GimmickStart, the value tileset at EventValueOffset).
+	/// </summary>
 	public class TiledMapProjectData
 	{
 		public int width;
 		public int height;
+		public List<TiledMapLayerData> layers = new List<TiledMapLayerData>();
 
+		/// <summary>
+		/// The layer of that name, or null.
+		/// </summary>
 		public TiledMapLayerData GetTiledMapLayerData(string name)
 		{
-			throw new System.NotImplementedException();
+			return layers.Find(x => x.name == name);
 		}
 	}
 
+	/// <summary>
+	/// One tile layer: width x height tile values, row by row from the top left.
+	/// </summary>
 	public class TiledMapLayerData
 	{
-		public List<int> data = new List<int>();
+		public string name;
 		public int width;
+		public int height;
+		public List<int> data = new List<int>();
+
+		/// <summary>
+		/// The tile at (x, y); 0 (none) outside the layer.
+		/// </summary>
+		public int GetValue(int x, int y)
+		{
+			if (x < 0 || y < 0 || x >= width || y >= height)
+			{
+				return 0;
+			}
+			return data[y * width + x];
+		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
 
 	// Listeners are either persistent (wired like the editor does; copied by Instantiate, re-pointed to the
 	// copied objects) or runtime (not copied, as in Unity). Persistent ones run first.
@@ -76,6 +77,11 @@ namespace UnityEngine.Events
 		{
 			InvokeAll(new object[0]);
 		}
+
+		public void AddListener(UnityAction call)
+		{
+			m_Runtime.Add(call);
+		}
 	}
 
 	[Serializable]
@@ -84,6 +90,11 @@ namespace UnityEngine.Events
 		public void Invoke(T0 arg0)
 		{
 			InvokeAll(new object[] { arg0 });
+		}
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			m_Runtime.Add(call);
 		}
 	}
 }

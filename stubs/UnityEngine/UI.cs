@@ -273,6 +273,11 @@ namespace UnityEngine.UI
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
+		public ButtonClickedEvent onClick
+		{
+			get { return m_OnClick; }
+		}
+
 		void Press()
 		{
 			if (!IsActive() || !IsInteractable())

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Spine.Unity;
+using PRIVEREL;
+using VelreTor;
+
+namespace Host
+{
+	/// <summary>
+	/// Quest selection, the dungeon map and the dungeon result, with the treasure cut scenes.
+	/// </summary>
+	public static partial class SceneTable
+	{
+		static partial void InstallQuest()
+		{
+			Scenes["Quest"] = () => Scene(Root<SceneQuestInit>("SceneQuestInit"));
+			Scenes["QuestMain"] = QuestMain;
+			Scenes["Dungeon"] = () => Scene(Root<SceneDungeonInit>("SceneDungeonInit"));
+			Scenes["DungeonMain"] = DungeonMain;
+			Scenes["DungeonResult"] = () => Scene(Root<SceneDungeonResultInit>("SceneDungeonResultInit"));
+			Scenes["DungeonResultMain"] = DungeonResultMain;
+			PrefabIfAbsent("prefabs/dungeondropgold/DungeonDropGold", () => CutScenePrefab<CutSceneItem>("DungeonDropGold"));
+			PrefabIfAbsent("prefabs/dungeondropitem/DungeonDropItem", DungeonDropItemPrefab);
+			PrefabIfAbsent("sound/aacsepackdungeon/AACSePackDungeon", () => AudioPack("AACSePackDungeon", "DungeonSE"));
+			PrefabIfAbsent("sound/aacsepackbattle/AACSePackBattle", () => AudioPack("AACSePackBattle", "BattleSE"));
+			foreach (BgmId bgm in new[] { BgmId.Dungeon, BgmId.Dungeon06, BgmId.BattleNormal, BgmId.BattleBoss, BgmId.BattleBossFinal })
+			{
+				string name = "AACBgm" + bgm;
+				PrefabIfAbsent("sound/" + name.ToLower() + "/" + name, () => AudioPack(name, "BGM", bgm.ToString()));
+			}
+		}
+
+		private static void PrefabIfAbsent(string path, System.Func<GameObject> prefab)
+		{
+			if (!Prefabs.ContainsKey(path))
+			{
+				Prefabs[path] = prefab;
+			}
+		}
+
+		private static void QuestMain()
+		{
+			GameObject area = Panel<QuestAreaPanel>("QuestAreaPanel", "_questAreaView");
+			GameObject dungeon = Panel<QuestDungeonPanel>("QuestDungeonPanel", "_dungeonAreaView");
+			GameObject difficulty = Root<PanelBase>("QuestDifficultyPanel");
+			QuestDifficultyPanel panel = difficulty.AddComponent<QuestDifficultyPanel>();
+			Set(panel, "_areaContent", Child(difficulty, "_areaContent").AddComponent<QuestAreaContent>());
+			Set(panel, "_dungeonContent", Child(difficulty, "_dungeonContent").AddComponent<QuestDungeonContent>());
+			foreach (Difficulty level in new[] { Difficulty.Normal, Difficulty.Hard, Difficulty.VeryHard })
+			{
+				string field = "_difficultyContent0" + (int)level;
+				GameObject child = Child(difficulty, field);
+				QuestDifficultyContent content = child.AddComponent<QuestDifficultyContent>();
+				Button button = child.AddComponent<Button>();
+				Set(content, "_difficulty", level);
+				Set(content, "_button", button);
+				button.onClick.AddListener(() => panel.OnTapContent(content));
+				Set(panel, field, content);
+			}
+			Scene(Root<SceneQuest>("SceneQuest"), Root<PanelManager>("PanelManager"), area, dungeon, difficulty,
+				Root<TutorialPanel>("TutorialPanel"), Root<CharaCheck>("CharaCheck"), Root<AdfuriMovieRewardManager>("AdfuriMovieRewardManager"));
+		}
+
+		/// <summary>
+		/// A PanelManager panel of that name whose list view holds the template content (field
+		/// _dummyContent) that the panel copies per row.
+		/// </summary>
+		private static GameObject Panel<T>(string name, string viewField) where T : Component
+		{
+			GameObject root = Root<PanelBase>(name);
+			T panel = root.AddComponent<T>();
+			GameObject view = Child(root, viewField);
+			Set(panel, viewField, view);
+			FieldInfo template = typeof(T).GetField("_dummyContent", BindingFlags.Instance | BindingFlags.NonPublic);
+			template.SetValue(panel, Child(view, "Content").AddComponent(template.FieldType));
+			return root;
+		}
+
+		private static void DungeonMain()
+		{
+			GameObject loaderObject = Root<DungeonLoader>("DungeonLoader");
+			DungeonLoader loader = loaderObject.GetComponent<DungeonLoader>();
+			Set(loader, "_chipTemplate", Template(loaderObject, "ChipTemplate").AddComponent<DungeonChip>());
+			Set(loader, "_minimapChipTemplate", Template(loaderObject, "MinimapChipTemplate").AddComponent<DungeonMinimapChip>());
+			GameObject gimmickObject = Template(loaderObject, "GimmickTemplate");
+			DungeonGimmick gimmick = gimmickObject.AddComponent<DungeonGimmick>();
+			Set(gimmick, "_sprites", new List<Sprite> { Sprite.Create(null, new Rect(0, 0, 640, 640), Vector2.zero), Sprite.Create(null, new Rect(0, 0, 640, 640), Vector2.zero) });
+
+			GameObject unit = Root<DungeonUnit>("DungeonUnit");
+			List<DungeonUnitController> controllers = new List<DungeonUnitController>();
+			foreach (Direction direction in new[] { Direction.Up, Direction.Right, Direction.Down, Direction.Left })
+			{
+				GameObject child = Child(unit, "Unit" + direction);
+				DungeonUnitController controller = child.AddComponent<DungeonUnitController>();
+				controller.direction = direction;
+				controller.skeletonGraphic = child.AddComponent<SkeletonGraphic>();
+				controllers.Add(controller);
+			}
+			Set(unit.GetComponent<DungeonUnit>(), "_skeletonAnimations", controllers);
+
+			// The map's drag, release and flick events, wired as in the scene.
+			GameObject mapObject = Root<DungeonMap>("DungeonMap");
+			DungeonMap map = mapObject.GetComponent<DungeonMap>();
+			GameObject controllerObject = Root<MapController>("MapController");
+			MapController mapController = controllerObject.GetComponent<MapController>();
+			Set(mapController, "_maxDragDistance", 512f);
+			Get<UnityEventGesture>(mapController, "_onDrag").AddListener(map.DragPosition);
+			Get<UnityEventGesture>(mapController, "_onPointerUp").AddListener(map.OnPointerUp);
+			Get<UnityEventFlick>(mapController, "_onFlick").AddListener(map.ChangePositionRequest);
+
+			GameObject panel = Root<DungeonMainPanel>("DungeonMainPanel");
+			Child(panel, "MenuButton").AddComponent<Button>().onClick.AddListener(map.OnTapMenuButton);
+			Scene(Root<SceneDungeon>("SceneDungeon"), mapObject, loaderObject, unit, controllerObject, panel);
+		}
+
+		private static GameObject Template(GameObject parent, string name)
+		{
+			GameObject template = Child(parent, name);
+			template.SetActive(false);
+			return template;
+		}
+
+		private static T Get<T>(object target, string field)
+		{
+			return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		private static void DungeonResultMain()
+		{
+			GameObject main = Root<PanelBase>("DungeonResultMainPanel");
+			DungeonResultMainPanel mainPanel = main.AddComponent<DungeonResultMainPanel>();
+			Set(mainPanel, "_dummyRewardItemContent", Child(Child(main, "RewardList"), "RewardContent").AddComponent<DungeonResultRewardContent>());
+			GameObject chance = Root<PanelBase>("DungeonResultChancePanel");
+			DungeonResultChancePanel chancePanel = chance.AddComponent<DungeonResultChancePanel>();
+			Button adButton = Child(chance, "AdButton").AddComponent<Button>();
+			adButton.onClick.AddListener(chancePanel.OnTapAdvertiseButton);
+			Set(chancePanel, "_adButtons", new List<Button> { adButton });
+			Scene(Root<SceneDungeonResult>("SceneDungeonResult"), Root<PanelManager>("PanelManager"), main, chance,
+				Root<DungeonResultBackgroundPanel>("DungeonResultBackgroundPanel"), Root<AdfuriMovieRewardManager>("AdfuriMovieRewardManager"));
+		}
+
+		/// <summary>
+		/// The item cut scene shows the prize in its child image "ItemImage".
+		/// </summary>
+		private static GameObject DungeonDropItemPrefab()
+		{
+			GameObject root = CutScenePrefab<CutSceneItem>("DungeonDropItem");
+			GameObject image = Child(root, "ItemImage");
+			Get<List<Image>>(root.GetComponent<CutSceneItem>(), "_images").Add(image.AddComponent<Image>());
+			return root;
+		}
+	}
+}
