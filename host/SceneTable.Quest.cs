@@ -9,7 +9,8 @@ using VelreTor;
 namespace Host
 {
 	/// <summary>
-	/// Quest selection, the dungeon map and the dungeon result, with the treasure cut scenes.
+	/// Quest selection, the dungeon map and the dungeon result (the treasure cut scenes are in
+	/// SceneTable.Adventure.cs).
 	/// </summary>
 	public static partial class SceneTable
 	{
@@ -21,8 +22,6 @@ namespace Host
 			Scenes["DungeonMain"] = DungeonMain;
 			Scenes["DungeonResult"] = () => Scene(Root<SceneDungeonResultInit>("SceneDungeonResultInit"));
 			Scenes["DungeonResultMain"] = DungeonResultMain;
-			PrefabIfAbsent("prefabs/dungeondropgold/DungeonDropGold", () => CutScenePrefab<CutSceneItem>("DungeonDropGold"));
-			PrefabIfAbsent("prefabs/dungeondropitem/DungeonDropItem", DungeonDropItemPrefab);
 			PrefabIfAbsent("sound/aacsepackdungeon/AACSePackDungeon", () => AudioPack("AACSePackDungeon", "DungeonSE"));
 			PrefabIfAbsent("sound/aacsepackbattle/AACSePackBattle", () => AudioPack("AACSePackBattle", "BattleSE"));
 			foreach (BgmId bgm in new[] { BgmId.Dungeon, BgmId.Dungeon06, BgmId.BattleNormal, BgmId.BattleBoss, BgmId.BattleBossFinal })
@@ -139,17 +138,6 @@ namespace Host
 			Set(chancePanel, "_adButtons", new List<Button> { adButton });
 			Scene(Root<SceneDungeonResult>("SceneDungeonResult"), Root<PanelManager>("PanelManager"), main, chance,
 				Root<DungeonResultBackgroundPanel>("DungeonResultBackgroundPanel"), Root<AdfuriMovieRewardManager>("AdfuriMovieRewardManager"));
-		}
-
-		/// <summary>
-		/// The item cut scene shows the prize in its child image "ItemImage".
-		/// </summary>
-		private static GameObject DungeonDropItemPrefab()
-		{
-			GameObject root = CutScenePrefab<CutSceneItem>("DungeonDropItem");
-			GameObject image = Child(root, "ItemImage");
-			Get<List<Image>>(root.GetComponent<CutSceneItem>(), "_images").Add(image.AddComponent<Image>());
-			return root;
 		}
 	}
 }
