@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -130,6 +132,15 @@ namespace Host
 		{
 			GameObject main = Root<PanelBase>("DungeonResultMainPanel");
 			DungeonResultMainPanel mainPanel = main.AddComponent<DungeonResultMainPanel>();
+			// Four counters of their own (Fill would point all four fields at one).
+			GameObject viewObject = Child(main, "_parameterView");
+			DungeonResultParameterView view = viewObject.AddComponent<DungeonResultParameterView>();
+			Set(mainPanel, "_parameterView", view);
+			string[] counters = { "_playerExperienceAnimation", "_jobExperienceAnimation", "_coinCounterAnimation", "_medalCounterAnimation" };
+			foreach (string counter in counters)
+			{
+				Set(view, counter, Child(viewObject, counter).AddComponent<ParameterAnimation>());
+			}
 			Set(mainPanel, "_dummyRewardItemContent", Child(Child(main, "RewardList"), "RewardContent").AddComponent<DungeonResultRewardContent>());
 			GameObject chance = Root<PanelBase>("DungeonResultChancePanel");
 			DungeonResultChancePanel chancePanel = chance.AddComponent<DungeonResultChancePanel>();
@@ -138,6 +149,8 @@ namespace Host
 			Set(chancePanel, "_adButtons", new List<Button> { adButton });
 			Scene(Root<SceneDungeonResult>("SceneDungeonResult"), Root<PanelManager>("PanelManager"), main, chance,
 				Root<DungeonResultBackgroundPanel>("DungeonResultBackgroundPanel"), Root<AdfuriMovieRewardManager>("AdfuriMovieRewardManager"));
+			// The parameter animator's "appear" clip counts the four parameters up.
+			Get<Animator>(mainPanel, "_parameterAnimator").StateCurves["appear"] = counters.Select(field => (Action<float>)(t => Get<ParameterAnimation>(view, field).t = t)).ToList();
 		}
 	}
 }

@@ -53,6 +53,8 @@ namespace UnityEngine
 
 		public Dictionary<string, float> StateLengths = new Dictionary<string, float>();
 		public Dictionary<string, List<string>> StateEvents = new Dictionary<string, List<string>>();
+		// What a state's clip animates: each curve gets the state's normalized time (0..1) every frame.
+		public Dictionary<string, List<Action<float>>> StateCurves = new Dictionary<string, List<Action<float>>>();
 
 		[SerializeField] float m_Speed = 1f;
 		string m_State;
@@ -160,6 +162,11 @@ namespace UnityEngine
 				return;
 			}
 			m_Elapsed += dt;
+			if (StateCurves.TryGetValue(m_State, out List<Action<float>> curves))
+			{
+				float len = GetStateLength(m_State);
+				curves.ForEach(curve => curve(len > 0f ? Mathf.Clamp01(m_Elapsed / len) : 1f));
+			}
 			if (m_EventsFired || m_Elapsed < GetStateLength(m_State) - 1e-5f)
 			{
 				return;

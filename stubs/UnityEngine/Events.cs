@@ -73,14 +73,14 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		public void Invoke()
-		{
-			InvokeAll(new object[0]);
-		}
-
 		public void AddListener(UnityAction call)
 		{
 			m_Runtime.Add(call);
+		}
+
+		public void Invoke()
+		{
+			InvokeAll(new object[0]);
 		}
 	}
 

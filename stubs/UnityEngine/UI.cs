@@ -98,6 +98,7 @@ namespace UnityEngine.UI
 	}
 
 	// Holds what would be drawn.
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] protected Material m_Material;
