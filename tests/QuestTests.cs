@@ -78,11 +78,11 @@ namespace Tests
 			using (TestGame game = new TestGame(SystemLanguage.English))
 			{
 				QuestPlay.OpenQuest(game);
-				Assert.True(QuestPlay.Shown("_textAreaName: Forest of Beginnings"));
-				Assert.False(QuestPlay.Shown("_textAreaName: Scorching Volcano"));
+				Assert.Contains("_textAreaName: Forest of Beginnings", QuestPlay.Host.Show());
+				Assert.DoesNotContain("_textAreaName: Scorching Volcano", QuestPlay.Host.Show());
 				QuestPlay.Host.Tap("QuestAreaContent");
-				Assert.True(QuestPlay.Shown("_textDungeonName: Forest Gate"));
-				Assert.False(QuestPlay.Shown("_textDungeonName: Sunlit Path"));
+				Assert.Contains("_textDungeonName: Forest Gate", QuestPlay.Host.Show());
+				Assert.DoesNotContain("_textDungeonName: Sunlit Path", QuestPlay.Host.Show());
 				QuestPlay.Host.Tap("QuestDungeonContent");
 				Assert.Equal(new[] { "2", "4", "12" }, Object.FindObjectsOfType<QuestDifficultyContent>().Select(x => x.actionPointText.text).ToArray());
 
@@ -110,7 +110,8 @@ namespace Tests
 				QuestPlay.EnterDungeon(game);
 				Assert.Equal(8, GameDataPlayer.GetActionPoint());
 				Assert.Equal(QuestStatus.Played, GameDataQuest.GetQuestStatus(1, 1, Difficulty.Normal));
-				Assert.Equal(121f, DungeonPlayerStatus.Instance.currentHp);
+				Assert.Equal(DungeonPlayerStatus.Instance.maxHp, DungeonPlayerStatus.Instance.currentHp);
+				Assert.Contains("HpText: " + DungeonPlayerStatus.Instance.maxHp + " / " + DungeonPlayerStatus.Instance.maxHp, QuestPlay.Host.Show());
 				Assert.Equal(BgmId.Dungeon.ToString(), SoundManager.GetCurrentBgmId());
 				Assert.True(DungeonMap.Instance.gameObject.activeInHierarchy);
 			}
@@ -127,11 +128,11 @@ namespace Tests
 				QuestPlay.Host.Tap("QuestDungeonContent");
 				QuestPlay.Host.Tap("QuestDifficultyContent");
 				EngineRuntime.Run(1f);
-				Assert.True(QuestPlay.Shown("_messageSimple: Not enough action points. Watch a video to recover them?"));
+				Assert.Contains("_messageSimple: Not enough action points. Watch a video to recover them?", QuestPlay.Host.Show());
 
 				QuestPlay.Ok();
 				EngineRuntime.Run(3f);
-				Assert.True(QuestPlay.Shown("_messageSimple: Your action points are restored!"));
+				Assert.Contains("_messageSimple: Your action points are restored!", QuestPlay.Host.Show());
 				Assert.Equal(GameDataPlayer.GetMaxActionPoint(), GameDataPlayer.GetActionPoint());
 				Assert.False(QuestSystem.CanWatchMovieReward());
 				Assert.InRange(System.DateTime.Parse(GameDataManager.Instance.GameData.canWatchActionPointMovieRewardTime) - System.DateTime.Now, System.TimeSpan.FromMinutes(179), System.TimeSpan.FromMinutes(180));
@@ -159,7 +160,7 @@ namespace Tests
 				QuestPlay.Host.Tap("QuestDungeonContent");
 				QuestPlay.Host.Tap("QuestDifficultyContent");
 				EngineRuntime.Run(1f);
-				Assert.True(QuestPlay.Shown("_messageSimple: Too many weapons to go to the quest."));
+				Assert.Contains("_messageSimple: Too many weapons to go to the quest.", QuestPlay.Host.Show());
 
 				QuestPlay.Ok();
 				data.items.RemoveRange(3, 996);
@@ -169,7 +170,7 @@ namespace Tests
 				}
 				QuestPlay.Host.Tap("QuestDifficultyContent");
 				EngineRuntime.Run(1f);
-				Assert.True(QuestPlay.Shown("_messageSimple: Equip a weapon first."));
+				Assert.Contains("_messageSimple: Equip a weapon first.", QuestPlay.Host.Show());
 				Assert.Equal(10, GameDataPlayer.GetActionPoint());
 			}
 		}
