@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using CalviVio;
 using PRIVEREL;
@@ -153,6 +154,92 @@ namespace Tests
 				QuestPlay.WaitScene(game, "QuestMain");
 				game.Boot();
 				Assert.Equal(500 + 300 * rate, GameDataManager.Instance.GameData.money);
+			}
+		}
+
+		[Fact]
+		public void TheReviewRequestAfterArea1Dungeon5AndTheEndingAfterArea6Dungeon5ShowOnce()
+		{
+			using (TestGame game = new TestGame(SystemLanguage.English))
+			{
+				game.BootToTitle();
+				ShowResultAndLeave(game, 1, 5);
+				Assert.Contains("_messageSimple: Are you enjoying the adventure?", QuestPlay.Host.Show());
+				QuestPlay.Ok();
+				Assert.Contains("_messageSimple: Would you write us a review?", QuestPlay.Host.Show());
+				QuestPlay.Ok();
+				QuestPlay.WaitScene(game, "QuestMain");
+				Assert.Equal("https://play.google.com/store/apps/details?id=jp.co.example.clasharms", EngineRuntime.OpenedUrls.Last());
+				ShowResultAndLeave(game, 1, 5);
+				QuestPlay.WaitScene(game, "QuestMain");
+
+				RecorderScene.AddToTable("Home");
+				ShowResultAndLeave(game, 6, 5);
+				QuestPlay.WaitScene(game, "AdventureMain");
+				Assert.True(GameDataManager.Instance.GameData.showEnding);
+				QuestPlay.Host.Call("AdventureMainPanel", "OnTapSkipButton");
+				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
+				ShowResultAndLeave(game, 6, 5);
+				QuestPlay.WaitScene(game, "QuestMain");
+			}
+		}
+
+		/// <summary>
+		/// The result of a clear of (area, dungeon) Normal, then Skip on the chance panel.
+		/// </summary>
+		private static void ShowResultAndLeave(TestGame game, int areaId, int dungeonId)
+		{
+			DungeonSetting.Instance.areaId = areaId;
+			DungeonSetting.Instance.dungeonId = dungeonId;
+			DungeonSetting.Instance.difficulty = Difficulty.Normal;
+			DungeonRewardSystem.Reset();
+			SceneChanger.Instance.ChangeRequest(SceneId.DungeonResult, SubSceneId.None);
+			QuestPlay.WaitScene(game, "DungeonResultMain");
+			QuestPlay.Host.Call("DungeonResultMainPanel", "OnTapOK");
+			QuestPlay.Host.Call("DungeonResultChancePanel", "OnTapSkip");
+			EngineRuntime.Run(1f);
+		}
+
+		[Fact]
+		public void CorridorChipsOpenOnTheSidesTheirIdsName()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				DungeonChip chip = new GameObject("chip").AddComponent<DungeonChip>();
+				InputDirection[] sides = { InputDirection.Up, InputDirection.Right, InputDirection.Down, InputDirection.Left };
+				foreach (var (id, open) in new[] { (DungeonChipId.ChipUR, "UR"), (DungeonChipId.ChipRDL, "RDL"), (DungeonChipId.ChipURDL, "URDL"), (DungeonChipId.ChipWall, ""), (DungeonChipId.None, "") })
+				{
+					chip.chipId = id;
+					Assert.Equal(open, string.Concat(sides.Where(chip.IsMoveDirection).Select(x => x.ToString()[0])));
+				}
+			}
+		}
+
+		[Fact]
+		public void WeightedDrawsFollowTheirWeightsAndAMissIsEmpty()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				int[] counts = new int[3];
+				for (int i = 0; i < 1000; i++)
+				{
+					counts[LotteryUtility.GetRandomIndex(new[] { 10, 0, 90 })]++;
+				}
+				Assert.Equal(0, counts[1]);
+				Assert.InRange(counts[0], 70, 130);
+				int[] rates = Enumerable.Range(0, 300).Select(_ => DungeonRewardSystem.LotteryRewardUpRate()).ToArray();
+				Assert.Subset(new HashSet<int> { 2, 3, 4, 5, 7, 10 }, rates.ToHashSet());
+				Assert.Equal(2, rates.GroupBy(x => x).OrderByDescending(x => x.Count()).First().Key);
+
+				// Encounters by encounterRate among the dungeon's own rows; drops padded with misses.
+				DungeonBattleLog[] logs = Enumerable.Range(0, 200).Select(_ => DungeonEncountSystem.CreateMonsterBattleLog(DungeonChipId.GimmickMonster, 0, 0, 1, 1, Difficulty.Normal)).ToArray();
+				Assert.Equal(new[] { 1, 2 }, logs.Select(x => x.monster.monsterId).Distinct().OrderBy(x => x));
+				Assert.Equal(3, DungeonEncountSystem.CreateBossBattleLog(DungeonChipId.GimmickBoss, 1, 1, Difficulty.Normal, 0, 0).monster.monsterId);
+				Assert.Equal(new[] { DungeonDropItemType.None, DungeonDropItemType.Consume, DungeonDropItemType.Coin }, logs.Select(x => x.drop.itemType).Distinct().OrderBy(x => x));
+				DungeonDropData[] chests = Enumerable.Range(0, 300).Select(_ => DungeonDropSystem.LotteryRandomTresure(1, 1, Difficulty.Normal)).ToArray();
+				Assert.Equal(new[] { DungeonDropItemType.None, DungeonDropItemType.Consume, DungeonDropItemType.Coin }, chests.Select(x => x.itemType).Distinct().OrderBy(x => x));
 			}
 		}
 
