@@ -209,6 +209,8 @@ namespace PRIVEREL {
         }else
         {
           SoundManager.PlaySe( SeId.SE03_Beep );
+          // Reload turns the power-up button, disabled by the tap, back on.
+          detail.Reload();
           // The offset dialog position keeps the failure message clear of the shelf detail area.
           yield return StartCoroutine( SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine( result.message, DialogPanel.Type.OK, DialogPanel.Size.Normal, new Vector3( 0, -128, 0 ) ) );
         }
@@ -434,6 +436,7 @@ namespace PRIVEREL {
         else
         {
           SoundManager.PlaySe( SeId.SE03_Beep );
+          SingletonMonoBehaviour<ShopEvolvePanel>.Instance.Setup( baseItemGuid, sourceItemGuid );
           StartCoroutine( SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine( result.message, DialogPanel.Type.OK, DialogPanel.Size.Normal ) );
         }
       };
