@@ -24,20 +24,11 @@ namespace Host
 			Scenes["DungeonMain"] = DungeonMain;
 			Scenes["DungeonResult"] = () => Scene(Root<SceneDungeonResultInit>("SceneDungeonResultInit"));
 			Scenes["DungeonResultMain"] = DungeonResultMain;
-			PrefabIfAbsent("sound/aacsepackdungeon/AACSePackDungeon", () => AudioPack("AACSePackDungeon", "DungeonSE"));
-			PrefabIfAbsent("sound/aacsepackbattle/AACSePackBattle", () => AudioPack("AACSePackBattle", "BattleSE"));
-			foreach (BgmId bgm in new[] { BgmId.Dungeon, BgmId.Dungeon06, BgmId.BattleNormal, BgmId.BattleBoss, BgmId.BattleBossFinal })
+			Prefabs["sound/aacsepackdungeon/AACSePackDungeon"] = () => AudioPack("AACSePackDungeon", "DungeonSE");
+			foreach (BgmId bgm in new[] { BgmId.Dungeon, BgmId.Dungeon06, BgmId.BattleBossFinal })
 			{
 				string name = "AACBgm" + bgm;
-				PrefabIfAbsent("sound/" + name.ToLower() + "/" + name, () => AudioPack(name, "BGM", bgm.ToString()));
-			}
-		}
-
-		private static void PrefabIfAbsent(string path, System.Func<GameObject> prefab)
-		{
-			if (!Prefabs.ContainsKey(path))
-			{
-				Prefabs[path] = prefab;
+				Prefabs["sound/" + name.ToLower() + "/" + name] = () => AudioPack(name, "BGM", bgm.ToString());
 			}
 		}
 

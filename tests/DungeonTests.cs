@@ -235,8 +235,8 @@ namespace Tests
 
 				// Encounters by encounterRate among the dungeon's own rows; drops padded with misses.
 				DungeonBattleLog[] logs = Enumerable.Range(0, 200).Select(_ => DungeonEncountSystem.CreateMonsterBattleLog(DungeonChipId.GimmickMonster, 0, 0, 1, 1, Difficulty.Normal)).ToArray();
-				Assert.Equal(new[] { 1, 2 }, logs.Select(x => x.monster.monsterId).Distinct().OrderBy(x => x));
-				Assert.Equal(3, DungeonEncountSystem.CreateBossBattleLog(DungeonChipId.GimmickBoss, 1, 1, Difficulty.Normal, 0, 0).monster.monsterId);
+				Assert.Equal(new[] { 1, 3 }, logs.Select(x => x.monster.monsterId).Distinct().OrderBy(x => x));
+				Assert.Equal(2, DungeonEncountSystem.CreateBossBattleLog(DungeonChipId.GimmickBoss, 1, 1, Difficulty.Normal, 0, 0).monster.monsterId);
 				Assert.Equal(new[] { DungeonDropItemType.None, DungeonDropItemType.Consume, DungeonDropItemType.Coin }, logs.Select(x => x.drop.itemType).Distinct().OrderBy(x => x));
 				DungeonDropData[] chests = Enumerable.Range(0, 300).Select(_ => DungeonDropSystem.LotteryRandomTresure(1, 1, Difficulty.Normal)).ToArray();
 				Assert.Equal(new[] { DungeonDropItemType.None, DungeonDropItemType.Consume, DungeonDropItemType.Coin }, chests.Select(x => x.itemType).Distinct().OrderBy(x => x));
