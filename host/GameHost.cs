@@ -55,7 +55,8 @@ namespace Host
 
 		/// <summary>
 		/// As Unity's editor does: every plain master book in Assets/MasterData and every story
-		/// script in Assets/Adventure becomes an encrypted TextAsset under Assets/Resources.
+		/// script in Assets/Adventure becomes an encrypted TextAsset under Assets/Resources; the
+		/// Tiled maps of Assets/DungeonMap go plain to Resources/DungeonMap.
 		/// </summary>
 		public static void PackResources()
 		{
@@ -65,6 +66,10 @@ namespace Host
 				{
 					LocalFileSystem.SaveToAssetDatabase("Resources/" + Path.GetFileNameWithoutExtension(path) + ".bytes", File.ReadAllText(path), true);
 				}
+			}
+			foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, "DungeonMap"), "*.json"))
+			{
+				LocalFileSystem.SaveToAssetDatabase("Resources/DungeonMap/" + Path.GetFileName(path), File.ReadAllText(path));
 			}
 		}
 
