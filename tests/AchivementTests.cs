@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CalviVio;
 using PRIVEREL;
 using UnityEngine;
@@ -113,10 +112,6 @@ namespace Tests
 			}
 		}
 
-		/// <summary>
-		/// Until the Home scene is in the table: a Home holding only the badge, its text and panel
-		/// set before Awake as the scene would.
-		/// </summary>
 		[Fact]
 		public void HomeBadgeCountsMetAchievementsNotYetClaimed()
 		{
@@ -124,21 +119,9 @@ namespace Tests
 			{
 				game.BootToTitle();
 				GameDataAchivement._setAchivementClear(8, true);
-				Text count = null;
-				EngineRuntime.SceneTable["Home"] = () =>
-				{
-					GameObject badge = new GameObject("HomeAchivementButton");
-					badge.SetActive(false);
-					HomeAchivementButton button = badge.AddComponent<HomeAchivementButton>();
-					count = new GameObject("HomeAchivemenetText").AddComponent<Text>();
-					typeof(HomeAchivementButton).GetField("HomeAchivemenetText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, count);
-					typeof(HomeAchivementButton).GetField("HomeAchivementClearPanel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(button, new GameObject("HomeAchivementClearPanel"));
-					badge.SetActive(true);
-				};
-				SceneChanger.Instance.ChangeRequest(SceneId.Home, FadeId.Black, true, true, true);
-				game.RunUntil(() => count != null);
-				Assert.Equal("2", count.text);
-				Assert.True(count.gameObject.activeSelf);
+				HomeTests.GoHome(game);
+				// Sword and axe are met by the starting weapons; the knife is claimed.
+				Assert.Equal("2", Object.FindObjectOfType<HomeAchivementButton>().transform.Find("HomeAchivemenetText").GetComponent<Text>().text);
 			}
 		}
 
@@ -149,9 +132,8 @@ namespace Tests
 			{
 				game.BootToTitle();
 				OpenList(game);
-				RecorderScene.AddToTable("Home");
 				Object.FindObjectOfType<SceneAchivement>().OnTapButtonTopMenu();
-				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
+				game.RunUntil(() => TestGame.IsLoaded("HomeMain") && !TestGame.SceneChangerIsBusy());
 				Assert.False(TestGame.IsLoaded("AchivementMain"));
 			}
 		}
