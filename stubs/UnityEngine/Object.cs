@@ -102,7 +102,12 @@ namespace UnityEngine
 			{
 				return;
 			}
-			EngineRuntime.MoveToDontDestroyOnLoad(go.transform.root.gameObject);
+			if (go.transform.parent != null)
+			{
+				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+				return;
+			}
+			EngineRuntime.MoveToDontDestroyOnLoad(go);
 		}
 
 		// ---- Find ----
