@@ -33,7 +33,7 @@ namespace Host
 			{ "prefabs/simpledialog/SimpleDialog", SimpleDialogPrefab },
 			{ "sound/aacsepackevent/AACSePackEvent", () => AudioPack("AACSePackEvent", "EventSE", Enum.GetNames(typeof(SeId)).Where(x => x.StartsWith("ESE")).ToArray()) },
 			{ "sound/aacbgmtitle/AACBgmTitle", () => AudioPack("AACBgmTitle", "BGM", "Title") },
-			{ "sound/aacbgmhome/AACBgmHome", () => AudioPack("AACBgmHome", "BGM", "Home") },
+			{ "sound/aacbgmhome/AACBgmHome", () => AudioPack("AACBgmHome", "BGM", "Home", "Arena") },
 		};
 
 		public static void Install()

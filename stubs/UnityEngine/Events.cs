@@ -33,14 +33,14 @@ namespace UnityEngine.Events
 		{
 			try
 			{
-				switch (args.Length)
+				// A persistent call to a method without parameters drops the event's argument, as Unity's does.
+				if (d is UnityAction action)
 				{
-					case 0:
-						((UnityAction)d)();
-						break;
-					default:
-						d.DynamicInvoke(args);
-						break;
+					action();
+				}
+				else
+				{
+					d.DynamicInvoke(args);
 				}
 			}
 			catch (System.Reflection.TargetInvocationException e)
