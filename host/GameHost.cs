@@ -161,14 +161,20 @@ namespace Host
 			return lines;
 		}
 
+		/// <summary>
+		/// The first active component of that type; "Type#N" names the Nth (from 0), as a row or tab
+		/// among clones.
+		/// </summary>
 		public static Component Find(string typeName)
 		{
+			string[] parts = typeName.Split('#');
+			typeName = parts[0];
 			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
 			if (type == null)
 			{
 				throw new ArgumentException("no component type " + typeName);
 			}
-			Component component = UnityEngine.Object.FindObjectOfType(type) as Component;
+			Component component = UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) : 0);
 			if (component == null)
 			{
 				throw new ArgumentException("no active " + typeName);

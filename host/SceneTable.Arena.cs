@@ -30,7 +30,9 @@ namespace Host
 			GameObject popup = Root<RemunerationItemPanel>("RemunerationItemPanel");
 			GameObject entry = Child(popup, "DummyItem");
 			Set(popup.GetComponent<RemunerationItemPanel>(), "DummyItem", entry);
-			Set(popup.GetComponent<RemunerationItemPanel>(), "_imageBunnaer", Child(entry, "ItemBanner").AddComponent<Image>());
+			GameObject banner = Child(entry, "ItemBanner");
+			banner.AddComponent<RectTransform>();
+			Set(popup.GetComponent<RemunerationItemPanel>(), "_imageBunnaer", banner.AddComponent<Image>());
 
 			// The contest tabs: a template toggle cloned per contest, its change wired to the tab's
 			// TapToggleContestSelect as the editor would (a persistent call, re-pointed per clone).

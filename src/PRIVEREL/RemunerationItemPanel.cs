@@ -111,8 +111,7 @@ namespace PRIVEREL
         }
         /// <summary>
         /// Sets the single banner image to the item's sprite and sizes it to the sprite's own pixel
-        /// rect. The None/default branch leaves the sprite null, which the size lookup after the
-        /// switch does not allow for.
+        /// rect. The None/default branch leaves the sprite null; the banner then keeps its size.
         /// </summary>
         public void PremunerationItemDec(ArenaData AllItme)
         {
@@ -157,6 +156,7 @@ namespace PRIVEREL
                     _imageBunnaer.sprite = null;
                     break;
             }
+            if (_imageBunnaer.sprite == null) return;
             var _size = _imageBunnaer.sprite.rect;
             Vector2 _Vsize = new Vector2(_size.width , _imageBunnaer.sprite.rect.height);
             _imageBunnaer.rectTransform.sizeDelta = _Vsize;
