@@ -18,6 +18,9 @@ namespace Host
 		{
 			Scenes["Arena"] = () => Scene(Root<SceneArenaInit>("SceneArenaInit"));
 			Scenes["ArenaMain"] = ArenaMain;
+			// The arena battle's music, loaded with the battle scene for SubSceneId.BattleArena.
+			Prefabs["sound/aacbgmarenabattlenormal/AACBgmArenaBattleNormal"] = () => AudioPack("AACBgmArenaBattleNormal", "BGM", "ArenaBattle");
+			Prefabs["sound/aacbgmarenabattleboss/AACBgmArenaBattleBoss"] = () => AudioPack("AACBgmArenaBattleBoss", "BGM", "ArenaBoss");
 		}
 
 		private static void ArenaMain()
