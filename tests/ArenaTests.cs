@@ -35,12 +35,12 @@ namespace Tests
 			game.BootToTitle();
 			GameDataArena.SetArenaProgress(passed);
 			Data.TutrialArena = tutorialSeen;
-			ChangeTo(game, SceneId.Arena);
+			OpenArena(game);
 		}
 
-		private static void ChangeTo(TestGame game, SceneId scene)
+		private static void OpenArena(TestGame game)
 		{
-			SceneChanger.Instance.ChangeRequest(scene, FadeId.Black, true, true, true);
+			SceneChanger.Instance.ChangeRequest(SceneId.Arena, FadeId.Black, true, true, true);
 			game.RunUntil(() => TestGame.IsLoaded("ArenaMain") && !TestGame.SceneChangerIsBusy());
 			EngineRuntime.Step();
 		}
@@ -52,7 +52,7 @@ namespace Tests
 		private static void ComeBack(TestGame game, int wins)
 		{
 			Info._StageClearNum += wins;
-			ChangeTo(game, SceneId.Arena);
+			OpenArena(game);
 		}
 
 		private static List<string> Rows()
@@ -93,7 +93,7 @@ namespace Tests
 				Assert.Equal(new[] { true, false, false }, new[] { Open(0), Open(1), Open(2) });
 				Assert.Equal(new[] { "1 in a row  / Item", "2 in a row Medals / x10", "3 in a row Slot unlock / Weapon" }, Rows());
 
-				ChangeTo(game, SceneId.Arena);
+				OpenArena(game);
 				Assert.Null(Object.FindObjectOfType<ArenaTutorialPanel>().GetComponentInChildren<Text>());
 			}
 		}
