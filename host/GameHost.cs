@@ -162,19 +162,20 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The first active component of that type; "Type#N" names the Nth (from 0), as a row or tab
-		/// among clones.
+		/// The active component of that type; "Type@Name" picks the one on the object of that name,
+		/// "Type#N" the N-th (from 0, in order of creation).
 		/// </summary>
 		public static Component Find(string typeName)
 		{
-			string[] parts = typeName.Split('#');
-			typeName = parts[0];
-			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+			string[] parts = typeName.Split('@', '#');
+			Type type = typeof(Component).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t));
 			if (type == null)
 			{
-				throw new ArgumentException("no component type " + typeName);
+				throw new ArgumentException("no component type " + parts[0]);
 			}
-			Component component = UnityEngine.Object.FindObjectsOfType<Component>().Where(type.IsInstanceOfType).ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) : 0);
+			IEnumerable<Component> found = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>();
+			Component component = parts.Length == 1 ? found.FirstOrDefault()
+				: typeName.Contains('@') ? found.FirstOrDefault(x => x.gameObject.name == parts[1]) : found.ElementAtOrDefault(int.Parse(parts[1]));
 			if (component == null)
 			{
 				throw new ArgumentException("no active " + typeName);
@@ -187,6 +188,10 @@ namespace Host
 			if (type.IsEnum)
 			{
 				return Enum.Parse(type, text);
+			}
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				return Find(text);
 			}
 			return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}
