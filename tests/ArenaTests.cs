@@ -155,7 +155,8 @@ namespace Tests
 				Assert.Equal(new[] { 1, 2, 3 }, ((List<ArenaData>)args[1]).Select(x => x.ArenaID));
 				Assert.Equal(0, Info._StageClearNum);
 				DungeonPlayerStatus status = Singleton<DungeonPlayerStatus>.Instance;
-				Assert.Equal(new object[] { 100f, 100f, 20f, 20f, 1, Job.Adventurer, false, false },
+				// Adventurer lv1: HP 100 (+1 % from the job's level-1 skill), BP 50.
+				Assert.Equal(new object[] { 101f, 101f, 50f, 50f, 1, Job.Adventurer, false, false },
 					new object[] { status.currentHp, status.maxHp, status.currentBp, status.maxBp, status.level, status.job, status.battleAuto, status.battleFast });
 
 				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
