@@ -91,7 +91,7 @@ namespace Tests
 
 				Assert.Equal(new[] { "Local contest", "National contest", "World contest" }, Tabs().Select(x => x.GetComponentInChildren<Text>().text));
 				Assert.Equal(new[] { true, false, false }, new[] { Open(0), Open(1), Open(2) });
-				Assert.Equal(new[] { "1 in a row  / Item", "2 in a row Medals / x10", "3 in a row Slot unlock / Weapon" }, Rows());
+				Assert.Equal(new[] { "1 in a row Potion / Item", "2 in a row Medals / x10", "3 in a row Slot unlock / Weapon" }, Rows());
 
 				OpenArena(game);
 				Assert.Null(Object.FindObjectOfType<ArenaTutorialPanel>().GetComponentInChildren<Text>());
@@ -105,11 +105,11 @@ namespace Tests
 			{
 				EnterArena(game, passed: 3);
 				Assert.Equal(1, Info._ArenaSelectContest);
-				Assert.Equal(new[] { "1 in a row  / Weapon", "2 in a row Slot unlock / Accessory" }, Rows());
+				Assert.Equal(new[] { "1 in a row Bronze Sword / Weapon", "2 in a row Slot unlock / Accessory" }, Rows());
 
 				_host.Tap("ContestDummyToggle#0");
 				Assert.Equal(0, Info._ArenaSelectContest);
-				Assert.Equal(new[] { "1 in a row  / Item cleared", "2 in a row Medals / x10 cleared", "3 in a row Slot unlock / Weapon cleared" }, Rows());
+				Assert.Equal(new[] { "1 in a row Potion / Item cleared", "2 in a row Medals / x10 cleared", "3 in a row Slot unlock / Weapon cleared" }, Rows());
 
 				_host.Tap("ContestDummyToggle#2");
 				Assert.Equal(0, Info._ArenaSelectContest);
@@ -138,12 +138,11 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TakingPartFillsHpAndBpAndStartsTheArenaBattleAgainstTheContestsFighters()
+		public void TakingPartFillsHpAndBpAndFightsTheContestsFightersInARow()
 		{
-			using (TestGame game = new TestGame())
+			using (TestGame game = new TestGame(SystemLanguage.English))
 			{
 				EnterArena(game);
-				RecorderScene.AddToTable("Battle");
 				Singleton<DungeonPlayerStatus>.Instance.currentHp = 1;
 				Singleton<DungeonPlayerStatus>.Instance.battleAuto = true;
 				Info._StageClearNum = 2;
@@ -159,9 +158,15 @@ namespace Tests
 				Assert.Equal(new object[] { 101f, 101f, 50f, 50f, 1, Job.Adventurer, false, false },
 					new object[] { status.currentHp, status.maxHp, status.currentBp, status.maxBp, status.level, status.job, status.battleAuto, status.battleFast });
 
-				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
-				Assert.True(SoundManager.ExistAdditionalBgmController(BgmId.ArenaBattle));
-				Assert.True(SoundManager.ExistAdditionalBgmController(BgmId.ArenaBoss));
+				game.RunUntil(() => TestGame.IsLoaded("BattleMain") && !TestGame.SceneChangerIsBusy());
+				Assert.Equal("ArenaBattle", SoundManager.GetCurrentBgmId());
+				Assert.Contains("monsterNameText: Slime", _host.Show());
+				_host.Call("SceneBattle", "OnClickAutoButton");
+				game.RunUntil(() => _host.Show().Contains("textNumber: Battle 2"), 60f);
+				Assert.Equal(1, Info._StageClearNum);
+				game.RunUntil(() => _host.Show().Contains("textNumber: Battle 3"), 60f);
+				Assert.Equal("ArenaBoss", SoundManager.GetCurrentBgmId());
+				Assert.Contains("monsterNameText: Golem", _host.Show());
 			}
 		}
 
@@ -199,8 +204,11 @@ namespace Tests
 				EnterArena(game);
 				int medal = Data.medal;
 				int slots = Data.slotNum;
-				Info._ArenaSelectGoContest = 0;
-				ComeBack(game, 3);
+				_host.Call("ArenaParticipationWindow", "OnTapParticipationButton");
+				game.RunUntil(() => TestGame.IsLoaded("BattleMain") && !TestGame.SceneChangerIsBusy());
+				_host.Call("SceneBattle", "OnClickAutoButton");
+				game.RunUntil(() => TestGame.IsLoaded("ArenaMain") && !TestGame.SceneChangerIsBusy(), 180f);
+				EngineRuntime.Step();
 
 				Assert.Equal(3, PopupEntries());
 				Assert.Equal(1, GameDataAccessor.GetItemAmount(ItemType.Consume, 1));
@@ -211,7 +219,7 @@ namespace Tests
 				_host.Call("ArenaParticipationWindow", "OnTapParticipationDeleteButton");
 				Assert.Equal(0, PopupEntries());
 				Assert.Equal(1, Info._ArenaSelectContest);
-				Assert.Equal(new[] { "1 in a row  / Weapon", "2 in a row Slot unlock / Accessory" }, Rows());
+				Assert.Equal(new[] { "1 in a row Bronze Sword / Weapon", "2 in a row Slot unlock / Accessory" }, Rows());
 
 				game.BootToLogo();
 				Assert.Equal(3, GameDataArena.GetArenaProgress());
@@ -252,9 +260,8 @@ namespace Tests
 			using (TestGame game = new TestGame())
 			{
 				EnterArena(game);
-				RecorderScene.AddToTable("Home");
 				_host.Call("SceneArena", "ReturnHomeinArena");
-				game.RunUntil(() => RecorderScene.Calls.Contains("start"));
+				game.RunUntil(() => TestGame.IsLoaded("HomeMain") && !TestGame.SceneChangerIsBusy());
 				Assert.False(TestGame.IsLoaded("ArenaMain"));
 			}
 		}
