@@ -55,6 +55,18 @@ namespace Tests
 			OpenArena(game);
 		}
 
+		/// <summary>
+		/// Takes part in the selected contest and lets the battle run on AUTO until it returns.
+		/// </summary>
+		private void Fight(TestGame game)
+		{
+			_host.Call("ArenaParticipationWindow", "OnTapParticipationButton");
+			game.RunUntil(() => TestGame.IsLoaded("BattleMain") && !TestGame.SceneChangerIsBusy());
+			_host.Call("SceneBattle", "OnClickAutoButton");
+			game.RunUntil(() => TestGame.IsLoaded("ArenaMain") && !TestGame.SceneChangerIsBusy(), 180f);
+			EngineRuntime.Step();
+		}
+
 		private static List<string> Rows()
 		{
 			return Object.FindObjectsOfType<ArenaRemunerationText>().Select(x => x.WinOutText.text + " " + x.ItemTypeText.text + (x.ArenaClearMark.activeSelf ? " cleared" : "")).ToList();
@@ -204,11 +216,7 @@ namespace Tests
 				EnterArena(game);
 				int medal = Data.medal;
 				int slots = Data.slotNum;
-				_host.Call("ArenaParticipationWindow", "OnTapParticipationButton");
-				game.RunUntil(() => TestGame.IsLoaded("BattleMain") && !TestGame.SceneChangerIsBusy());
-				_host.Call("SceneBattle", "OnClickAutoButton");
-				game.RunUntil(() => TestGame.IsLoaded("ArenaMain") && !TestGame.SceneChangerIsBusy(), 180f);
-				EngineRuntime.Step();
+				Fight(game);
 
 				Assert.Equal(3, PopupEntries());
 				Assert.Equal(1, GameDataAccessor.GetItemAmount(ItemType.Consume, 1));
@@ -232,7 +240,11 @@ namespace Tests
 			using (TestGame game = new TestGame())
 			{
 				EnterArena(game, passed: 3);
-				Info._ArenaSelectGoContest = 1;
+				Fight(game);
+				Assert.Contains(game.Log, x => x.Contains("---- Lose..."));
+				Assert.Equal(0, PopupEntries());
+				Assert.Equal(3, GameDataArena.GetArenaProgress());
+
 				ComeBack(game, 1);
 				Assert.Equal(1, PopupEntries());
 				Assert.Equal(2, GameDataAccessor.GetItemAmount(ItemType.Weapon, 24));
