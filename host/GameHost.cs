@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -9,6 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using CalviVio;
+using PRIVEREL;
 
 namespace Host
 {
@@ -39,8 +41,8 @@ namespace Host
 		public void Boot(string persistentDataPath, string scene = null, int randomSeed = 0)
 		{
 			EngineRuntime.Reset(persistentDataPath, FindAssetsPath(), randomSeed);
-			PackResources();
 			SceneTable.Install();
+			PackResources();
 			if (scene == null)
 			{
 				SceneManager.LoadScene("AppBoot");
@@ -51,15 +53,43 @@ namespace Host
 				SceneManager.LoadScene("Resident", LoadSceneMode.Additive);
 			}
 			EngineRuntime.Step();
+			if (scene != null)
+			{
+				SingletonMonoBehaviour<SceneChanger>.Instance.StartCoroutine(LanguageAsAtBoot());
+			}
+		}
+
+		/// <summary>
+		/// What boot sets up in Resident besides its objects: the device language's asset
+		/// variants and texts (SceneAppBoot.Start).
+		/// </summary>
+		private static IEnumerator LanguageAsAtBoot()
+		{
+			int lang = Singleton<GameDataManager>.Instance.GetDeviceLanguage();
+			SingletonMonoBehaviour<AssetLoader>.Instance.SetVariants(Singleton<LanguageManager>.Instance.GetLanguageVariants(lang));
+			yield return Singleton<LanguageManager>.Instance.Init(lang, SingletonMonoBehaviour<SceneChanger>.Instance);
 		}
 
 		/// <summary>
 		/// As Unity's editor does: every plain master book in Assets/MasterData and every story
 		/// script in Assets/Adventure becomes an encrypted TextAsset under Assets/Resources; the
-		/// Tiled maps of Assets/DungeonMap go plain to Resources/DungeonMap.
+		/// Tiled maps of Assets/DungeonMap go plain to Resources/DungeonMap. The build date file
+		/// (written relative to the project folder, the editor's working folder) and the list of
+		/// the bundles the scene table serves go to their Resources folders.
 		/// </summary>
 		public static void PackResources()
 		{
+			string workingFolder = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(Path.GetDirectoryName(Application.dataPath));
+			try
+			{
+				BuildDateGenerator.GenerateBuildDataFile();
+			}
+			finally
+			{
+				Directory.SetCurrentDirectory(workingFolder);
+			}
+			LocalFileSystem.SaveToAssetDatabase(AssetBundleListUtility.ResourcesDirectory.Substring("Assets/".Length) + "/assetlist.json", SceneTable.AssetList());
 			foreach (string folder in new[] { "MasterData", "Adventure" })
 			{
 				foreach (string path in Directory.GetFiles(Path.Combine(Application.dataPath, folder), "*.json"))

@@ -4,8 +4,8 @@ using System.IO;
 namespace Host
 {
 	/// <summary>
-	/// dotnet run --project host [--data DIR] [--scene NAME]: packs the resources, boots the game
-	/// and runs the commands read from standard input (see README).
+	/// dotnet run --project host [--data DIR] [--scene NAME] [--development]: packs the resources,
+	/// boots the game (as a development build with --development) and runs the commands read from standard input (see README).
 	/// </summary>
 	public static class Program
 	{
@@ -13,15 +13,19 @@ namespace Host
 		{
 			string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".priverel");
 			string scene = null;
-			for (int i = 0; i + 1 < args.Length; i += 2)
+			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i] == "--data")
+				if (args[i] == "--development")
 				{
-					dataDir = args[i + 1];
+					UnityEngine.EngineRuntime.DevelopmentBuild = true;
 				}
-				else if (args[i] == "--scene")
+				else if (i + 1 < args.Length && args[i] == "--data")
 				{
-					scene = args[i + 1];
+					dataDir = args[++i];
+				}
+				else if (i + 1 < args.Length && args[i] == "--scene")
+				{
+					scene = args[++i];
 				}
 			}
 

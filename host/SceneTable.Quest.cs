@@ -72,6 +72,17 @@ namespace Host
 
 		private static void DungeonMain()
 		{
+			GameObject[] map = DungeonMapRoots();
+			GameObject panel = Root<DungeonMainPanel>("DungeonMainPanel");
+			Child(panel, "MenuButton").AddComponent<Button>().onClick.AddListener(map[0].GetComponent<DungeonMap>().OnTapMenuButton);
+			Scene(new[] { Root<SceneDungeon>("SceneDungeon") }.Concat(map).Append(panel).ToArray());
+		}
+
+		/// <summary>
+		/// The map, its loader, the unit and the gesture controller wired to the map.
+		/// </summary>
+		private static GameObject[] DungeonMapRoots()
+		{
 			GameObject loaderObject = Root<DungeonLoader>("DungeonLoader");
 			DungeonLoader loader = loaderObject.GetComponent<DungeonLoader>();
 			Set(loader, "_chipTemplate", Template(loaderObject, "ChipTemplate").AddComponent<DungeonChip>());
@@ -101,10 +112,7 @@ namespace Host
 			Get<UnityEventGesture>(mapController, "_onDrag").AddListener(map.DragPosition);
 			Get<UnityEventGesture>(mapController, "_onPointerUp").AddListener(map.OnPointerUp);
 			Get<UnityEventFlick>(mapController, "_onFlick").AddListener(map.ChangePositionRequest);
-
-			GameObject panel = Root<DungeonMainPanel>("DungeonMainPanel");
-			Child(panel, "MenuButton").AddComponent<Button>().onClick.AddListener(map.OnTapMenuButton);
-			Scene(Root<SceneDungeon>("SceneDungeon"), mapObject, loaderObject, unit, controllerObject, panel);
+			return new[] { mapObject, loaderObject, unit, controllerObject };
 		}
 
 		private static GameObject Template(GameObject parent, string name)
@@ -121,18 +129,7 @@ namespace Host
 
 		private static void DungeonResultMain()
 		{
-			GameObject main = Root<PanelBase>("DungeonResultMainPanel");
-			DungeonResultMainPanel mainPanel = main.AddComponent<DungeonResultMainPanel>();
-			// Four counters of their own (Fill would point all four fields at one).
-			GameObject viewObject = Child(main, "_parameterView");
-			DungeonResultParameterView view = viewObject.AddComponent<DungeonResultParameterView>();
-			Set(mainPanel, "_parameterView", view);
-			string[] counters = { "_playerExperienceAnimation", "_jobExperienceAnimation", "_coinCounterAnimation", "_medalCounterAnimation" };
-			foreach (string counter in counters)
-			{
-				Set(view, counter, Child(viewObject, counter).AddComponent<ParameterAnimation>());
-			}
-			Set(mainPanel, "_dummyRewardItemContent", Child(Child(main, "RewardList"), "RewardContent").AddComponent<DungeonResultRewardContent>());
+			GameObject main = DungeonResultMainPanelRoot();
 			GameObject chance = Root<PanelBase>("DungeonResultChancePanel");
 			DungeonResultChancePanel chancePanel = chance.AddComponent<DungeonResultChancePanel>();
 			Button adButton = Child(chance, "AdButton").AddComponent<Button>();
@@ -140,8 +137,36 @@ namespace Host
 			Set(chancePanel, "_adButtons", new List<Button> { adButton });
 			Scene(Root<SceneDungeonResult>("SceneDungeonResult"), Root<PanelManager>("PanelManager"), main, chance,
 				Root<DungeonResultBackgroundPanel>("DungeonResultBackgroundPanel"), Root<AdfuriMovieRewardManager>("AdfuriMovieRewardManager"));
-			// The parameter animator's "appear" clip counts the four parameters up.
-			Get<Animator>(mainPanel, "_parameterAnimator").StateCurves["appear"] = counters.Select(field => (Action<float>)(t => Get<ParameterAnimation>(view, field).t = t)).ToList();
+			CountUp(main);
+		}
+
+		private static readonly string[] ResultCounters = { "_playerExperienceAnimation", "_jobExperienceAnimation", "_coinCounterAnimation", "_medalCounterAnimation" };
+
+		private static GameObject DungeonResultMainPanelRoot()
+		{
+			GameObject main = Root<PanelBase>("DungeonResultMainPanel");
+			DungeonResultMainPanel mainPanel = main.AddComponent<DungeonResultMainPanel>();
+			// Four counters of their own (Fill would point all four fields at one).
+			GameObject viewObject = Child(main, "_parameterView");
+			DungeonResultParameterView view = viewObject.AddComponent<DungeonResultParameterView>();
+			Set(mainPanel, "_parameterView", view);
+			foreach (string counter in ResultCounters)
+			{
+				Set(view, counter, Child(viewObject, counter).AddComponent<ParameterAnimation>());
+			}
+			Set(mainPanel, "_dummyRewardItemContent", Child(Child(main, "RewardList"), "RewardContent").AddComponent<DungeonResultRewardContent>());
+			return main;
+		}
+
+		/// <summary>
+		/// Once the scene is filled: the parameter animator's "appear" clip counts the four
+		/// parameters up.
+		/// </summary>
+		private static void CountUp(GameObject main)
+		{
+			DungeonResultMainPanel mainPanel = main.GetComponent<DungeonResultMainPanel>();
+			DungeonResultParameterView view = Get<DungeonResultParameterView>(mainPanel, "_parameterView");
+			Get<Animator>(mainPanel, "_parameterAnimator").StateCurves["appear"] = ResultCounters.Select(field => (Action<float>)(t => Get<ParameterAnimation>(view, field).t = t)).ToList();
 		}
 	}
 }

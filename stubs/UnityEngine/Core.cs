@@ -48,9 +48,10 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		// A development build when the host says so (EngineRuntime.DevelopmentBuild).
 		public static bool isDebugBuild
 		{
-			get { return false; }
+			get { return EngineRuntime.DevelopmentBuild; }
 		}
 
 		public static void Log(object message)

@@ -15,6 +15,7 @@ namespace UnityEngine
 		public static SystemLanguage SystemLanguage = LanguageFromCulture(CultureInfo.CurrentUICulture);
 		public static List<string> OpenedUrls = new List<string>();
 		public static string PressedGuiButton;
+		public static bool DevelopmentBuild;
 		public static List<string> GuiLabels = new List<string>();
 
 		internal static double s_Time;
