@@ -418,6 +418,7 @@ namespace UnityEngine.UI
 		public enum ScaleMode
 		{
 			ConstantPixelSize = 0,
+			ScaleWithScreenSize = 1,
 		}
 
 		[SerializeField] ScaleMode m_UiScaleMode;
