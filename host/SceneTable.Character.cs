@@ -3,15 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using AssetBundles;
 using PRIVEREL;
 using Spine.Unity;
 
 namespace Host
 {
 	/// <summary>
-	/// The character screen (Character, CharacterMain) and the banner sheets that every screen with
-	/// item tiles loads.
+	/// The character screen (Character, CharacterMain).
 	/// </summary>
 	public static partial class SceneTable
 	{
@@ -19,32 +17,6 @@ namespace Host
 		{
 			Scenes["Character"] = () => Scene(Root<SceneCharacterInit>("SceneCharacterInit"));
 			Scenes["CharacterMain"] = CharacterMain;
-			AssetBundleManager.SubAssetTable = (bundle, asset) => BannerSheet(bundle + "/" + asset);
-		}
-
-		/// <summary>
-		/// LocalResourceManager.LoadBundleCommonSprite's sheets: armors by id from 1, pets 1 to 7,
-		/// accessories named "Accessory" and their id.
-		/// </summary>
-		private static UnityEngine.Object[] BannerSheet(string path)
-		{
-			switch (path)
-			{
-				case "texture/armors/armors":
-					return Banners("Armor", 1, 30);
-				case "texture/pets/pets":
-					return Banners("Pet", 1, 7);
-				case "texture/accessories/accessories00":
-					return Banners("Accessory", 0, 30);
-				case "texture/accessories/accessories01":
-					return new UnityEngine.Object[0];
-			}
-			return null;
-		}
-
-		private static UnityEngine.Object[] Banners(string prefix, int first, int count)
-		{
-			return Enumerable.Range(first, count).Select(i => (UnityEngine.Object)Banner(prefix + i)).ToArray();
 		}
 
 		private static Sprite Banner(string name)

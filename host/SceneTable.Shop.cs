@@ -11,7 +11,8 @@ namespace Host
 	/// <summary>
 	/// The shop: the Shop scene (SceneShopInit), the ShopMain scene it loads from its bundle (the
 	/// main panel, the shelf with its detail views, the evolve panels, the tips panel) and the
-	/// sprite sheets LocalResourceManager reads (armors, pets, accessories).
+	/// sprite sheets LocalResourceManager reads (armors, pets, accessories) for every screen with
+	/// item tiles.
 	/// </summary>
 	public static partial class SceneTable
 	{

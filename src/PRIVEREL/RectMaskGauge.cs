@@ -10,13 +10,9 @@ namespace PRIVEREL
 		[SerializeField] private RectTransform _mask;
 		[SerializeField] private float _width = 100f;
 
-		private float _ratio = 1f;
-		public float ratio { get { return _ratio; } }
-
 		public void UpdateGaugeImmediate(float ratio)
 		{
-			_ratio = Mathf.Clamp01(ratio);
-			_mask.sizeDelta = new Vector2(_width * _ratio, _mask.sizeDelta.y);
+			_mask.sizeDelta = new Vector2(_width * Mathf.Clamp01(ratio), _mask.sizeDelta.y);
 		}
 
 		public void UpdateGaugeImmediate(int current, int max)

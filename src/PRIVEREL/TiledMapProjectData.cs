@@ -31,17 +31,5 @@ namespace PRIVEREL
 		public int width;
 		public int height;
 		public List<int> data = new List<int>();
-
-		/// <summary>
-		/// The tile at (x, y); 0 (none) outside the layer.
-		/// </summary>
-		public int GetValue(int x, int y)
-		{
-			if (x < 0 || y < 0 || x >= width || y >= height)
-			{
-				return 0;
-			}
-			return data[y * width + x];
-		}
 	}
 }

@@ -54,8 +54,7 @@ public class AdfurikunAdUtility : MonoBehaviour
 	private static AdfurikunAdUtility s_Kept;
 	private GameObject _srcObject;
 	private int _index;
-
-	public bool IsShowing { get; private set; }
+	private bool _showing;
 
 	private void Awake()
 	{
@@ -81,7 +80,7 @@ public class AdfurikunAdUtility : MonoBehaviour
 	{
 		_srcObject = srcObject;
 		_index = index;
-		IsShowing = true;
+		_showing = true;
 		Debug.Log("Adfurikun: interstitial ad (blank) shown");
 		StartCoroutine(CloseRoutine());
 	}
@@ -94,9 +93,9 @@ public class AdfurikunAdUtility : MonoBehaviour
 
 	public void cancelIntersAd()
 	{
-		if (IsShowing)
+		if (_showing)
 		{
-			IsShowing = false;
+			_showing = false;
 			Debug.Log("Adfurikun: interstitial ad closed");
 			if (_srcObject != null)
 			{
