@@ -105,6 +105,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASkipRefusedWhileTheChangeIntoTheStoryRunsLeavesTheScriptToRequestTheBattle()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				RecorderScene.AddToTable("Battle");
+				new GameHost().Call("TitleMainPanel", "OnTapScreen");
+				game.RunUntil(() => Object.FindObjectOfType<AdventureMainPanel>() != null);
+				new GameHost().Call("AdventureMainPanel", "OnTapSkipButton");
+				Assert.Contains(game.Log, x => x.Contains("Battle requested while a change is running"));
+				TapUntilNextScene(game);
+				Assert.StartsWith("load title=False resident=True args=Tutorial", RecorderScene.Calls[0]);
+			}
+		}
+
+		[Fact]
 		public void CutSceneViewerLoadsTheShopPowerUpItemAndPlaysItsAppearState()
 		{
 			using (TestGame game = new TestGame())

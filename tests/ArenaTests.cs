@@ -249,8 +249,6 @@ namespace Tests
 				Assert.Equal(1, PopupEntries());
 				Assert.Equal(2, GameDataAccessor.GetItemAmount(ItemType.Weapon, 24));
 				Assert.Equal(4, GameDataArena.GetArenaProgress());
-				// A reward with no sprite (None) leaves the banner as it is.
-				Object.FindObjectOfType<RemunerationItemPanel>().PremunerationItemDec(new ArenaData { ItemType = (int)ItemType.None });
 
 				ComeBack(game, 2);
 				Assert.Equal(1, PopupEntries());

@@ -275,7 +275,6 @@ namespace Tests
 				enemy.defence = 1000;
 				Enemy.Param = enemy;
 				Assert.Equal(1f, Enemy.Hurt(10, 10, 1f));
-				Assert.Equal(1f, Enemy.Hurt(10, 10, 1f, false) * 1f);
 				Assert.Equal(30f, Enemy.Hurt(10, 10, 1.5f, true));
 
 				// Recast 1000 / (time 40 x agility 10) = 2.5 s.

@@ -144,8 +144,10 @@ namespace Tests
 				Assert.Equal(800, data.money);
 
 				QuestPlay.Host.Call("DungeonResultMainPanel", "OnTapOK");
-				QuestPlay.Host.Call("DungeonResultChancePanel", "OnTapAdvertiseButton");
+				QuestPlay.Host.Tap("Button@AdButton");
+				QuestPlay.Host.Tap("Button@AdButton");
 				EngineRuntime.Run(3f);
+				Assert.Single(game.Log, x => x.Contains("reward video (blank) played"));
 				int rate = DungeonLog.Instance.rewardUpRate;
 				Assert.Equal(500 + 300 * rate, data.money);
 				Assert.True(QuestPlay.Shown("_coinCountText: " + (300 * rate).ToString("#,0") + "G"));

@@ -203,7 +203,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SpendingActionPointsReplacesTheFullNotificationOnlyWhileTheSwitchIsOn()
+		public void SpendingActionPointsReplacesTheFullNotificationWhileTheSwitchIsOnAndCancelsItWhileOff()
 		{
 			using (TestGame game = new TestGame())
 			{
@@ -221,7 +221,7 @@ namespace Tests
 
 				data.APLocalPushFlag = false;
 				GameDataPlayer.DecreaceActionPoint(1);
-				Assert.Same(scheduled, EtceteraAndroid.scheduledNotifications.Values.Single());
+				Assert.Empty(EtceteraAndroid.scheduledNotifications);
 			}
 		}
 	}

@@ -36,6 +36,7 @@ namespace Tests
 			{
 				BootToMenu(game);
 				Assert.Equal("MainMenuObject", Object.FindObjectsOfType<PanelBase>().Single().name);
+				Assert.Contains("MenuText: よくある質問", _host.Show());
 				Assert.Equal("FAQObject", Open("MenuMain", "OnTapFAQButtonInMenu"));
 				string[] shown = _host.Show().ToArray();
 				Assert.Equal(new[] { "行動力はどうすれば回復しますか？", "コインを増やすには？", "データはどこに保存されますか？" }, shown.Where(x => x.StartsWith("_FAQTitleText")).Select(x => x.Substring(15)));
@@ -70,6 +71,17 @@ namespace Tests
 
 				_host.Call("MenuMain", "OnTapHomeButtonInMenu");
 				game.RunUntil(() => TestGame.IsLoaded("HomeMain") && !TestGame.IsLoaded("MenuMain"));
+			}
+		}
+
+		[Fact]
+		public void UnderEnglishTheLabelsAreInEnglish()
+		{
+			using (TestGame game = new TestGame(SystemLanguage.English))
+			{
+				BootToMenu(game);
+				Assert.Equal(new[] { "FAQ", "Home", "Options", "Tell a friend", "Terms of use", "Developer", "Achievements" },
+					_host.Show().Where(x => x.StartsWith("MenuText: ")).Select(x => x.Substring(10)));
 			}
 		}
 

@@ -33,6 +33,9 @@ namespace Tests
 				game.BootToTitle();
 				Assert.Equal(new[] { "TitleMain" }, SceneChanger.AdditiveScenes.Keys.ToArray());
 				Assert.IsType<SceneTitle>(SceneChanger.AdditiveScenes["TitleMain"]);
+				HomeTests.GoHome(game);
+				Assert.False(TestGame.IsLoaded("TitleMain"));
+				Assert.Equal(new[] { "HomeMain" }, SceneChanger.AdditiveScenes.Keys.ToArray());
 			}
 		}
 	}

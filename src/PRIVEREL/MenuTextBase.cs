@@ -13,11 +13,11 @@ public class MenuTextBase : MonoBehaviour {
 	
 	public void Awake()
 	{
-		// An id of 0 leaves the text as it is in the scene; any other id always uses the Japanese
-		// column, whatever the current language.
+		// An id of 0 leaves the text as it is in the scene; any other id reads the current
+		// language's column.
 		if(id != 0)
 		{
-			MenuText.text = Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)id,LanguageColumnId.Japanese);
+			MenuText.text = Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)id,(LanguageColumnId)Singleton<LanguageManager>.Instance.Current);
 
 		}
 

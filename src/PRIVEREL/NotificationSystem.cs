@@ -6,19 +6,20 @@ namespace PRIVEREL
 {
 	/// <summary>
 	/// The local "action points full" notification: called after action points are spent, it
-	/// replaces the pending one with one at the time the points are full again.
+	/// cancels the pending one and, while the switch is on, schedules one at the time the points
+	/// are full again.
 	/// </summary>
 	public class NotificationSystem : Singleton<NotificationSystem>
 	{
 		public void SetAPNotification()
 		{
 			GameData gameData = GameDataManager.Instance.GameData;
+			Prime31Manager.Instance.CancelLocalNotification(gameData.localNotificationId);
 			// The option switch in the menu turns the notification off.
 			if (!gameData.APLocalPushFlag)
 			{
 				return;
 			}
-			Prime31Manager.Instance.CancelLocalNotification(gameData.localNotificationId);
 
 			int seconds = (int)(DateTime.Parse(gameData.recoveryActionPointTime) - DateTime.Now).TotalSeconds;
 			MasterDataText text = MasterDataText.Instance;

@@ -36,6 +36,8 @@ namespace PRIVEREL
         /// </summary>
         public static SceneAdventureSetting setting = new SceneAdventureSetting();
 
+        private bool _skipped;
+
         /// <summary>
         /// アドベンチャー画面へシーン遷移する
         /// </summary>
@@ -101,7 +103,7 @@ namespace PRIVEREL
             Debug.Log(" ---- SceneAdventure.Start");
         }
 
-        private void ChangeScene()
+        private bool ChangeScene()
         {
             var gameData = Singleton<GameDataManager>.Instance.GameData;
             // A first trip into battle before the tutorial is finished is tagged with a "Tutorial"
@@ -119,20 +121,18 @@ namespace PRIVEREL
                     SceneChanger.Instance.SetArgs(new object[] { x });
                 });
             }
-            SceneChanger.Instance.ChangeRequest(setting.nextSceneId, setting.nextSceneFadeId, setting.showProgress, subSceneId: setting.nextSubSceneId);
+            return SceneChanger.Instance.ChangeRequest(setting.nextSceneId, setting.nextSceneFadeId, setting.showProgress, subSceneId: setting.nextSubSceneId);
         }
 
-        private bool _skipped;
-
         /// <summary>
-        /// Skipping stops the script and changes scene straight away; StartScene then leaves the
-        /// change to the skip.
+        /// Skipping changes scene straight away and stops the script; StartScene then leaves the
+        /// change to the skip. A skip refused while a change runs leaves the script to end and
+        /// change scene.
         /// </summary>
         private void OnTapSkipButton()
         {
-            _skipped = true;
-            StopAllCoroutines();
-            ChangeScene();
+            _skipped = ChangeScene();
+            if (_skipped) StopAllCoroutines();
         }
     }
     

@@ -49,15 +49,16 @@ namespace PRIVEREL
 		}
 
 		/// <summary>
-		/// Ignored while another change is running. destroyPrevAssets unloads the bundles of the old
-		/// scene's additive scenes; the audio packs follow SoundManager.SetSceneAudioController.
+		/// Ignored, returning false, while another change is running. destroyPrevAssets unloads the
+		/// bundles of the old scene's additive scenes; the audio packs follow
+		/// SoundManager.SetSceneAudioController.
 		/// </summary>
-		public void ChangeRequest(SceneId sceneId, FadeId fadeId = FadeId.Black, bool showProgress = true, bool destroyPrevAssets = true, bool destroyPrevAudios = true, object[] args = null, SubSceneId subSceneId = SubSceneId.None)
+		public bool ChangeRequest(SceneId sceneId, FadeId fadeId = FadeId.Black, bool showProgress = true, bool destroyPrevAssets = true, bool destroyPrevAudios = true, object[] args = null, SubSceneId subSceneId = SubSceneId.None)
 		{
 			if (_changing)
 			{
 				Debug.LogWarning("SceneChanger: " + sceneId + " requested while a change is running");
-				return;
+				return false;
 			}
 			_changing = true;
 			if (args != null)
@@ -65,6 +66,7 @@ namespace PRIVEREL
 				SetArgs(args);
 			}
 			StartCoroutine(ChangeRoutine(sceneId, fadeId, showProgress, destroyPrevAssets, subSceneId));
+			return true;
 		}
 
 		private IEnumerator ChangeRoutine(SceneId sceneId, FadeId fadeId, bool showProgress, bool destroyPrevAssets, SubSceneId subSceneId)

@@ -132,9 +132,12 @@ namespace PRIVEREL
                     }
                     break;
             }
-            // After a failure or an unready ad the buttons come back for a retry; after a full
-            // viewing they stay hidden.
-            CalviVio.SingletonMonoBehaviour<DungeonResultChancePanel>.Instance.SetActiveAdvertiseButtons(!_receivedReward);
+            // Only a failure or an unready ad brings the buttons back for a retry; while an ad plays
+            // and after a full viewing they stay hidden.
+            if (status == AdfurikunMovieRewardUtility.ADF_MovieStatus.NotPrepared || status == AdfurikunMovieRewardUtility.ADF_MovieStatus.FailedPlaying)
+            {
+                CalviVio.SingletonMonoBehaviour<DungeonResultChancePanel>.Instance.SetActiveAdvertiseButtons(!_receivedReward);
+            }
         }
 
         /// <summary>
