@@ -35,7 +35,8 @@ namespace Host
 
 			// Cut scenes.
 			Prefabs["prefabs/adventureprologue/AdventurePrologue"] = () => CutScene<CutSceneItemTitlePrologue>("AdventurePrologue", "action", "PlaySoundBird");
-			Prefabs["prefabs/shoppowerupitem/ShopPowerUpItem"] = () => CutScene<CutSceneItemShopPowerUpItem>("ShopPowerUpItem");
+			Prefabs["prefabs/shoppowerupitem/ShopPowerUpItem"] = () => CutScenePrefab<CutSceneItemShopPowerUpItem>("ShopPowerUpItem",
+				item => Panel(item, "SkillPanel", "SkillText", "SkillNameDispText", "SkillexplanationDispText"));
 			Prefabs["prefabs/shopevolveitem/ShopEvolveItem"] = () => CutScene<CutSceneItemShopEvolveItem>("ShopEvolveItem", "appear", "PlaySoundBlackSmith");
 			Prefabs["prefabs/dungeondropgold/DungeonDropGold"] = () => CutScene<CutSceneItem>("DungeonDropGold");
 			Prefabs["prefabs/dungeondropitem/DungeonDropItem"] = () =>
@@ -79,6 +80,7 @@ namespace Host
 		{
 			GameObject panel = Root<AdventureMainPanel>("AdventureMainPanel");
 			AdventureMainPanel main = panel.GetComponent<AdventureMainPanel>();
+			Own<AdventureCharacterRoot>(main, "_characterRootLeft", "_characterRootRight");
 			GameObject message = Child(panel, "MessageText");
 			TextSending sending = message.AddComponent<TextSending>();
 			Set(sending, "text", message.AddComponent<Text>());

@@ -39,8 +39,10 @@ namespace Host
 			};
 			Animator.DefaultStateLengths["BattleStart"] = 1f;
 			Animator.DefaultStateLengths["BattleEndWin00"] = 1.5f;
-			Animator.DefaultStateLengths["BattleEndWin01"] = 1.5f;
-			Animator.DefaultStateLengths["BattleEndWin02"] = 1.5f;
+			// With one drop or two, the win lasts as long as GameManager.PlayDropItemAnimation:
+			// 0.666 s, then each drop's cut scene (loaded, appear 1 s, out 0.5 s) before its counter.
+			Animator.DefaultStateLengths["BattleEndWin01"] = 2.5f;
+			Animator.DefaultStateLengths["BattleEndWin02"] = 4f;
 			Animator.DefaultStateLengths["BattleEndLose"] = 1.5f;
 			Animator.DefaultStateLengths["BattleNumberDisplay"] = 1f;
 			Animator.DefaultStateLengths["LevelUp"] = 1.5f;
@@ -81,6 +83,8 @@ namespace Host
 			Set(damageText.AddComponent<DamageText>(), "damageText", damageText.AddComponent<Text>());
 			Set(battleUi, "damegeTextPrefab", damageText);
 			Set(battleUi, "weaponButtons", Enumerable.Range(0, 5).Select(i => SlotButton(ui, i)).ToArray());
+			Own<RectMaskGauge>(battleUi, "hpGauge", "bpGauge", "monsterHpGauge", "monsterBpGauge");
+			Own<EnemyWeaponTrail>(battleUi, "knifeTrail", "swordTrail", "axeTrail");
 			Set(battleUi, "battleSpeedState", Images(ui, "BattleSpeedState", 2));
 			Set(battleUi, "autoBattleMode", Images(ui, "AutoBattleMode", 2));
 			Set(battleUi, "buttonBlocks", Images(ui, "ButtonBlock", 9));

@@ -35,8 +35,14 @@ namespace Host
 			CharacterEquipmentPanel equipmentPanel = equipment.GetComponent<CharacterEquipmentPanel>();
 			GameObject contents = Child(equipment, "ContentSize");
 			Set(equipmentPanel, "ContentSize", contents.AddComponent<RectTransform>());
-			Set(equipmentPanel, "_templateContent", Child(contents, "EquipmentContent").AddComponent<CharacterEquipmentContent>());
-			Set(equipmentPanel, "_itemDetailPanel", Child(equipment, "CharacterEquipmentDetailPanel").AddComponent<CharacterEquipmentDetailPanel>());
+			CharacterEquipmentContent template = Child(contents, "EquipmentContent").AddComponent<CharacterEquipmentContent>();
+			Panel(template, "_ItemRare", "_ItemRareText");
+			Panel(template, "_itemlevelPanel", "_itemLevelText");
+			Panel(template, "_itemStatusPanel", "_itemStatusText");
+			Set(equipmentPanel, "_templateContent", template);
+			CharacterEquipmentDetailPanel detail = Child(equipment, "CharacterEquipmentDetailPanel").AddComponent<CharacterEquipmentDetailPanel>();
+			Panel(detail, "RareStar", "RareStarText");
+			Set(equipmentPanel, "_itemDetailPanel", detail);
 			Set(equipmentPanel, "_titleItems", new[] { ItemType.Weapon, ItemType.Armor, ItemType.Accessory }
 				.Select(x => new CharacterEquipmentTitleItem { itemType = x, titleSprite = Banner("Title" + x) }).ToList());
 

@@ -64,6 +64,10 @@ namespace Host
 				details.Add(detail);
 			}
 			Set(panel, "_shopShelfItemDetails", details);
+			ShopShelfContent content = Child(shelf, "_dummyContent").AddComponent<ShopShelfContent>();
+			Panel(content, "_itemLevelPanel", "_itemLevelText");
+			Panel(content, "_Star", "_StarText");
+			Set(panel, "_dummyContent", content);
 			// The sort button's label is its child.
 			GameObject sort = Child(shelf, "ShopSortButton");
 			Set(panel, "ShopSortButton", sort.AddComponent<Button>());

@@ -135,10 +135,16 @@ namespace Host
 			return root;
 		}
 
-		private static GameObject CutScenePrefab<T>(string name) where T : CutSceneItem
+		/// <summary>
+		/// A cut scene with its item and animator; build adds what Fill would not make as the
+		/// scene has it.
+		/// </summary>
+		private static GameObject CutScenePrefab<T>(string name, Action<T> build = null) where T : CutSceneItem
 		{
 			GameObject root = EngineRuntime.CreatePrefab(name);
-			Set(root.AddComponent<T>(), "_animator", AnimatorWithEvents(root));
+			T item = root.AddComponent<T>();
+			Set(item, "_animator", AnimatorWithEvents(root));
+			build?.Invoke(item);
 			Fill(root);
 			return root;
 		}
@@ -179,6 +185,32 @@ namespace Host
 			GameObject child = new GameObject(name);
 			child.transform.SetParent(parent.transform, false);
 			return child;
+		}
+
+		/// <summary>
+		/// Gives each of the fields a child of its own, named after it, with a new component of
+		/// type T (Fill would point every field of one game type at one component).
+		/// </summary>
+		private static void Own<T>(Component owner, params string[] fields) where T : Component
+		{
+			foreach (string field in fields)
+			{
+				Set(owner, field, Child(owner.gameObject, field).AddComponent<T>());
+			}
+		}
+
+		/// <summary>
+		/// A panel the code shows and hides, on a child named after its field, with its texts
+		/// inside it.
+		/// </summary>
+		private static void Panel(Component owner, string panel, params string[] texts)
+		{
+			GameObject child = Child(owner.gameObject, panel);
+			Set(owner, panel, child);
+			foreach (string text in texts)
+			{
+				Set(owner, text, Child(child, text).AddComponent<Text>());
+			}
 		}
 
 		private static void Scene(params GameObject[] roots)

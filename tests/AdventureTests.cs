@@ -99,6 +99,11 @@ namespace Tests
 				new GameHost().Call("TitleMainPanel", "OnTapScreen");
 				game.RunUntil(() => Shown("MessageText: 起きて！森に魔物が出たの！"));
 				Assert.True(Shown("NameText: セア"));
+				// The Adventurer on the left and Sea on the right, both shown; the speaker in full colour.
+				AdventureMainPanel panel = AdventureMainPanel.Instance;
+				Assert.Equal(new[] { "left", "right" }, new[] { 1, 2 }.Select(panel.GetAdventureCharacterPosition));
+				Assert.True(panel.GetAdventureCharacter(1).gameObject.activeInHierarchy && panel.GetAdventureCharacter(2).gameObject.activeInHierarchy);
+				Assert.Equal(new[] { Color.gray, Color.white }, new[] { 1, 2 }.Select(x => panel.GetAdventureCharacter(x).skeletonGraphic.color));
 				TapUntilNextScene(game);
 				Assert.Equal("load title=False resident=True args=Tutorial,Tutorial", RecorderScene.Calls[0]);
 			}

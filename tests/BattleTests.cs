@@ -98,6 +98,9 @@ namespace Tests
 				Assert.Equal(10f, Player.Param.bp, 0);
 				Assert.False(Player.IsEnableBadStatus(BadStatus.Poison));
 				Assert.Equal(2, Player.Slots[3].GetParameter(Item.ItemParamaterIndexConsumeNum));
+				// Each gauge follows its own side's value: HP 70/100, BP 10/20, monster HP 182/200, BP 10/10.
+				BattleUi ui = BattleUi.Instance;
+				Assert.Equal(new[] { 70, 50, 91, 100 }, new[] { ui.HpGauge, ui.BpGauge, ui.MonsterHpGauge, ui.MonsterBpGauge }.Select(x => (int)Math.Round(Field<RectTransform>(x, "_mask").sizeDelta.x)));
 
 				Enemy.AutoMode = true;
 				EngineRuntime.Run(5f);
@@ -217,6 +220,33 @@ namespace Tests
 				// The used-up consumable left its slot.
 				Assert.Equal("empty", GameDataManager.Instance.GameData.slotsGuid[3]);
 			}
+		}
+
+		[Fact]
+		public void AWonDropRaisesItsCountersBeforeTheBattleLeaves()
+		{
+			using (TestGame game = new TestGame())
+			{
+				DungeonMonsterData slime = Slime(10);
+				slime.experience = 0;
+				slime.gold = 5;
+				StartBattle(game, slime);
+				RecorderScene.AddToTable("Dungeon");
+				// 2 coins with the monster's 5 gold (Win01), then weapon 2 with the gold (Win02).
+				WinWithDrop(game, DungeonDropItemType.Coin, "coinText: 7");
+				StartNextBattle(game, slime);
+				WinWithDrop(game, DungeonDropItemType.Weapon, "dropItemText: 1", "coinText: 5");
+			}
+		}
+
+		private static void WinWithDrop(TestGame game, DungeonDropItemType drop, params string[] counters)
+		{
+			DungeonEncounterData.Instance.dropData = new DungeonDropData { itemType = drop, itemValue = 2 };
+			RecorderScene.Calls.Clear();
+			Enemy.AutoMode = false;
+			Call("OnClickWeapon00");
+			game.RunUntil(() => counters.All(new GameHost().Show().Contains));
+			game.RunUntil(() => RecorderScene.Calls.Contains("start"));
 		}
 
 		[Fact]

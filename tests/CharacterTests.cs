@@ -223,6 +223,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AConsumableTileHidesItsStatusAfterAResort()
+		{
+			using (TestGame game = new TestGame(SystemLanguage.English))
+			{
+				OpenCharacter(game, m => m.AddComsumeItemData(1, 3));
+				new GameHost().Tap("CharacterTopEquipmentContent@Weapon1");
+				SortBy("Kind");
+				// Three weapons with their attack; the potion's status panel is hidden with its text.
+				Assert.Equal(Enumerable.Repeat("_itemStatusText: ATK 10", 3), new GameHost().Show().Where(x => x.StartsWith("_itemStatusText")));
+			}
+		}
+
+		[Fact]
 		public void ALevelNineJobAddsItsBonusToTheCurrentJobAndAccessoryRatesAddUp()
 		{
 			using (TestGame game = new TestGame(SystemLanguage.English))

@@ -185,9 +185,11 @@ namespace Tests
 					Assert.Equal(level, GameDataEquipment.GetUserWeapon(knife).level);
 					if (level == 5)
 					{
-						Assert.True(Shown("SkillNameDispText: ダブルスロー") && Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5"));
+						Assert.True(Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5") && !Shown("SkillNameDispText: ダブルスロー"));
 					}
 					cutScene.OnTapOkButton();
+					// The first tap swaps the rows for the skill panel with its texts.
+					Assert.Equal(level == 5, Shown("SkillNameDispText: ダブルスロー"));
 					cutScene.OnTapOkButton();
 					EngineRuntime.Run(1f);
 				}
