@@ -137,11 +137,15 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Calls a public method on the active component of that type, as a wired Button would,
-		/// then runs a frame.
+		/// Calls a public method on the active component of that type, as a wired Button would
+		/// (with no argument or one), then runs a frame.
 		/// </summary>
 		public object Call(string typeName, string methodName, params string[] args)
 		{
+			if (args.Length > 1)
+			{
+				throw new ArgumentException("a wired Button passes no argument or one");
+			}
 			Component component = Find(typeName);
 			MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.First(m => m.Name == methodName && m.GetParameters().Length == args.Length);

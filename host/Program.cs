@@ -30,7 +30,8 @@ namespace Host
 			}
 
 			GameHost host = new GameHost();
-			host.Boot(dataDir, scene);
+			// Unity seeds its random generator differently on each start.
+			host.Boot(dataDir, scene, Environment.TickCount);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

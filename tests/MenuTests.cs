@@ -140,6 +140,8 @@ namespace Tests
 				BootToMenu(game);
 				GameDataManager manager = Singleton<GameDataManager>.Instance;
 				int items = manager.GameData.items.Count;
+				// A typed command does not reach the store's count setter.
+				Assert.Throws<System.ArgumentException>(() => _host.Call("ItemStoreManager", "SetItemCountFromGroupID", "itemgroup_002", "2"));
 				EngineRuntime.Run(0.5f);
 				Assert.False(SimpleDialog.Instance.isActiveDialog);
 
