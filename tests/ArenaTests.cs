@@ -194,7 +194,7 @@ namespace Tests
 				}
 				_host.Call("ArenaParticipationWindow", "OnTapParticipationButton");
 				EngineRuntime.Run(2f);
-				Assert.Contains("_messageSimple: You carry too many **items** to enter the arena.", _host.Show());
+				Assert.Contains("_messageSimple: You carry too many items to enter the arena.", _host.Show());
 				_host.Call("DialogPanel", "OnTapButtonOK");
 				EngineRuntime.Run(1f);
 

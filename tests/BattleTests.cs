@@ -19,7 +19,7 @@ namespace Tests
 		private static DungeonMonsterData Slime(int hitpoint = 200)
 		{
 			return new DungeonMonsterData { monsterId = 1, level = 1, hitpoint = hitpoint, battlePoint = 10, strength = 1, defence = 4, agility = 5,
-				weaponId01 = 1, weaponLevel01 = 1, aiType = 1, tolerance = "", monsterType = "monster", experience = 100 };
+				weaponId01 = 1, weaponLevel01 = 1, weaponId02 = 0, weaponId03 = 0, aiType = 1, tolerance = "", monsterType = "monster", experience = 100 };
 		}
 
 		/// <summary>
@@ -170,6 +170,29 @@ namespace Tests
 				Enemy.SetBadStatus(BadStatus.Death, true);
 				Assert.True(Enemy.IsHpZero());
 				game.RunUntil(() => Enemy.Defeated);
+			}
+		}
+
+		[Fact]
+		public void EachMonsterOfTheFirstDungeonThrowsTheWeaponsOfItsRowAndTheBatPoisons()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.BootToTitle();
+				DungeonMonsterData[] rows = MasterDataDungeon.Instance.GetDungeonMonsterDataList(1, 1, Difficulty.Normal, "monster")
+					.Concat(MasterDataDungeon.Instance.GetDungeonMonsterDataList(1, 1, Difficulty.Normal, "boss")).ToArray();
+				StartNextBattle(game, rows.Single(x => x.monsterId == 1));
+				Assert.Equal(new[] { 1 }, Enemy.Slots.Select(x => x.id));
+				StartNextBattle(game, rows.Single(x => x.monsterId == 2));
+				Assert.Equal(new[] { 1, 24, 47 }, Enemy.Slots.Select(x => x.id));
+
+				// The bat's second weapon is weapon 5 at level 9: skill B poisons what it hits.
+				StartNextBattle(game, rows.Single(x => x.monsterId == 3));
+				Assert.Equal(new[] { 1, 5 }, Enemy.Slots.Select(x => x.id));
+				Enemy.AutoMode = false;
+				Assert.True(Enemy.UseItem(1));
+				EngineRuntime.Run(1.5f);
+				Assert.True(Player.IsEnableBadStatus(BadStatus.Poison));
 			}
 		}
 

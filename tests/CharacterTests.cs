@@ -147,6 +147,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AtPlayerLevelTwoAChangedJobShowsItsParametersForThatLevel()
+		{
+			using (TestGame game = new TestGame(SystemLanguage.English))
+			{
+				OpenCharacter(game, m =>
+				{
+					m.GameData.experience = 100;
+					QuestProgress area6 = new QuestProgress { areaId = 6, dungeonId = 1 };
+					area6.SetStatus(Difficulty.Normal, QuestStatus.New);
+					m.GameData.questProgresses.Add(area6);
+				});
+				Call("CharacterJobPanel", "OnTapOpneButton");
+				Call("CharacterSelectJob@Knight", "OnTapSelectJob");
+				// Knight Lv1 120 HP, 40 BP, 10 attack, 14 defence, 8 speed, and each level +20, +10, +2, +2, +2; defence +3 % keeps 16.
+				Assert.True(Shown("_levelText: LV2") && Shown("_jobNameText: Knight") && Shown("_hitpointText: 140") && Shown("_battlepointText: 50"));
+				Assert.True(Shown("_attackText: 12") && Shown("_defenceText: 16") && Shown("_speedText: 10"));
+			}
+		}
+
+		[Fact]
 		public void TappingAPetTileShowsItsNameLevelKindIntervalAndPower()
 		{
 			using (TestGame game = new TestGame(SystemLanguage.English))

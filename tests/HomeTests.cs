@@ -67,7 +67,7 @@ namespace Tests
 				Assert.Contains("_moneyText: 1,234,567", shown);
 				Assert.Contains("_levelText: 2", shown);
 				Assert.Contains("_remainExperienceText: 次のレベルまで 150", shown);
-				Assert.Contains("_actionPointText: 18/21", shown);
+				Assert.Contains("_actionPointText: 9/12", shown);
 				Assert.Contains(shown, x => x == "_actionPointRemainTimeText: 02:59" || x == "_actionPointRemainTimeText: 02:58");
 				Assert.Equal(0.25f, HomeHeaderPanel.Instance.transform.Find("_experienceGaugeImage").GetComponent<UnityEngine.UI.Image>().fillAmount);
 

@@ -160,7 +160,7 @@ namespace Tests
 				QuestPlay.Host.Tap("QuestDungeonContent");
 				QuestPlay.Host.Tap("QuestDifficultyContent");
 				EngineRuntime.Run(1f);
-				Assert.Contains("_messageSimple: You carry too many **weapons** to enter the quest.", QuestPlay.Host.Show());
+				Assert.Contains("_messageSimple: You carry too many weapons to enter the quest.", QuestPlay.Host.Show());
 
 				QuestPlay.Ok();
 				data.items.RemoveRange(3, 996);

@@ -108,10 +108,10 @@ namespace Tests
 				CloseDialog();
 
 				ShopMainPanel.Instance.OnTapItemShopButton();
-				Act(Tile(2));
-				Item pack = Data.items.Single(x => x.itemType == (int)ItemType.Consume);
-				Assert.Equal(new[] { 2, 5 }, new[] { pack.id, pack.GetParameter(Item.ItemParamaterIndexConsumeNum) });
-				Assert.Equal(700, Saved(x => x.money));
+				Act(Tile(3));
+				Item elixirs = Data.items.Single(x => x.itemType == (int)ItemType.Consume);
+				Assert.Equal(new[] { 3, 3 }, new[] { elixirs.id, elixirs.GetParameter(Item.ItemParamaterIndexConsumeNum) });
+				Assert.Equal(800, Saved(x => x.money));
 				CloseDialog();
 
 				ReachArea(2);
@@ -186,6 +186,10 @@ namespace Tests
 					if (level == 5)
 					{
 						Assert.True(Shown("SkillNameDispText: ダブルスロー") && Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5"));
+					}
+					if (level == 9)
+					{
+						Assert.True(Shown("SkillexplanationDispText: 3本同時に投げる"));
 					}
 					cutScene.OnTapOkButton();
 					cutScene.OnTapOkButton();
