@@ -187,13 +187,10 @@ namespace Tests
 					{
 						Assert.True(Shown("_parameterBeforeText: 4") && Shown("_parameterAfterText: 5") && !Shown("SkillNameDispText: ダブルスロー"));
 					}
-					if (level == 9)
-					{
-						Assert.True(Shown("SkillexplanationDispText: 3本同時に投げる"));
-					}
 					cutScene.OnTapOkButton();
 					// The first tap swaps the rows for the skill panel with its texts.
 					Assert.Equal(level == 5, Shown("SkillNameDispText: ダブルスロー"));
+					Assert.Equal(level == 9, Shown("SkillexplanationDispText: 3本同時に投げる"));
 					cutScene.OnTapOkButton();
 					EngineRuntime.Run(1f);
 				}
