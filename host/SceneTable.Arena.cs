@@ -61,9 +61,7 @@ namespace Host
 			Set(window.GetComponent<ArenaParticipationWindow>(), "RemunerationPanelGB", popup);
 
 			GameObject tutorial = Root<ArenaTutorialPanel>("ArenaTutorialPanel");
-			GameObject page = Child(tutorial, "TutrialPanel");
-			Set(tutorial.GetComponent<ArenaTutorialPanel>(), "TutrialPanel", page);
-			Set(tutorial.GetComponent<ArenaTutorialPanel>(), "TutrialText", Child(page, "TutrialText").AddComponent<Text>());
+			Panel(tutorial.GetComponent<ArenaTutorialPanel>(), "TutrialPanel", "TutrialText");
 
 			Scene(Root<SceneArena>("SceneArena"), Root<ArenaMain>("ArenaMain"), Root<CharaCheck>("CharaCheck"), list, popup, contests, window, tutorial);
 		}

@@ -50,9 +50,7 @@ namespace Host
 			pet.AddComponent<PanelBase>();
 
 			GameObject tutorial = Root<CharacterTutorialPanel>("CharacterTutorialPanel");
-			GameObject page = Child(tutorial, "TutrialPanel");
-			Set(tutorial.GetComponent<CharacterTutorialPanel>(), "TutrialPanel", page);
-			Set(tutorial.GetComponent<CharacterTutorialPanel>(), "TutrialText", Child(page, "TutrialText").AddComponent<Text>());
+			Panel(tutorial.GetComponent<CharacterTutorialPanel>(), "TutrialPanel", "TutrialText");
 
 			Scene(Root<SceneCharacter>("SceneCharacter"), Root<PanelManager>("PanelManager"), CharacterTop(), equipment, pet, tutorial);
 		}

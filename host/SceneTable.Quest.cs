@@ -150,10 +150,7 @@ namespace Host
 			GameObject viewObject = Child(main, "_parameterView");
 			DungeonResultParameterView view = viewObject.AddComponent<DungeonResultParameterView>();
 			Set(mainPanel, "_parameterView", view);
-			foreach (string counter in ResultCounters)
-			{
-				Set(view, counter, Child(viewObject, counter).AddComponent<ParameterAnimation>());
-			}
+			Own<ParameterAnimation>(view, ResultCounters);
 			Set(mainPanel, "_dummyRewardItemContent", Child(Child(main, "RewardList"), "RewardContent").AddComponent<DungeonResultRewardContent>());
 			return main;
 		}

@@ -74,9 +74,7 @@ namespace Host
 			Set(panel, "ShopButton", Child(sort, "ShopButton").AddComponent<Text>());
 
 			GameObject tips = Root<ShopTutrialPanel>("ShopTutrialPanel");
-			GameObject tipsPanel = Child(tips, "TutrialPanel");
-			Set(tips.GetComponent<ShopTutrialPanel>(), "TutrialPanel", tipsPanel);
-			Set(tips.GetComponent<ShopTutrialPanel>(), "TutrialText", Child(tipsPanel, "TutrialText").AddComponent<Text>());
+			Panel(tips.GetComponent<ShopTutrialPanel>(), "TutrialPanel", "TutrialText");
 
 			GameObject[] panels = { Root<ShopMainPanel>("ShopMainPanel"), shelf, Root<ShopEvolvePanel>("ShopEvolvePanel"),
 				Root<ShopEvolveSuccessPanel>("ShopEvolveSuccessPanel"), Root<ShopEvolveFailedPanel>("ShopEvolveFailedPanel") };
