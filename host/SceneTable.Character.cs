@@ -35,6 +35,11 @@ namespace Host
 			CharacterEquipmentPanel equipmentPanel = equipment.GetComponent<CharacterEquipmentPanel>();
 			GameObject contents = Child(equipment, "ContentSize");
 			Set(equipmentPanel, "ContentSize", contents.AddComponent<RectTransform>());
+			// The list scrolls its contents up and down (the panel recycles rows as they move).
+			ScrollRect scroll = Child(equipment, "EquipmentScroll").AddComponent<ScrollRect>();
+			Set(scroll, "m_Content", contents.GetComponent<RectTransform>());
+			Set(scroll, "m_Horizontal", false);
+			Set(equipmentPanel, "EquipmentScroll", scroll);
 			CharacterEquipmentContent template = Child(contents, "EquipmentContent").AddComponent<CharacterEquipmentContent>();
 			Panel(template, "_ItemRare", "_ItemRareText");
 			Panel(template, "_itemlevelPanel", "_itemLevelText");

@@ -61,6 +61,7 @@ namespace Host
 			{
 				ShopShelfItemDetail detail = (ShopShelfItemDetail)Child(shelf, pair.Value.Name).AddComponent(pair.Value);
 				Set(detail, "_shopContentType", pair.Key);
+				Own<ShopShelfRarityStar>(detail, "_rarityStar");
 				details.Add(detail);
 			}
 			Set(panel, "_shopShelfItemDetails", details);

@@ -150,7 +150,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TakingPartFillsHpAndBpAndFightsTheContestsFightersInARow()
+		public void TakingPartFillsHpAndBpFightsTheContestsFightersInARowAndQuitReturnsToTheArena()
 		{
 			using (TestGame game = new TestGame(SystemLanguage.English))
 			{
@@ -179,6 +179,12 @@ namespace Tests
 				game.RunUntil(() => _host.Show().Contains("textNumber: Battle 3"), 60f);
 				Assert.Equal("ArenaBoss", SoundManager.GetCurrentBgmId());
 				Assert.Contains("monsterNameText: Golem", _host.Show());
+
+				_host.Call("SceneBattle", "OnClickMenuButton");
+				EngineRuntime.Run(1f);
+				Assert.Contains("_messageSimple: Quit the battle and return to the arena?", _host.Show());
+				_host.Call("DialogPanel", "OnTapButtonOK");
+				game.RunUntil(() => TestGame.IsLoaded("ArenaMain") && !TestGame.SceneChangerIsBusy());
 			}
 		}
 

@@ -256,6 +256,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DraggingTheListBringsInTheItemsPastItsThirtyTiles()
+		{
+			using (TestGame game = new TestGame(SystemLanguage.English))
+			{
+				OpenCharacter(game, m =>
+				{
+					for (int i = 0; i < 35; i++)
+					{
+						m.AddWeaponData(1, 1);
+					}
+					m.AddComsumeItemData(1, 3);
+				});
+				new GameHost().Tap("CharacterTopEquipmentContent@Weapon1");
+				Assert.False(Shown("_itemLevelText: ×3"));
+				new GameHost().Drag("ScrollRect", 0, 2000);
+				EngineRuntime.Run(1f);
+				Assert.True(Shown("_itemLevelText: ×3"));
+			}
+		}
+
+		[Fact]
 		public void ALevelNineJobAddsItsBonusToTheCurrentJobAndAccessoryRatesAddUp()
 		{
 			using (TestGame game = new TestGame(SystemLanguage.English))

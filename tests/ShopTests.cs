@@ -131,6 +131,8 @@ namespace Tests
 				ShopMainPanel.Instance.OnTapArmorShopButton();
 				Act(Tile(1));
 				Assert.True(Shown("_messageSimple: お金が足りません"));
+				// The armor detail shows its own rarity.
+				Assert.True(Shown("_starsText: Ⅰ"));
 				Assert.Equal(50, Data.money);
 				Assert.DoesNotContain(Data.items, x => x.itemType == (int)ItemType.Armor);
 				CloseDialog();
