@@ -410,6 +410,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SellingTheOnlyItemOfTheLastPageShowsThePageBefore()
+		{
+			using (TestGame game = new TestGame())
+			{
+				OpenShop(game, 0);
+				for (int i = 0; i < 6; i++)
+				{
+					Data.AddItemData(ItemType.Consume, 1, 1);
+				}
+				ShopMainPanel.Instance.OnTapPawnShopButton();
+				Shelf.ChangePage(1);
+				Act(Tiles().Single());
+				Assert.Equal(8, Tiles().Length);
+				Assert.False(Field<GameObject>(Shelf, "_arrowLeftObject").activeSelf);
+				Assert.False(Field<GameObject>(Shelf, "_arrowRightObject").activeSelf);
+			}
+		}
+
+		[Fact]
 		public void EachShelfShowsItsTipOnceAndBackRequestsHome()
 		{
 			using (TestGame game = new TestGame())

@@ -195,7 +195,8 @@ namespace PRIVEREL
 		}
 
 		/// <summary>
-		/// Resets to the first page before loading. A plain Load keeps the current page number.
+		/// Resets to the first page before loading. A plain Load keeps the current page number, or the
+		/// last page when the new list has fewer pages.
 		/// </summary>
 		public void LoadBef(ShopShelfType shlefType)
 		{
@@ -505,6 +506,7 @@ namespace PRIVEREL
 			// 並べ替え
 			
 			list =  Sort(list,sortOrder);
+			_pageIndex = CheckPageIndex(_pageIndex);
 			ShopShelfItemDisp();
 			_dummyContent.gameObject.SetActive(false);
 			
