@@ -23,6 +23,7 @@ namespace PRIVEREL
             var image = CalviVio.SingletonMonoBehaviour<LocalResourceManager>.Instance.LoadArmorBannerSprite(id);
             _itemId = id;
             _itemType = itemType;
+            _itemGuid = uid;
             _bannerImage.sprite = image;
             _itemNameText.text = item.itemName;
             // The price comes from the armour master data, not from ItemBaseData.itemPrice as the

@@ -144,8 +144,8 @@ namespace PRIVEREL
 				.ForEach(x => x.gameObject.SetActive(true));
 
 			// 左右矢印
-			_arrowLeftObject.SetActive(pageNo != 1);
-			_arrowRightObject.SetActive(pageNo != GetMaxPage());
+			_arrowLeftObject.SetActive(_pageIndex != 1);
+			_arrowRightObject.SetActive(_pageIndex != GetMaxPage());
 			
 			UpdateFocusContent();
 		}
@@ -480,7 +480,10 @@ namespace PRIVEREL
 			ResetItemDetailView();
 
 			// 説明文設定
-			SetTutorialText(parts.tutorialTextId);
+			if (parts != null)
+			{
+				SetTutorialText(parts.tutorialTextId);
+			}
 		}
 
 		private void Load()
