@@ -144,8 +144,8 @@ namespace PRIVEREL
 				.ForEach(x => x.gameObject.SetActive(true));
 
 			// 左右矢印
-			_arrowLeftObject.SetActive(pageNo != 1);
-			_arrowRightObject.SetActive(pageNo != GetMaxPage());
+			_arrowLeftObject.SetActive(_pageIndex != 1);
+			_arrowRightObject.SetActive(_pageIndex != GetMaxPage());
 			
 			UpdateFocusContent();
 		}
@@ -195,7 +195,8 @@ namespace PRIVEREL
 		}
 
 		/// <summary>
-		/// Resets to the first page before loading. A plain Load keeps the current page number.
+		/// Resets to the first page before loading. A plain Load keeps the current page number, or the
+		/// last page when the new list has fewer pages.
 		/// </summary>
 		public void LoadBef(ShopShelfType shlefType)
 		{
@@ -479,7 +480,10 @@ namespace PRIVEREL
 			ResetItemDetailView();
 
 			// 説明文設定
-			SetTutorialText(parts.tutorialTextId);
+			if (parts != null)
+			{
+				SetTutorialText(parts.tutorialTextId);
+			}
 		}
 
 		private void Load()
@@ -505,6 +509,7 @@ namespace PRIVEREL
 			// 並べ替え
 			
 			list =  Sort(list,sortOrder);
+			_pageIndex = CheckPageIndex(_pageIndex);
 			ShopShelfItemDisp();
 			_dummyContent.gameObject.SetActive(false);
 			
