@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using CalviVio;
 using Host;
+using PelteLor;
 using PRIVEREL;
 using Prime31;
 using UnityEngine;
@@ -209,7 +210,7 @@ namespace Tests
 			{
 				BootToHome(game);
 				GameData data = Singleton<GameDataManager>.Instance.GameData;
-				EtceteraAndroid.cancelAllNotifications();
+				EtceteraAndroid.scheduledNotifications.Clear();
 				GameDataPlayer.DecreaceActionPoint(2);
 				int first = data.localNotificationId;
 				GameDataPlayer.DecreaceActionPoint(3);
@@ -222,6 +223,13 @@ namespace Tests
 				data.APLocalPushFlag = false;
 				GameDataPlayer.DecreaceActionPoint(1);
 				Assert.Empty(EtceteraAndroid.scheduledNotifications);
+
+				// Another pending notification (the sample scene's) outlives the replacement.
+				int other = Prime31Manager.Instance.ScheduleLocalNotification(10, "体力回復", "体力が回復しました", "体力が回復した！");
+				data.APLocalPushFlag = true;
+				GameDataPlayer.DecreaceActionPoint(1);
+				GameDataPlayer.DecreaceActionPoint(1);
+				Assert.Equal(new[] { other, data.localNotificationId }, EtceteraAndroid.scheduledNotifications.Keys.OrderBy(x => x));
 			}
 		}
 	}

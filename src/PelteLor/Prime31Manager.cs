@@ -61,8 +61,6 @@ namespace PelteLor
 			Debug.Log("<color=#ff69b4>Cancel Local Notification on Android. ID=" + notificationId + "</color>");
 			
 			EtceteraAndroid.cancelNotification(notificationId);
-			// Also cancels every other notification from this app, not just the given id.
-			EtceteraAndroid.cancelAllNotifications();
 		}
 	}
 }

@@ -39,10 +39,5 @@ namespace Prime31
 		{
 			scheduledNotifications.Remove(notificationId);
 		}
-
-		public static void cancelAllNotifications()
-		{
-			scheduledNotifications.Clear();
-		}
 	}
 }
