@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CalviVio;
@@ -28,8 +30,23 @@ namespace Tests
 			Assert.False(PrefsUtility.ConvertIntToBool(0));
 			Assert.Equal("a|b|", PrefsUtility.ConvertStringArrayToSplitString(new[] { "a", "b" }));
 			Assert.Equal("", PrefsUtility.ConvertStringArrayToSplitString(new string[0]));
-			Assert.Equal(new[] { "a", "b", "" }, PrefsUtility.ConvertSplitStringToStringArray("a|b|"));
+			Assert.Equal(new[] { "a", "b" }, PrefsUtility.ConvertSplitStringToStringArray("a|b|"));
+			Assert.Equal(new[] { "a", "", "b" }, PrefsUtility.ConvertSplitStringToStringArray(PrefsUtility.ConvertStringArrayToSplitString(new[] { "a", "", "b" })));
 			Assert.Empty(PrefsUtility.ConvertSplitStringToStringArray(null));
+		}
+
+		[Fact]
+		public void StreamingAssetCopyWritesNoFileWhenTheReadFails()
+		{
+			using (TestGame game = new TestGame())
+			{
+				game.Boot("ScepelteLorTest");
+				IEnumerator copy = LocalFileSystem.FileCopyStreamingAssetsToPersistentDataRoutine("missing.txt");
+				while (copy.MoveNext())
+				{
+				}
+				Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "missing.txt")));
+			}
 		}
 
 		[Fact]

@@ -55,7 +55,11 @@ namespace CalviVio
 			// Waits until the read has finished before its bytes are used.
 			yield return www;
 
-			File.WriteAllBytes(filepathPaersistentDataPath, www.bytes);
+			// A failed read (a missing file, a path Unity cannot open) writes nothing.
+			if (string.IsNullOrEmpty(www.error))
+			{
+				File.WriteAllBytes(filepathPaersistentDataPath, www.bytes);
+			}
 
 			yield return 0;
 		}

@@ -50,10 +50,10 @@ namespace CalviVio
 			
 			if(!string.IsNullOrEmpty(splitString))
 			{
-				// A trailing '|' yields a final empty element, so "a|b|" gives three entries, the
-				// last empty.
+				// Every element ends with '|', so the piece after the last '|' is no element:
+				// "a|b|" gives two entries.
 				string[] splitStrings = splitString.Split('|');
-				for(int i=0;i<splitStrings.Length;i++)
+				for(int i=0;i<splitStrings.Length - 1;i++)
 				{
 					list.Add(splitStrings[i]);
 				}

@@ -84,6 +84,7 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		byte[] m_Bytes;
+		string m_Error;
 
 		public WWW(string url)
 		{
@@ -100,15 +101,22 @@ namespace UnityEngine
 				}
 				m_Bytes = File.ReadAllBytes(path);
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
 				m_Bytes = new byte[0];
+				m_Error = e.Message;
 			}
 		}
 
 		public byte[] bytes
 		{
 			get { return m_Bytes; }
+		}
+
+		// Null when the read succeeded, else what went wrong.
+		public string error
+		{
+			get { return m_Error; }
 		}
 
 		public string text
