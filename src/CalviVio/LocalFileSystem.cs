@@ -60,6 +60,7 @@ namespace CalviVio
 			{
 				File.WriteAllBytes(filepathPaersistentDataPath, www.bytes);
 			}
+			www.Dispose();
 
 			yield return 0;
 		}
