@@ -17,7 +17,7 @@ namespace CalviVio
 			Debug.Log("BuildDateGenerator.GenerateBuildDataFile");
 
 			string path = Path.Combine(ResourcesDirectoryPath, "ApplicationInfo.txt");
-			string buildDate = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+			string buildDate = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 			Debug.Log("build date : " + buildDate);
 
 			// Must come before the write, since WriteAllText fails when the folder is missing; it
