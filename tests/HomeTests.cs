@@ -121,7 +121,7 @@ namespace Tests
 				EngineRuntime.Run(0.1f);
 				int[] rolls = game.Log.Where(x => x.Contains("OpenInterstitialAd (13%)")).Select(x => int.Parse(x.Split("rand=")[1].Split('<')[0])).ToArray();
 				Assert.Equal(21, rolls.Length);
-				int shown = rolls.Count(x => x <= 13);
+				int shown = rolls.Count(x => x < 13);
 				Assert.InRange(shown, 1, 20);
 				Assert.Equal(shown, game.Log.Count(x => x.Contains("interstitial ad (blank) shown")));
 				Assert.Equal(shown, game.Log.Count(x => x.Contains("AdfurikunIntersAdClose")));

@@ -34,8 +34,8 @@ namespace VelreTor
 
         public void OpenInterstitialAd(int frequency = 100)
         {
-            // rand is 0 to 99. With the inclusive check below, frequency 100 always shows, 50
-            // shows for 51 of 100 values, and 0 never shows.
+            // rand is 0 to 99. With the check below, frequency 100 always shows, 50 shows for 50
+            // of 100 values, and 0 never shows.
             int rand = UnityEngine.Random.Range(0, 100);
             Debug.Log(String.Format("<color=#00ffff>AdfurikunAdManager OpenInterstitialAd ({0}%) rand={1}</color>", frequency, rand));
 
@@ -45,7 +45,7 @@ namespace VelreTor
                 Debug.LogWarning("UnityEditor上では広告は表示されません");
             }
             else if (0 < frequency &&
-                rand <= frequency)
+                rand < frequency)
             {
                 Debug.Log(String.Format("open interstitial advertise"));
 
