@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using CalviVio;
 using Host;
+using PelteLor;
 using PRIVEREL;
 using Prime31;
 using UnityEngine;
@@ -120,7 +121,7 @@ namespace Tests
 				EngineRuntime.Run(0.1f);
 				int[] rolls = game.Log.Where(x => x.Contains("OpenInterstitialAd (13%)")).Select(x => int.Parse(x.Split("rand=")[1].Split('<')[0])).ToArray();
 				Assert.Equal(21, rolls.Length);
-				int shown = rolls.Count(x => x <= 13);
+				int shown = rolls.Count(x => x < 13);
 				Assert.InRange(shown, 1, 20);
 				Assert.Equal(shown, game.Log.Count(x => x.Contains("interstitial ad (blank) shown")));
 				Assert.Equal(shown, game.Log.Count(x => x.Contains("AdfurikunIntersAdClose")));
@@ -209,7 +210,7 @@ namespace Tests
 			{
 				BootToHome(game);
 				GameData data = Singleton<GameDataManager>.Instance.GameData;
-				EtceteraAndroid.cancelAllNotifications();
+				EtceteraAndroid.scheduledNotifications.Clear();
 				GameDataPlayer.DecreaceActionPoint(2);
 				int first = data.localNotificationId;
 				GameDataPlayer.DecreaceActionPoint(3);
@@ -222,6 +223,13 @@ namespace Tests
 				data.APLocalPushFlag = false;
 				GameDataPlayer.DecreaceActionPoint(1);
 				Assert.Empty(EtceteraAndroid.scheduledNotifications);
+
+				// Another pending notification (the sample scene's) outlives the replacement.
+				int other = Prime31Manager.Instance.ScheduleLocalNotification(10, "体力回復", "体力が回復しました", "体力が回復した！");
+				data.APLocalPushFlag = true;
+				GameDataPlayer.DecreaceActionPoint(1);
+				GameDataPlayer.DecreaceActionPoint(1);
+				Assert.Equal(new[] { other, data.localNotificationId }, EtceteraAndroid.scheduledNotifications.Keys.OrderBy(x => x));
 			}
 		}
 	}
