@@ -109,6 +109,29 @@ namespace Tests
 		}
 	
 		[Fact]
+		public void TwoKnivesMeetingClashOnceAndTheStrongerFliesOnWithTheDifference()
+		{
+			using (TestGame game = new TestGame())
+			{
+				DungeonMonsterData slime = Slime(2000);
+				// The monster's knife at level 2: durability 12 against the player's 10.
+				slime.weaponLevel01 = 2;
+				StartBattle(game, slime);
+				Enemy.AutoMode = false;
+				Call("OnClickWeapon00");
+				Assert.True(Enemy.UseItem(0));
+				EngineRuntime.Step();
+				WeaponBase player = Player.ThrownWeapons.Single();
+				WeaponBase enemy = Enemy.ThrownWeapons.Single();
+				game.RunUntil(() => !player.Throwing, 1f);
+				// Each loses the other's durability once: 10 - 12 and 12 - 10.
+				Assert.Equal(-2, player.Param.durability);
+				Assert.Equal(2, enemy.Param.durability);
+				Assert.True(enemy.Throwing);
+			}
+		}
+
+		[Fact]
 		public void AutoLetsThePlayerThrowAndSpeedDoublesTimeBothKeptForTheNextBattle()
 		{
 			using (TestGame game = new TestGame())
