@@ -504,7 +504,7 @@ namespace PRIVEREL
 			{
 				// 待機中
 			}
-			else if( elapse <= 2.0f )
+			else
 			{
 				t = ( elapse - 1.5f ) / 0.5f;
 				t = Mathf.Clamp01( t );

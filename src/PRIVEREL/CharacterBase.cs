@@ -1260,7 +1260,7 @@ namespace PRIVEREL
             for (int i = 0; i < slots.Length; i++)
             {
                 Item slot = slots[i];
-                if (slot.itemType == 0 && recastCount[i] <= 0.0f)
+                if (slot.itemType == 0 && slot.id > 0 && recastCount[i] <= 0.0f)
                 {
                     // Range(0, 99) with ints returns 0–98. Because the comparison is strict, ties
                     // keep the earlier slot, which slightly favours lower indices. It returns −1

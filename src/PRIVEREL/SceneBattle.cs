@@ -387,6 +387,7 @@ namespace PRIVEREL {
         }
 
         private void TutorialExplainWeaponTrail() {
+            SingletonMonoBehaviour<BattleUi>.Instance.EnableTutorialRectMask(true);
             SingletonMonoBehaviour<BattleUi>.Instance.SetTutorialRectMask(38, -93, 230, 76);
             SingletonMonoBehaviour<BattleUi>.Instance.EnableTouchScreen(true);
             // Fades the trail explanation in from alpha 0 to 1 over 0.5 s. It is reversed when the

@@ -17,10 +17,9 @@ public class WeaponPool : CalviVio.SingletonMonoBehaviour<WeaponPool>
 	}
 
 	/// プールの中をチェック
-	public void IsRegistered(int key)
+	public bool IsRegistered(int key)
 	{
-		pool.IsRegistered(key);
-		return;
+		return pool.IsRegistered(key);
 	}
 
 	/// プールに積む
