@@ -241,6 +241,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AStageWithoutAPrizeShowsAnEntryAndTheNextStagesArePaid()
+		{
+			using (TestGame game = new TestGame())
+			{
+				EnterArena(game);
+				List<ArenaData> stages = Singleton<MasterDataArena>.Instance.GetArenaDataList();
+				ArenaData first = stages[0];
+				first.ItemType = (int)ItemType.None;
+				stages[0] = first;
+				int medal = Data.medal;
+				ComeBack(game, 2);
+				Assert.Equal(2, PopupEntries());
+				Assert.Equal(medal + 10, Data.medal);
+			}
+		}
+
+		[Fact]
 		public void OnlyStagesPassedForTheFirstTimeAreGrantedAndEachOnce()
 		{
 			using (TestGame game = new TestGame())
