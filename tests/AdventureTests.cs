@@ -69,6 +69,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ATapAsTheTextEndsOnItsOwnLeavesThePageForTheNextTap()
+		{
+			using (TestGame game = new TestGame())
+			{
+				PlayFromTitle(game, "sandbox", SceneId.Home, null, "テスト");
+				TextSending sending = Object.FindObjectOfType<TextSending>();
+				game.RunUntil(() => sending.isEndSending);
+				AdventureMainPanel.Instance.OnTapScreen();
+				EngineRuntime.Run(0.5f);
+				Assert.True(Shown("MessageText: テスト"));
+				AdventureMainPanel.Instance.OnTapScreen();
+				game.RunUntil(() => Shown("MessageText: おわり"));
+			}
+		}
+
+		[Fact]
 		public void SkipLeavesAtOnceAndTheEndOfTheScriptRequestsNothingMore()
 		{
 			using (TestGame game = new TestGame())
@@ -104,6 +120,14 @@ namespace Tests
 				Assert.Equal(new[] { "left", "right" }, new[] { 1, 2 }.Select(panel.GetAdventureCharacterPosition));
 				Assert.True(panel.GetAdventureCharacter(1).gameObject.activeInHierarchy && panel.GetAdventureCharacter(2).gameObject.activeInHierarchy);
 				Assert.Equal(new[] { Color.gray, Color.white }, new[] { 1, 2 }.Select(x => panel.GetAdventureCharacter(x).skeletonGraphic.color));
+				// Set again on her side, Sea stays shown; the Adventurer moved to the right is found there
+				// only, so Sea set on the left then leaves him shown.
+				panel.SetCharacterPosition(2, "right");
+				Assert.True(panel.GetAdventureCharacter(2).gameObject.activeInHierarchy);
+				panel.SetCharacterPosition(1, "right");
+				panel.SetCharacterPosition(2, "left");
+				Assert.Equal(new[] { "right", "left" }, new[] { 1, 2 }.Select(panel.GetAdventureCharacterPosition));
+				Assert.True(panel.GetAdventureCharacter(1).gameObject.activeInHierarchy && panel.GetAdventureCharacter(2).gameObject.activeInHierarchy);
 				TapUntilNextScene(game);
 				Assert.Equal("load title=False resident=True args=Tutorial,Tutorial", RecorderScene.Calls[0]);
 			}

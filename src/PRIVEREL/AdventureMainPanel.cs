@@ -49,8 +49,8 @@ namespace PRIVEREL
         public void ChangeChildCharacter(AdventureCharacter character)
         {
             // The character it replaces is hidden but not destroyed, so it can be shown again
-            // later by index.
-            if (_character != null) _character.gameObject.SetActive(false);
+            // later by index; the same character set again stays shown.
+            if (_character != null && _character != character) _character.gameObject.SetActive(false);
             _character = character;
             _character.transform.SetParent(_rootTransform, false);
         }
@@ -76,6 +76,14 @@ namespace PRIVEREL
         {
             if (_character == null) return false;
             return _character == checkChara;
+        }
+
+        /// <summary>
+        /// 子キャラクターの登録を外す
+        /// </summary>
+        public void ReleaseChildCharacter(AdventureCharacter checkChara)
+        {
+            if (ExistCharacter(checkChara)) _character = null;
         }
     }
 
@@ -259,6 +267,8 @@ namespace PRIVEREL
             character.gameObject.SetActive(true);
 
             var root = GetCharacterRoot(position);
+            // A character moved to the other side is no longer held by the root it left.
+            (root == _characterRootLeft ? _characterRootRight : _characterRootLeft).ReleaseChildCharacter(character);
             root.ChangeChildCharacter(character);
         }
 
@@ -406,11 +416,12 @@ namespace PRIVEREL
             _messageText.SetText(message, null);
             _messageText.sendTime = messageSpeed;
             // Polls every 0.1 seconds; a tap while the text is printing shows the whole text at
-            // once, and needs a second tap to continue.
+            // once, or is dropped if the text ended on its own, and needs a second tap to continue.
             while (true)
             {
                 if (_messageText.isEndSending)
                 {
+                    _isPanelTouched = false;
                     break;
                 }
                 if (_isPanelTouched)
