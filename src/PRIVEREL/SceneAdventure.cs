@@ -53,12 +53,12 @@ namespace PRIVEREL
             setting.nextSubSceneId = nextSubSceneId;
             setting.showProgress = showProgress;
             setting.nextSceneFadeId = nextSceneFadeId;
-            // The old list is cleared even when a new list replaces it, so the caller's list
-            // becomes the live one and is read at ChangeScene time.
+            // The caller's arguments are copied into the setting's own list, so a later change
+            // of the caller's list does not reach ChangeScene.
             setting.nextSceneArgs.Clear();
             if (nextSceneArgs != null)
             {
-                setting.nextSceneArgs = nextSceneArgs;
+                setting.nextSceneArgs.AddRange(nextSceneArgs);
             }
 
             var subSceneId = SubSceneId.AdventureNormal;
