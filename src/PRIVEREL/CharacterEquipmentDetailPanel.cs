@@ -124,12 +124,10 @@ namespace PRIVEREL {
 			if (_eqUserdata != null)
 			{
 				// When the edit slot holds a weapon, each stat is shown as "equipped → this one".
-				// Durability and battle-point cost on the right come from status, while everything
-				// else comes from statusBase.
 				this.setItemText(_eqUserdata.statusBase.attack + " → " + _userdata.statusBase.attack,
 					_eqUserdata.statusBase.level + " → " + _userdata.statusBase.level,
-					_eqUserdata.statusBase.durability + " → " + _userdata.status.durability,
-					_eqUserdata.statusBase.useBattlePoint + " → " + _userdata.status.useBattlePoint,
+					_eqUserdata.statusBase.durability + " → " + _userdata.statusBase.durability,
+					_eqUserdata.statusBase.useBattlePoint + " → " + _userdata.statusBase.useBattlePoint,
 					_eqUserdata.statusBase.time + " → " + _userdata.statusBase.time);
 			}
 			else

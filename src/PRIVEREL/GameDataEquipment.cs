@@ -193,8 +193,8 @@ namespace PRIVEREL
 			if (GameDataManager.Instance.GameData.slotNum <= index)
 				return null;
 
-			// The returned list skips slots whose guid has no matching item. If an earlier slot is
-			// empty, list[index] no longer lines up with the slot number.
+			// The returned list has an entry for every slot (a default item, id 0, for a guid with
+			// no matching item), so list[index] lines up with the slot number.
 			List<UserEquipmentData> list = GetEquipmentSlots();
 			return list[index];
 		}

@@ -96,7 +96,7 @@ namespace PRIVEREL
 		}
 		static public int GetJobNextLevel() {
 			JobStatus status      = GetCurrentJobStatus();
-			return status.jobExperience;
+			return GetJobSkillLevelFromJobExperience(status.jobExperience) + 1;
 		}
 
 		static public void UpdateUnlockStatus(int areaId, int dungeonId, Difficulty difficulty)

@@ -255,8 +255,8 @@ namespace PRIVEREL{
         /// masterdata情報をゲットする用のメソッド
         public JobSkillData GetjobSkill(Job jobId, int joblv){
             JobSkillData data = new JobSkillData{};
-            // jobId is passed without the +1 offset that the other master data lookups use.
-            data = MasterDataJobParameter.Instance.GetJobSkillData((int) jobId, joblv);
+            // Master data job ids start at 1, one above the Job enum value.
+            data = MasterDataJobParameter.Instance.GetJobSkillData((int) jobId + 1, joblv);
             return data;
         }
     }
