@@ -42,6 +42,16 @@ namespace Tests
 				Assert.True(DungeonLoader.Instance.GetDungeonMinimapChip(1, 0).imageIcon.gameObject.activeSelf);
 				Assert.False(DungeonLoader.Instance.GetDungeonMinimapChip(2, 0).imageIcon.gameObject.activeSelf);
 				Assert.Equal(new Vector3(-32, 0, 0), DungeonLoader.Instance.rootTransformMinimap.localPosition);
+				TiledMapProjectData map = DungeonLoader.Instance.projectData;
+				Assert.DoesNotContain(Get<List<DungeonTraceLog>>(DungeonLog.Instance, "_traceLogs"), x => x.chipX >= map.width || x.chipY >= map.height);
+
+				// A press released without a drag reports no drag, not the one before.
+				MapGestureData released = null;
+				Get<UnityEventGesture>(controller, "_onPointerUp").AddListener(x => released = x);
+				controller.OnPointerDown(data);
+				controller.OnPointerUp(data);
+				Assert.Equal(Vector3.zero, released.dragVector);
+				Assert.Equal(Vector3.zero, released.dragVectorRate);
 			}
 		}
 

@@ -71,8 +71,11 @@ namespace PRIVEREL
 
 		public void OnPointerDown(PointerEventData eventData)
 		{
-			// Clearing the direction lets OnDrag pick a direction again for this press.
+			// Clearing the direction lets OnDrag pick a direction again for this press; the vectors
+			// are cleared so a press without a drag reports none.
 			_gesture.dragDirection = InputDirection.None;
+			_gesture.dragVector = Vector3.zero;
+			_gesture.dragVectorRate = Vector3.zero;
 
 			_gesture.startPosition = GetLocalPosition(eventData.position);
 			// Time.time follows the time scale, so slowing or pausing time shrinks the measured
