@@ -114,6 +114,8 @@ namespace Tests
 				Assert.Contains("HpText: " + DungeonPlayerStatus.Instance.maxHp + " / " + DungeonPlayerStatus.Instance.maxHp, QuestPlay.Host.Show());
 				Assert.Equal(BgmId.Dungeon.ToString(), SoundManager.GetCurrentBgmId());
 				Assert.True(DungeonMap.Instance.gameObject.activeInHierarchy);
+				// Loading logs no exception: the second accessory sheet holds ids above the first's.
+				Assert.DoesNotContain(game.Log, x => x.StartsWith("Exception"));
 			}
 		}
 
@@ -181,6 +183,10 @@ namespace Tests
 			using (TestGame game = new TestGame())
 			{
 				game.BootToTitle();
+				// Progress of only unopened dungeons reports area 1, as no progress does.
+				GameDataManager.Instance.GameData.questProgresses.Clear();
+				Assert.Equal(QuestStatus.Hide, GameDataQuest.GetQuestStatus(2, 1, Difficulty.Normal));
+				Assert.Equal(1, GameDataQuest.GetProgressArea());
 				GameDataQuest.SetQuestProgress(1, 1, Difficulty.Normal, QuestStatus.Cleared);
 				GameDataQuest.SetQuestProgress(1, 1, Difficulty.Normal, QuestStatus.Played);
 				Assert.Equal(QuestStatus.Cleared, GameDataQuest.GetQuestStatus(1, 1, Difficulty.Normal));

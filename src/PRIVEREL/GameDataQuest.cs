@@ -111,10 +111,10 @@ namespace PRIVEREL
 
             var where = gameData.questProgresses.Where(_ =>
                { return _.GetStatusAll() != QuestStatus.Hide; });
-            // Highest area with any visible dungeon; First throws if every entry is Hide.
-            var qp = where.OrderByDescending(_ => { return _.areaId; }).First();
+            // Highest area with any visible dungeon; area 1 when every entry is Hide.
+            var qp = where.OrderByDescending(_ => { return _.areaId; }).FirstOrDefault();
 
-            return qp.areaId;
+            return qp == null ? 1 : qp.areaId;
         }
 
         // エリア全体のステータスを取得
