@@ -228,6 +228,8 @@ namespace PRIVEREL
                     return BannerType.Item;
                 case ItemType.Pet:
                     return BannerType.Pet;
+                case ItemType.Medal:
+                    return BannerType.Medal;
                 default:
                     Debug.Log("取得に失敗:" + itemType);
                     return BannerType.None;

@@ -123,8 +123,8 @@ namespace PRIVEREL
 
 		public override IEnumerator UnloadResourcesRoutine()
 		{
-			// Temporary resources survive leaving the scene unless the goal was confirmed, for
-			// example while the player is in battle.
+			// Temporary resources survive leaving the scene unless the goal or retiring was
+			// confirmed, for example while the player is in battle.
 			if(cleared == true)
 			{
                 TemporaryResourceManager.Instance.UnloadAllResources();
@@ -146,6 +146,8 @@ namespace PRIVEREL
             Action<bool> i = (isOk) => {
                 if(isOk)
                 {
+					// Retiring ends the run too, so the later unload releases temporary resources.
+					cleared = true;
 					SceneChanger.Instance.ChangeRequest( SceneId.Home, FadeId.Black, true, true, true );
                 }};
             SoundManager.PlaySe(SeId.SE01_Decide);
