@@ -66,12 +66,12 @@ namespace UnityEngine.UI
 			
 			for(int lineIdx = 0; lineIdx < lines.Length; lineIdx++)
 			{
-				string line_ = lines[lineIdx];
+				string line = lines[lineIdx];
 				// For a 5-character centred line at offset 4 this is 4*4*0.5 = 8, half the added
 				// width.
-				float lineOffset = (line_.Length - 1) * letterOffset * alignmentFactor;
+				float lineOffset = (line.Length - 1) * letterOffset * alignmentFactor;
 				
-				for(int charIdx = 0; charIdx < line_.Length; charIdx ++)
+				for(int charIdx = 0; charIdx < line.Length; charIdx ++)
 				{
 					// Each glyph is two triangles, six vertices in the stream from
 					// GetUIVertexStream.
