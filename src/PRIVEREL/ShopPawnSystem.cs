@@ -25,13 +25,13 @@ namespace PRIVEREL
 			{
 				ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>[] source = new ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>[]
 				{
-					new ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>(true, ShopPawnSystem.ResultCodePawn.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPawnShopSaleItem, new object[0])),
-					new ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>(false, ShopPawnSystem.ResultCodePawn.ItemIsEquipment, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPawnShopItemIsEquipment, new object[0]))
+					new ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>(true, ShopPawnSystem.ResultCodePawn.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPawnShopSaleItem)),
+					new ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string>(false, ShopPawnSystem.ResultCodePawn.ItemIsEquipment, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPawnShopItemIsEquipment))
 				};
-				ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string> func = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string> x) => x.code == code));
-				this.code = func.code;
-				this.isSuccess = func.success;
-				this.message = func.text;
+				ShopResultEntry<bool, ShopPawnSystem.ResultCodePawn, string> entry = source.Where(x => x.code == code).First();
+				this.code = entry.code;
+				this.isSuccess = entry.success;
+				this.message = entry.text;
 			}
 		}
 

@@ -27,15 +27,15 @@ namespace PRIVEREL
 			{
 				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>[] source = new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>[]
 				{
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(true, ShopPetBuySystem.ResultCodeBuyPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopBuyPet, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopAlreadyHasPet, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax, new object[0]))
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(true, ShopPetBuySystem.ResultCodeBuyPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopBuyPet)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopAlreadyHasPet)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax))
 				};
-				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> func = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> x) => x.code == code));
-				this.code = func.code;
-				this.isSuccess = func.success;
-				this.message = func.text;
+				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> entry = source.Where(x => x.code == code).First();
+				this.code = entry.code;
+				this.isSuccess = entry.success;
+				this.message = entry.text;
 			}
 		}
 

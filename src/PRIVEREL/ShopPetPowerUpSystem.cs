@@ -26,14 +26,14 @@ namespace PRIVEREL
 			{
 				ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>[] source = new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>[]
 				{
-					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(true, ShopPetPowerUpSystem.ResultCodePowerUpPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopPowerUpPet, new object[0])),
-					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(false, ShopPetPowerUpSystem.ResultCodePowerUpPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney, new object[0])),
-					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(false, ShopPetPowerUpSystem.ResultCodePowerUpPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax, new object[0]))
+					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(true, ShopPetPowerUpSystem.ResultCodePowerUpPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopPowerUpPet)),
+					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(false, ShopPetPowerUpSystem.ResultCodePowerUpPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney)),
+					new ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string>(false, ShopPetPowerUpSystem.ResultCodePowerUpPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax))
 				};
-				ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string> func = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string> x) => x.code == code));
-				this.code = func.code;
-				this.isSuccess = func.success;
-				this.message = func.text;
+				ShopResultEntry<bool, ShopPetPowerUpSystem.ResultCodePowerUpPet, string> entry = source.Where(x => x.code == code).First();
+				this.code = entry.code;
+				this.isSuccess = entry.success;
+				this.message = entry.text;
 			}
 		}
 
