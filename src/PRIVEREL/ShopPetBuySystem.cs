@@ -45,10 +45,10 @@ namespace PRIVEREL
 			PetData petData = Singleton<MasterDataPet>.Instance.GetPetData(petId);
 			// Ownership and adding use the index from pet master data, while the price lookup uses
 			// the raw petId passed in.
-			PetId petId2 = (PetId)petData.index;
+			PetId petIndex = (PetId)petData.index;
 			// Owned pets are rejected before money is checked, so AlreadyHasPet wins when both
 			// apply.
-			if (GameDataEquipment.HasPet(petId2))
+			if (GameDataEquipment.HasPet(petIndex))
 			{
 				shopActionResultBuyPet.Setup(ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet);
 				return shopActionResultBuyPet;
@@ -62,7 +62,7 @@ namespace PRIVEREL
 			}
 			// Money is spent before the pet is added; a single save then stores both.
 			Singleton<GameDataManager>.Instance.DecreaseMoney(itemBaseData.itemPrice);
-			Singleton<GameDataManager>.Instance.AddPet(petId2);
+			Singleton<GameDataManager>.Instance.AddPet(petIndex);
 			Singleton<GameDataManager>.Instance.SaveGameData();
 			return shopActionResultBuyPet;
 		}

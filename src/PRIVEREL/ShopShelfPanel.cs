@@ -325,8 +325,8 @@ namespace PRIVEREL
 					break;
 				// 鍛冶屋
 				case ShopShelfType.Blacksmith:
-					var item1 = gameData.items.Where(x=>x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor).ToList();
-					foreach (var item in item1)
+					var blacksmithItems = gameData.items.Where(x=>x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor).ToList();
+					foreach (var item in blacksmithItems)
 					{
 						var data = new ShopShelfData(
 						ShopContentType.None,
@@ -360,9 +360,9 @@ namespace PRIVEREL
 					break;
 				//進化タイプを装備で選択する場合のリスト
 				case ShopShelfType.EvloveSourceSelect:
-					var item5 = gameData.items.Where(x=>(x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor)
+					var evolveSourceItems = gameData.items.Where(x=>(x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor)
 						&& GameDataEquipment.IsSuitableEvolveSource(ShopShelfItemDetailBlacksmithEvolve.baseItemGuid ,x.guid)).ToList();
-					foreach (var item in item5)
+					foreach (var item in evolveSourceItems)
 					{
 						// weapon、armor両方対象
 						var data = new ShopShelfData(
@@ -380,9 +380,9 @@ namespace PRIVEREL
 					break;
 				// 質屋
 				case ShopShelfType.Pawn:
-					var item2 = gameData.items.Where(x=>x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor
+					var pawnItems = gameData.items.Where(x=>x.itemType == (int)ItemType.Weapon || x.itemType == (int)ItemType.Armor
 						|| x.itemType == (int)ItemType.Accessory || x.itemType ==(int)ItemType.Consume).ToList();
-					foreach (var item in item2)
+					foreach (var item in pawnItems)
 					{
 						int price = GameDataEquipment.GetItemPrice(item.guid, item.itemType, item.id);
 
@@ -427,8 +427,8 @@ namespace PRIVEREL
 					break;
 				// 探索用ペット購入ショップ
 				case ShopShelfType.Pet:
-					var consumables = Singleton<MasterDataPet>.Instance.GetPets();
-					foreach (var pair in consumables)
+					var pets = Singleton<MasterDataPet>.Instance.GetPets();
+					foreach (var pair in pets)
 					{
 						ShopShelfData data = null;
 
@@ -950,15 +950,15 @@ namespace PRIVEREL
 				case ItemType.Weapon:
 					//所持している武器のlist
 					var userWeapons = GameDataEquipment.GetUserWeapons();
-					var item2 =  userWeapons.Find(x => x.itemGuid == Seachguid);
-					itemlevel = item2 == null ? 0 :item2.level;
+					var userWeapon =  userWeapons.Find(x => x.itemGuid == Seachguid);
+					itemlevel = userWeapon == null ? 0 :userWeapon.level;
 					break;
 				case ItemType.Armor:
 					//所持している防具のlist
 					var userArmors = GameDataEquipment.GetUserArmors();
 					//所持している防具のlist内のguidで絞る
-					var item3 =  userArmors.Find(x => x.guid == Seachguid);
-					itemlevel = item3 == null ? 0 :item3.level;
+					var userArmor =  userArmors.Find(x => x.guid == Seachguid);
+					itemlevel = userArmor == null ? 0 :userArmor.level;
 					break;
 				}
 			}

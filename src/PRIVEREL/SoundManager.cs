@@ -164,14 +164,14 @@ namespace PRIVEREL
             // keeps the music going without a break.
             if (currentBGM != bgmName || restart)
             {
-                var playingSe = AudioController.PlayMusic(bgmName, volume);
-                if (playingSe != null)
+                var playingBgm = AudioController.PlayMusic(bgmName, volume);
+                if (playingBgm != null)
                 {
                     // Volume is set again on the returned object, and looping is set to cycle
                     // through subitems starting from the first.
-                    playingSe.volume = volume;
-                    playingSe.audioItem.Loop = AudioItem.LoopMode.LoopSubitem;
-                    playingSe.audioItem.SubItemPickMode = AudioPickSubItemMode.StartLoopSequenceWithFirst;
+                    playingBgm.volume = volume;
+                    playingBgm.audioItem.Loop = AudioItem.LoopMode.LoopSubitem;
+                    playingBgm.audioItem.SubItemPickMode = AudioPickSubItemMode.StartLoopSequenceWithFirst;
                 }
             }
 		}
@@ -188,11 +188,11 @@ namespace PRIVEREL
 			// not the saved volume.
 			var currentBGM = GetCurrentBgmId();
 			if ( currentBGM != bgmName || restart ) {
-				var playingSe = AudioController.PlayMusic( bgmName , volume );
-				if ( playingSe != null ) {
-					playingSe.volume = volume;
-					playingSe.audioItem.Loop = AudioItem.LoopMode.LoopSubitem;
-					playingSe.audioItem.SubItemPickMode = AudioPickSubItemMode.StartLoopSequenceWithFirst;
+				var playingBgm = AudioController.PlayMusic( bgmName , volume );
+				if ( playingBgm != null ) {
+					playingBgm.volume = volume;
+					playingBgm.audioItem.Loop = AudioItem.LoopMode.LoopSubitem;
+					playingBgm.audioItem.SubItemPickMode = AudioPickSubItemMode.StartLoopSequenceWithFirst;
                 }
 			}
 		}
