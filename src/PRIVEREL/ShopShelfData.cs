@@ -50,13 +50,13 @@ namespace PRIVEREL
 					var data = CalviVio.Singleton<MasterDataWeapon>.Instance.GetWeaponData(id);
 					switch (data.type)
 					{
-						case 0:
+						case (int)WeaponType.Knife:
 							kindType = ItemKindType.Knife;
 							break;
-						case 1:
+						case (int)WeaponType.Sword:
 							kindType = ItemKindType.Sword;
 							break;
-						case 2:
+						case (int)WeaponType.Axe:
 							kindType = ItemKindType.Axe;
 							break;
 					}

@@ -83,7 +83,7 @@ namespace PRIVEREL
 		//ボタンを押すたびのソート
 		private List<SortType> sortOrder = new List<SortType>();
 		//各ショップソート固定化
-		private sortSetType[] ShopItemSort =new sortSetType[9];
+		private sortSetType[] ShopItemSort =new sortSetType[(int)ShopShelfType.MAX];
 
 		List<ShopShelfData> list = new List<ShopShelfData>();
 		int ShelfContentItemMax = 8;

@@ -38,7 +38,7 @@ public class WeaponBase : MonoBehaviour
 	private ISkill		skill;
 
 	protected int			badStatus;
-	protected int[]			badStatusProb = new int[4];
+	protected int[]			badStatusProb = new int[(int)BadStatus.Max];
 
 	protected bool			ignoreDefence = false;
 	protected bool			scaledAttack = false;
@@ -487,9 +487,9 @@ public class WeaponBase : MonoBehaviour
 	private void PlayDamageSe()
 	{
 		switch (param.type) {
-		case 0: SoundManager.PlaySe(SeId.SE15_DamageKnife); break;
-		case 1: SoundManager.PlaySe(SeId.SE16_DamageSword); break;
-		case 2: SoundManager.PlaySe(SeId.SE17_DamageAxe); break;
+		case (int)WeaponType.Knife: SoundManager.PlaySe(SeId.SE15_DamageKnife); break;
+		case (int)WeaponType.Sword: SoundManager.PlaySe(SeId.SE16_DamageSword); break;
+		case (int)WeaponType.Axe: SoundManager.PlaySe(SeId.SE17_DamageAxe); break;
 		}
 	}
 
@@ -527,7 +527,7 @@ public class WeaponBase : MonoBehaviour
 				if( IsEnableBadStatus( (BadStatus)i ) )
 				{
 					// Ailments go to the stored target, not to the character that was touched.
-					target.ReceiveStatusAilment( (BadStatus)i , (int)badStatusProb[i] );
+					target.ReceiveStatusAilment( (BadStatus)i , badStatusProb[i] );
 				}
 			}
 
