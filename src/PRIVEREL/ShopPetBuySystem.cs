@@ -27,15 +27,15 @@ namespace PRIVEREL
 			{
 				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>[] source = new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>[]
 				{
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(true, ShopPetBuySystem.ResultCodeBuyPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopBuyPet, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopAlreadyHasPet, new object[0])),
-					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax, new object[0]))
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(true, ShopPetBuySystem.ResultCodeBuyPet.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopBuyPet)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopAlreadyHasPet)),
+					new ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string>(false, ShopPetBuySystem.ResultCodeBuyPet.PetLevelMax, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopPetShopLevelMax))
 				};
-				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> func = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> x) => x.code == code));
-				this.code = func.code;
-				this.isSuccess = func.success;
-				this.message = func.text;
+				ShopResultEntry<bool, ShopPetBuySystem.ResultCodeBuyPet, string> entry = source.Where(x => x.code == code).First();
+				this.code = entry.code;
+				this.isSuccess = entry.success;
+				this.message = entry.text;
 			}
 		}
 
@@ -45,10 +45,10 @@ namespace PRIVEREL
 			PetData petData = Singleton<MasterDataPet>.Instance.GetPetData(petId);
 			// Ownership and adding use the index from pet master data, while the price lookup uses
 			// the raw petId passed in.
-			PetId petId2 = (PetId)petData.index;
+			PetId petIndex = (PetId)petData.index;
 			// Owned pets are rejected before money is checked, so AlreadyHasPet wins when both
 			// apply.
-			if (GameDataEquipment.HasPet(petId2))
+			if (GameDataEquipment.HasPet(petIndex))
 			{
 				shopActionResultBuyPet.Setup(ShopPetBuySystem.ResultCodeBuyPet.AlreadyHasPet);
 				return shopActionResultBuyPet;
@@ -62,7 +62,7 @@ namespace PRIVEREL
 			}
 			// Money is spent before the pet is added; a single save then stores both.
 			Singleton<GameDataManager>.Instance.DecreaseMoney(itemBaseData.itemPrice);
-			Singleton<GameDataManager>.Instance.AddPet(petId2);
+			Singleton<GameDataManager>.Instance.AddPet(petIndex);
 			Singleton<GameDataManager>.Instance.SaveGameData();
 			return shopActionResultBuyPet;
 		}
