@@ -64,13 +64,13 @@ namespace PRIVEREL
 			public void Setup(ShopEvolveSystem.ResultCodeEvolve code)
 			{
 				GameData gameData = Singleton<GameDataManager>.Instance.GameData;
-				Item item = Singleton<GameDataManager>.Instance.GetItem(this.baseItemGuid);
-				Item item2 = Singleton<GameDataManager>.Instance.GetItem(this.sourceItemGuid);
-				ItemBaseData itemBaseData = MasterDataUtility.GetItemBaseData(item.GetItemType(), item.id);
-				this.baseItemType = item.GetItemType();
-				this.baseItemId = item.id;
-				this.sourceItemType = item2.GetItemType();
-				this.sourceItemId = item2.id;
+				Item baseItem = Singleton<GameDataManager>.Instance.GetItem(this.baseItemGuid);
+				Item sourceItem = Singleton<GameDataManager>.Instance.GetItem(this.sourceItemGuid);
+				ItemBaseData itemBaseData = MasterDataUtility.GetItemBaseData(baseItem.GetItemType(), baseItem.id);
+				this.baseItemType = baseItem.GetItemType();
+				this.baseItemId = baseItem.id;
+				this.sourceItemType = sourceItem.GetItemType();
+				this.sourceItemId = sourceItem.id;
 				// The first bool feeds isError, not success: true means an error result, and the
 				// two roll outcomes carry empty messages.
 				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>[] source = new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>[]
@@ -83,29 +83,29 @@ namespace PRIVEREL
 					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.EvolveSourceItemUnavailable, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopEvolveSourceItemUnavailable, new object[0]))
 				};
 				// First throws if a code has no entry in this table.
-				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> func = Enumerable.First(Enumerable.Where(source, (EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> x) => x.code == code));
-				this.code = func.code;
-				this.isError = func.isError;
-				this.message = func.text;
+				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> entry = Enumerable.First(Enumerable.Where(source, (EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> x) => x.code == code));
+				this.code = entry.code;
+				this.isError = entry.isError;
+				this.message = entry.text;
 			}
 		}
 
 		public static ShopEvolveSystem.EvolvedItemResult EvolveItem(string baseItemGuid, string sourceItemGuid)
 		{
 			GameData gameData = Singleton<GameDataManager>.Instance.GameData;
-			Item item = Singleton<GameDataManager>.Instance.GetItem(baseItemGuid);
-			Item item2 = Singleton<GameDataManager>.Instance.GetItem(sourceItemGuid);
-			ItemBaseData itemBaseData = MasterDataUtility.GetItemBaseData(item.GetItemType(), item.id);
+			Item baseItem = Singleton<GameDataManager>.Instance.GetItem(baseItemGuid);
+			Item sourceItem = Singleton<GameDataManager>.Instance.GetItem(sourceItemGuid);
+			ItemBaseData itemBaseData = MasterDataUtility.GetItemBaseData(baseItem.GetItemType(), baseItem.id);
 			ShopEvolveSystem.EvolvedItemResult evolvedItemResult = new ShopEvolveSystem.EvolvedItemResult(baseItemGuid, sourceItemGuid);
 			EvolveRateTableData evolveRateTableData = Singleton<MasterDataEvolve>.Instance.GetEvolveRateTableData(itemBaseData.rarity);
 			// Roll in 0 to 100, compared against successRate as a percentage; for example a roll
 			// of 42.5 succeeds at a 50 rate and fails at 40.
-			float num = UnityEngine.Random.Range(0f, 100f);
+			float roll = UnityEngine.Random.Range(0f, 100f);
 			if (evolveRateTableData != null)
 			{
-				Debug.Log(string.Format("EvolveItem Check : random value = {0}%, success rate = {1}%", num, evolveRateTableData.successRate), null);
+				Debug.Log(string.Format("EvolveItem Check : random value = {0}%, success rate = {1}%", roll, evolveRateTableData.successRate), null);
 			}
-			bool flag = false;
+			bool succeeded = false;
 			// Checks run in order: rate data, evolvability, source suitability, then money; none
 			// of them spends anything.
 			if (evolveRateTableData == null)
@@ -134,12 +134,12 @@ namespace PRIVEREL
 			}
 			// Both outcomes count as a completed attempt, so isError is cleared after Setup set it
 			// from the table.
-			if (num < evolveRateTableData.successRate)
+			if (roll < evolveRateTableData.successRate)
 			{
 				Debug.Log("EvolveItem -> 成功率判定OK", null);
 				evolvedItemResult.Setup(ShopEvolveSystem.ResultCodeEvolve.EvolveSuccess);
 				evolvedItemResult.isError = false;
-				flag = true;
+				succeeded = true;
 			}
 			else
 			{
@@ -150,16 +150,16 @@ namespace PRIVEREL
 			// touches the base item.
 			GameDataAchivement._achivementEvolutionAdd();
 			Singleton<GameDataManager>.Instance.DecreaseMoney(evolveRateTableData.price);
-			Singleton<GameDataManager>.Instance.DeleteItem(item2.guid);
-			if (flag)
+			Singleton<GameDataManager>.Instance.DeleteItem(sourceItem.guid);
+			if (succeeded)
 			{
 				// Equipment slot is read before the base item is deleted, since the lookup needs
 				// the guid to still be present.
-				bool flag2 = GameDataEquipment.IsEquipment(baseItemGuid);
-				int equipmentSlotIndexFromGuid = GameDataEquipment.GetEquipmentSlotIndexFromGuid(item.guid);
-				Singleton<GameDataManager>.Instance.DeleteItem(item.guid);
+				bool equipped = GameDataEquipment.IsEquipment(baseItemGuid);
+				int equipmentSlotIndexFromGuid = GameDataEquipment.GetEquipmentSlotIndexFromGuid(baseItem.guid);
+				Singleton<GameDataManager>.Instance.DeleteItem(baseItem.guid);
 				// Picks a replacement one rarity higher; a null pick would fail on the next line.
-				EvolveItemTableData evolveItemTableData = ShopEvolveSystem.LotteryEvolvedItem(item.GetItemType(), item.id, itemBaseData.rarity + 1);
+				EvolveItemTableData evolveItemTableData = ShopEvolveSystem.LotteryEvolvedItem(baseItem.GetItemType(), baseItem.id, itemBaseData.rarity + 1);
 				evolvedItemResult.evolvedItem = GameDataAccessor.AddItem(evolveItemTableData.itemType, evolveItemTableData.itemId);
 				// Only slot indexes above zero are moved to the new item, so a slot index of 0 is
 				// never re-equipped here.
@@ -182,24 +182,23 @@ namespace PRIVEREL
 		{
 			Debug.Log("DungeonLotterySystem.LotteryEvolvedItem", null);
 			EvolveItemCategory evolveItemCategory = GameDataEquipment.GetEvolveItemCategory(itemType, itemId);
-			List<EvolveItemTableData> list = new List<EvolveItemTableData>();
-			list = Singleton<MasterDataEvolve>.Instance.GetEvolveItemTableData(evolveItemCategory, targetRarity);
+			List<EvolveItemTableData> list = Singleton<MasterDataEvolve>.Instance.GetEvolveItemTableData(evolveItemCategory, targetRarity);
 			if (list == null || list.Count == 0)
 			{
 				return null;
 			}
 			// Weights are summed and a point in 0 to total picks the first entry whose running sum
 			// reaches it; rates 10, 30, 60 with a roll of 35 pick the second.
-			float num = Enumerable.Sum(Enumerable.Select<EvolveItemTableData, float>(list, (EvolveItemTableData x) => x.rate));
-			float num2 = UnityEngine.Random.Range(0f, num);
-			float num3 = 0f;
+			float totalRate = Enumerable.Sum(Enumerable.Select<EvolveItemTableData, float>(list, (EvolveItemTableData x) => x.rate));
+			float roll = UnityEngine.Random.Range(0f, totalRate);
+			float runningRate = 0f;
 			using (List<EvolveItemTableData>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					EvolveItemTableData current = enumerator.Current;
-					num3 += current.rate;
-					if (num2 <= num3)
+					runningRate += current.rate;
+					if (roll <= runningRate)
 					{
 						return current;
 					}
