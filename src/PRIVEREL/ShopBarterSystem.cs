@@ -34,17 +34,17 @@ namespace PRIVEREL
 				// taken from item 13 (weapon) or 14 (other) in the item master data.
 				if (itemId == 9999)
 				{
-					int itemId2;
+					int nameTextIndex;
 					if (itemType == ItemType.Weapon)
 					{
 						ItemData itemData = Singleton<MasterDataItem>.Instance.GetItemData(13);
-						itemId2 = itemData.nameTextIndex;
+						nameTextIndex = itemData.nameTextIndex;
 					}
 					else
 					{
-						itemId2 = Singleton<MasterDataItem>.Instance.GetItemData(14).nameTextIndex;
+						nameTextIndex = Singleton<MasterDataItem>.Instance.GetItemData(14).nameTextIndex;
 					}
-					itemBaseData.itemName = Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage((TextId)itemId2, new object[0]);
+					itemBaseData.itemName = Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage((TextId)nameTextIndex, new object[0]);
 				}
 				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>[] source = new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>[]
 				{
@@ -57,10 +57,10 @@ namespace PRIVEREL
 				};
 				// Each enum code has exactly one entry; First throws if a code is added to the
 				// enum without a row here.
-				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> func = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> x) => x.code == code));
-				this.code = func.code;
-				this.isSuccess = func.success;
-				this.message = func.text;
+				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> entry = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> x) => x.code == code));
+				this.code = entry.code;
+				this.isSuccess = entry.success;
+				this.message = entry.text;
 			}
 		}
 
