@@ -143,7 +143,7 @@ namespace PRIVEREL
 
 		void OnTapMenuButton()
 		{
-            Action<bool> i = (isOk) => {
+            Action<bool> onClose = (isOk) => {
                 if(isOk)
                 {
 					// Retiring ends the run too, so the later unload releases temporary resources.
@@ -152,7 +152,7 @@ namespace PRIVEREL
                 }};
             SoundManager.PlaySe(SeId.SE01_Decide);
 			var text = Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.DungeonRetireConfirm);
-			StartCoroutine(DungeonMap.Instance.OpenDialogRoutine(text,null,DialogPanel.Type.YesNo,i));
+			StartCoroutine(DungeonMap.Instance.OpenDialogRoutine(text,null,DialogPanel.Type.YesNo,onClose));
 		}
 
 		/// <summary>
@@ -176,7 +176,7 @@ namespace PRIVEREL
 					if ( gimmick.chipId == DungeonChipId.GimmickGoal ) {
 						Debug.Log( "             --      マップチップ：ゴール    --");
 
-						Action< bool > action0 = (isOk) =>
+						Action< bool > onClose = (isOk) =>
 						{
 							if(isOk){
 								// Set before the clear process so that the later unload releases
@@ -195,7 +195,7 @@ namespace PRIVEREL
 
 						StartCoroutine( 
 							DungeonMap.Instance.OpenDialogRoutine( Singleton<MasterDataText>.Instance.GetLocalizedText( localTextId,colomnNum )
-						                                    , null, DialogPanel.Type.YesNo, action0) );
+						                                    , null, DialogPanel.Type.YesNo, onClose) );
 					}
 
 					break;

@@ -121,14 +121,14 @@ namespace PRIVEREL
                         int rewardUpRate = DungeonLog.Instance.rewardUpRate;
                         int coinBase = DungeonLog.Instance.GetRewardCoinCount();
                         int addCoin = DungeonRewardSystem.ApplyViewAdvertiseBonus(rewardUpRate);
-                        string message0 = string.Format("<color=orange>動画視聴ボーナス！（x{0}） {1} + {2} = {3}</color>", rewardUpRate, coinBase, addCoin, coinBase + addCoin);
-                        Debug.Log(message0);
+                        string bonusLog = string.Format("<color=orange>動画視聴ボーナス！（x{0}） {1} + {2} = {3}</color>", rewardUpRate, coinBase, addCoin, coinBase + addCoin);
+                        Debug.Log(bonusLog);
 
                         _receivedReward = true;
                         CalviVio.SingletonMonoBehaviour<DungeonResultChancePanel>.Instance.SetRewardCoin(coinBase + addCoin);
 
-                        string message1 = CalviVio.Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.DungeonResultAdViewCompleted, rewardUpRate);
-                        StartCoroutine(CalviVio.SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine(message1, DialogPanel.Type.OK, DialogPanel.Size.Normal, null, SeId.SE01_Decide, SeId.SE02_Cancel));
+                        string message = CalviVio.Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.DungeonResultAdViewCompleted, rewardUpRate);
+                        StartCoroutine(CalviVio.SingletonMonoBehaviour<SimpleDialog>.Instance.OpenRoutine(message, DialogPanel.Type.OK, DialogPanel.Size.Normal, null, SeId.SE01_Decide, SeId.SE02_Cancel));
                     }
                     break;
             }
