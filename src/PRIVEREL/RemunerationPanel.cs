@@ -49,15 +49,15 @@ namespace PRIVEREL
 			// shows rank 8.
 			foreach (ArenaData data in ArenaList) {
 				if (ContestName == data.ArenaRankID) {
-					ArenaRemunerationText	RRP	= Instantiate(DummyRemuneration);
-					RRP.gameObject.SetActive(true);
+					ArenaRemunerationText	remunerationText	= Instantiate(DummyRemuneration);
+					remunerationText.gameObject.SetActive(true);
 					// Passing false keeps the clone's local layout instead of its world position
 					// when it joins the template's parent.
-					RRP.transform.SetParent(DummyRemuneration.transform.parent, false);
+					remunerationText.transform.SetParent(DummyRemuneration.transform.parent, false);
 
-					RRP.SetUp(_DispNum, data.ArenaID.ToString(), data.ItemType, data.ItemTypeName, data.ItemID);
+					remunerationText.SetUp(_DispNum, data.ArenaID.ToString(), data.ItemType, data.ItemTypeName, data.ItemID);
 
-					_DispRemunerationList.Add(RRP);
+					_DispRemunerationList.Add(remunerationText);
 				}
                 _DispNum--;
 			}

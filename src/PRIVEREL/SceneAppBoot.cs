@@ -48,11 +48,11 @@ namespace PRIVEREL
 			// The dialog clone takes the Progress object's sibling index, so it is inserted at
 			// that position in the hierarchy, pushing Progress one place later.
 			yield return StartCoroutine(SingletonMonoBehaviour<ResidentResourceManager>.Instance.LoadSimpleDialogPrefab((prefab) => {
-				var originalTab = SingletonMonoBehaviour<Progress>.Instance.transform.GetSiblingIndex();
+				var progressIndex = SingletonMonoBehaviour<Progress>.Instance.transform.GetSiblingIndex();
 				var clone = GameObject.Instantiate(prefab);
 				clone.transform.position = Vector3.zero;
 				clone.transform.localScale = Vector3.one;
-				clone.transform.SetSiblingIndex(originalTab);
+				clone.transform.SetSiblingIndex(progressIndex);
 			}));
 
 			// Only after every resident resource has loaded does the app move on to the logo

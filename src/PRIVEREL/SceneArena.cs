@@ -41,8 +41,8 @@ namespace PRIVEREL
             //チュートリアル実行
             if (Singleton<GameDataManager>.Instance.GameData.TutrialArena == false)
             {
-                ArenaTutorialPanel _ATP = SingletonMonoBehaviour<ArenaTutorialPanel>.Instance;
-                _ATP.setTutrialText(new List<string>()
+                ArenaTutorialPanel tutorialPanel = SingletonMonoBehaviour<ArenaTutorialPanel>.Instance;
+                tutorialPanel.setTutrialText(new List<string>()
                 {
                    Singleton<MasterDataText>.Instance.GetLocalizedText(MasterDataText.TextType.UiText_1079,
                    (LanguageColumnId)Singleton<LanguageManager>.Instance.Current) 
@@ -59,8 +59,7 @@ namespace PRIVEREL
 
         public override IEnumerator StartScene()
         {
-            BgmId bgmId = BgmId.Arena;
-            SoundManager.PlayBgm(bgmId, false);
+            SoundManager.PlayBgm(BgmId.Arena, false);
             yield break;
         }
 
