@@ -69,7 +69,7 @@ namespace PRIVEREL
 
 				var areaStatus = GameDataQuest.GetAreaQuestStatus(data.areaId);
 
-				var content = GameObject.Instantiate(_dummyContent) as QuestAreaContent;
+				var content = GameObject.Instantiate(_dummyContent);
 
 				content.gameObject.SetActive(true);
 				// Passing false keeps the template's local layout instead of preserving world

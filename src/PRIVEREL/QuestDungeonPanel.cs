@@ -79,7 +79,7 @@ namespace PRIVEREL
 				var statusHard = progress.GetStatusDifficulty(Difficulty.Hard);
 				var statusVeryHard = progress.GetStatusDifficulty(Difficulty.VeryHard);
 
-				var content = GameObject.Instantiate(_dummyContent) as QuestDungeonContent;
+				var content = GameObject.Instantiate(_dummyContent);
 				content.gameObject.SetActive(true);
 				content.transform.SetParent(_dummyContent.transform.parent, false);
 				content.onTapContent = OnTapContent;
