@@ -57,7 +57,7 @@ namespace PRIVEREL
 				};
 				// Each enum code has exactly one entry; First throws if a code is added to the
 				// enum without a row here.
-				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> entry = Enumerable.First(Enumerable.Where(source, (ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> x) => x.code == code));
+				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string> entry = source.Where(x => x.code == code).First();
 				this.code = entry.code;
 				this.isSuccess = entry.success;
 				this.message = entry.text;

@@ -83,7 +83,7 @@ namespace PRIVEREL
 					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.EvolveSourceItemUnavailable, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopEvolveSourceItemUnavailable, new object[0]))
 				};
 				// First throws if a code has no entry in this table.
-				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> entry = Enumerable.First(Enumerable.Where(source, (EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> x) => x.code == code));
+				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> entry = source.Where(x => x.code == code).First();
 				this.code = entry.code;
 				this.isError = entry.isError;
 				this.message = entry.text;
@@ -189,19 +189,15 @@ namespace PRIVEREL
 			}
 			// Weights are summed and a point in 0 to total picks the first entry whose running sum
 			// reaches it; rates 10, 30, 60 with a roll of 35 pick the second.
-			float totalRate = Enumerable.Sum(Enumerable.Select<EvolveItemTableData, float>(list, (EvolveItemTableData x) => x.rate));
+			float totalRate = list.Sum(x => x.rate);
 			float roll = UnityEngine.Random.Range(0f, totalRate);
 			float runningRate = 0f;
-			using (List<EvolveItemTableData>.Enumerator enumerator = list.GetEnumerator())
+			foreach (EvolveItemTableData current in list)
 			{
-				while (enumerator.MoveNext())
+				runningRate += current.rate;
+				if (roll <= runningRate)
 				{
-					EvolveItemTableData current = enumerator.Current;
-					runningRate += current.rate;
-					if (roll <= runningRate)
-					{
-						return current;
-					}
+					return current;
 				}
 			}
 			// Reached only if rounding leaves the roll above the final running sum.
