@@ -44,16 +44,13 @@ namespace PRIVEREL
 					{
 						nameTextIndex = Singleton<MasterDataItem>.Instance.GetItemData(14).nameTextIndex;
 					}
-					itemBaseData.itemName = Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage((TextId)nameTextIndex, new object[0]);
+					itemBaseData.itemName = Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage((TextId)nameTextIndex);
 				}
 				ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>[] source = new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>[]
 				{
-					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(true, ShopBarterSystem.ResultCodeBarter.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopBarterShopBarterItem, new object[]
-					{
-						itemBaseData.itemName
-					})),
-					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(false, ShopBarterSystem.ResultCodeBarter.ShortageOfMedal, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMedal, new object[0])),
-					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(false, ShopBarterSystem.ResultCodeBarter.InventoryLimitOver, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopInventoryLimitOver, new object[0]))
+					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(true, ShopBarterSystem.ResultCodeBarter.None, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopBarterShopBarterItem, itemBaseData.itemName)),
+					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(false, ShopBarterSystem.ResultCodeBarter.ShortageOfMedal, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMedal)),
+					new ShopResultEntry<bool, ShopBarterSystem.ResultCodeBarter, string>(false, ShopBarterSystem.ResultCodeBarter.InventoryLimitOver, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopInventoryLimitOver))
 				};
 				// Each enum code has exactly one entry; First throws if a code is added to the
 				// enum without a row here.

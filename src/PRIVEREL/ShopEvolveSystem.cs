@@ -75,12 +75,12 @@ namespace PRIVEREL
 				// two roll outcomes carry empty messages.
 				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>[] source = new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>[]
 				{
-					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.UnknownError, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopUnknownError, new object[0])),
+					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.UnknownError, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopUnknownError)),
 					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(false, ShopEvolveSystem.ResultCodeEvolve.EvolveSuccess, string.Empty),
 					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(false, ShopEvolveSystem.ResultCodeEvolve.EvolveFailed, string.Empty),
-					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney, new object[0])),
-					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.CannotEvolveItem, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopCannotEvolveItem, new object[0])),
-					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.EvolveSourceItemUnavailable, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopEvolveSourceItemUnavailable, new object[0]))
+					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.ShortageOfMoney, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopShortageOfMoney)),
+					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.CannotEvolveItem, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopCannotEvolveItem)),
+					new EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string>(true, ShopEvolveSystem.ResultCodeEvolve.EvolveSourceItemUnavailable, Singleton<MasterDataText>.Instance.GetLocalizedTextFromCurrentLanguage(TextId.ShopEvolveSourceItemUnavailable))
 				};
 				// First throws if a code has no entry in this table.
 				EvolveResultEntry<bool, ShopEvolveSystem.ResultCodeEvolve, string> entry = source.Where(x => x.code == code).First();
