@@ -61,7 +61,7 @@ namespace CalviVio
 		/// <summary>
 		/// GUIStyleの変更処理を一つにまとめました
 		/// </summary>
-		public static GUIStyle CreateGUIStyle(GUIStyle skin, int fontSize = 28, float width = 0.0f, float height = 0.0f)
+		public static GUIStyle CreateGUIStyle(GUIStyle skin, int fontSize = FontSize, float width = 0.0f, float height = 0.0f)
 		{
 			// Copies the skin style so the changes do not alter the shared GUI.skin.
 			GUIStyle style = new GUIStyle(skin);
@@ -96,7 +96,7 @@ namespace CalviVio
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		public static void DrawLabel(string text, int fontSize = 28, float width = 0.0f , float height = 0.0f)
+		public static void DrawLabel(string text, int fontSize = FontSize, float width = 0.0f , float height = 0.0f)
 		{
 			GUIStyle labelStyle = CreateGUIStyle(GUI.skin.label, fontSize, width, height);
 			GUILayout.Label(text, labelStyle);
@@ -110,7 +110,7 @@ namespace CalviVio
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		public static int DrawIntField(int inputValue, int fontSize = 28, float width = 0.0f , float height = 0.0f)
+		public static int DrawIntField(int inputValue, int fontSize = FontSize, float width = 0.0f , float height = 0.0f)
 		{
 			GUIStyle textStyle = CreateGUIStyle(GUI.skin.button, fontSize, width, height);
 			
@@ -139,7 +139,7 @@ namespace CalviVio
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		public static float DrawFloatField(float number, float defaultNumber, int fontSize = 28, float width = 0.0f , float height = 0.0f)
+		public static float DrawFloatField(float number, float defaultNumber, int fontSize = FontSize, float width = 0.0f , float height = 0.0f)
 		{
 			float newNumber = defaultNumber;
 			
@@ -165,7 +165,7 @@ namespace CalviVio
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		public static string DrawTextField(string text, string defaultText, int fontSize = 28, float width = 0.0f , float height = 0.0f)
+		public static string DrawTextField(string text, string defaultText, int fontSize = FontSize, float width = 0.0f , float height = 0.0f)
 		{
 			GUIStyle textStyle = CreateGUIStyle(GUI.skin.button, fontSize, width, height);
 			
@@ -185,7 +185,7 @@ namespace CalviVio
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
-		public static string DrawTextArea(string text, string defaultText, int fontSize = 28, float width = 0.0f , float height = 0.0f)
+		public static string DrawTextArea(string text, string defaultText, int fontSize = FontSize, float width = 0.0f , float height = 0.0f)
 		{
 			GUIStyle textStyle = CreateGUIStyle(GUI.skin.textArea, fontSize, width, height);
 			
@@ -207,7 +207,7 @@ namespace CalviVio
 		/// <param name="width">Width.</param>
 		/// <param name="height">Height.</param>
 		/// <param name="style">Style.</param>
-		public static bool DrawButton(string text, int fontSize = 28, float width = 0.0f , float height = 0.1f, GUIStyle style = null)
+		public static bool DrawButton(string text, int fontSize = FontSize, float width = 0.0f , float height = 0.1f, GUIStyle style = null)
 		{
 			// DrawButton and DrawToggle default height to 0.1, a tenth of the screen, unlike the
 			// other helpers.
@@ -226,7 +226,7 @@ namespace CalviVio
 		/// <param name="xCount">X count.</param>
 		/// <param name="fontSize">Font size.</param>
 		/// <param name="width">Width.</param>
-		public static int DrawSelectionGrid(int select, List<string> list, int xCount = 1, int fontSize = 28, float width = 0.0f)
+		public static int DrawSelectionGrid(int select, List<string> list, int xCount = 1, int fontSize = FontSize, float width = 0.0f)
 		{
 			GUIStyle selectionGridStyle = CreateGUIStyle(GUI.skin.button, fontSize, width);
 			return GUILayout.SelectionGrid(select, list.ToArray(), xCount, selectionGridStyle);
@@ -296,7 +296,7 @@ namespace CalviVio
 		/*===========================
 			Toggle関数の描画
 		===========================*/
-		public static bool DrawToggle(bool isCheck, string text, int fontSize = 28, float width = 0.0f, float height = 0.1f)
+		public static bool DrawToggle(bool isCheck, string text, int fontSize = FontSize, float width = 0.0f, float height = 0.1f)
 		{
 			// Changes the shared skin itself, so these settings persist for every later toggle.
 			GUI.skin.toggle.alignment = TextAnchor.MiddleLeft;
