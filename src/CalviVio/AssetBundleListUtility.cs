@@ -15,13 +15,10 @@ namespace CalviVio
 		{
 			Debug.Log("AssetBundleList Load");
 
-			AssetBundleList assetList = new AssetBundleList();
-
 			// Loads "assetlist" from any Resources folder; the name is given without an extension.
 			TextAsset textAsset = Resources.Load("assetlist") as TextAsset;
-			// Replaces the empty list made above; Json.NET fills the public fields whose names
-			// match the JSON keys.
-			assetList = JsonConvert.DeserializeObject<AssetBundleList>(textAsset.text);
+			// Json.NET fills the public fields whose names match the JSON keys.
+			AssetBundleList assetList = JsonConvert.DeserializeObject<AssetBundleList>(textAsset.text);
 
 			return assetList;
 		}
