@@ -15,22 +15,22 @@ namespace VelreTor
 
 		private void OnGUI()
 		{
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
 
-			if (CalviVio.UnityGUIUtility.DrawButton ("広告開く", 28, 0f, 0.1f))
+			if (CalviVio.UnityGUIUtility.DrawButton ("広告開く", CalviVio.UnityGUIUtility.FontSize, 0f, 0.1f))
 			{
 				AdfurikunAdManager.Instance.OpenInterstitialAd(100);
 			}
-			if (CalviVio.UnityGUIUtility.DrawButton ("広告キャンセル", 28, 0f, 0.1f))
+			if (CalviVio.UnityGUIUtility.DrawButton ("広告キャンセル", CalviVio.UnityGUIUtility.FontSize, 0f, 0.1f))
 			{
 				AdfurikunAdManager.Instance.CancelInterstitialAd();
 			}

@@ -44,18 +44,18 @@ namespace VelreTor
 
 		private void OnGUI()
 		{
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
 
-			if (CalviVio.UnityGUIUtility.DrawButton ("どうがさいせいてすと", 28, 0f, 0.1f))
+			if (CalviVio.UnityGUIUtility.DrawButton ("どうがさいせいてすと", CalviVio.UnityGUIUtility.FontSize, 0f, 0.1f))
 			{
 				// The result arrives later through the callback set in Start, not from this call.
 				AdfuriMovieRewardManager.Instance.PlayAd();
