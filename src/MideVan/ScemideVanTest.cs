@@ -22,18 +22,18 @@ namespace MideVan {
 
 		private void OnGUI()
 		{
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
 
-			if (CalviVio.UnityGUIUtility.DrawButton ("ストア開く", 28, 0f, 0.1f))
+			if (CalviVio.UnityGUIUtility.DrawButton ("ストア開く", CalviVio.UnityGUIUtility.FontSize, 0f, 0.1f))
 			{
 				OpenStore();
 			}
