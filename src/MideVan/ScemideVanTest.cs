@@ -15,9 +15,9 @@ namespace MideVan {
 		/// <summary>
 		/// Logs whether AppC setup succeeded; nothing in this class calls it.
 		/// </summary>
-		public void FinishedSetupAppC (bool b)
+		public void FinishedSetupAppC (bool succeeded)
 		{
-			Debug.Log("AppC Initialize " + (b ? "Succeed!" : "Failure..."));
+			Debug.Log("AppC Initialize " + (succeeded ? "Succeed!" : "Failure..."));
 		}
 
 		private void OnGUI()
