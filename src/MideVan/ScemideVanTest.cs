@@ -15,25 +15,25 @@ namespace MideVan {
 		/// <summary>
 		/// Logs whether AppC setup succeeded; nothing in this class calls it.
 		/// </summary>
-		public void FinishedSetupAppC (bool b)
+		public void FinishedSetupAppC (bool succeeded)
 		{
-			Debug.Log("AppC Initialize " + (b ? "Succeed!" : "Failure..."));
+			Debug.Log("AppC Initialize " + (succeeded ? "Succeed!" : "Failure..."));
 		}
 
 		private void OnGUI()
 		{
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
-			CalviVio.UnityGUIUtility.DrawLabel("ブランク", 28, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
+			CalviVio.UnityGUIUtility.DrawLabel("ブランク", CalviVio.UnityGUIUtility.FontSize, 0f, 0f);
 
-			if (CalviVio.UnityGUIUtility.DrawButton ("ストア開く", 28, 0f, 0.1f))
+			if (CalviVio.UnityGUIUtility.DrawButton ("ストア開く", CalviVio.UnityGUIUtility.FontSize, 0f, 0.1f))
 			{
 				OpenStore();
 			}
