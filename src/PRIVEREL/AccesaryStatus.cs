@@ -68,12 +68,8 @@ public class AccesaryStatus : Singleton<AccesaryStatus>{
 
     public bool PlayerAccessoryBadStautsResist(BadStatus param)
     {
-        bool resist;
-
         // Returns true when the ailment is not resisted.
-        resist = !resistance[(int)param];
-
-        return resist;
+        return !resistance[(int)param];
     }
 
     //自身に与えるダメージに対してアクセサリ効果発揮。
@@ -165,9 +161,7 @@ public class AccesaryStatus : Singleton<AccesaryStatus>{
 
     void setStatusUp(AccessoryStatusUp status, UserAccessoryData item)
     {
-        AccessoryData accessoryMasterData = new AccessoryData();
-
-        accessoryMasterData = MasterDataAccessory.Instance.GetAccessoryData(item.id);
+        AccessoryData accessoryMasterData = MasterDataAccessory.Instance.GetAccessoryData(item.id);
 
         // Adds to the field directly rather than to the status argument.
         playerAccessoryStatusUp.gainHitpointRate += accessoryMasterData.gainHitpointRate;

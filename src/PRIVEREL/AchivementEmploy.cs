@@ -491,14 +491,10 @@ namespace PRIVEREL
         /// </summary>
         public bool GetAreaClearJudge(int Conditions)
         {
-            bool returnFlag = false;
-
             //一番最後のエリアの一番最後のダンジョンがノーマルでクリア済み
             QuestStatus status = GameDataQuest.GetQuestStatus(Conditions,5,Difficulty.Normal);
 
-            returnFlag = (status == QuestStatus.Cleared) ? true : false;
-
-            return returnFlag;
+            return (status == QuestStatus.Cleared) ? true : false;
         }
 
 
@@ -550,11 +546,7 @@ namespace PRIVEREL
 
         public string GetItemString()
         {
-            string returnstring = string.Empty;
-
-             returnstring = AchivementItemString + "×" + AchivementNum + MasterDataText.Instance.GetLocalizedText(1030005, (LanguageColumnId)LanguageManager.Instance.Current);
-
-            return returnstring;
+            return AchivementItemString + "×" + AchivementNum + MasterDataText.Instance.GetLocalizedText(1030005, (LanguageColumnId)LanguageManager.Instance.Current);
         }
 
         /// <summary>
