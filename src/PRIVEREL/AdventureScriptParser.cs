@@ -182,9 +182,7 @@ namespace PRIVEREL
         public IEnumerator MessageCommandRoutine(AdventureCommand command)
         {
             var index = command.FindParameterInteger("index", 0);
-            // 0.05 seconds per character matches AdventureMainPanel.DefaultMessageSpeed; both
-            // values need changing together.
-            var messageSpeed = 0.05f;
+            var messageSpeed = AdventureMainPanel.DefaultMessageSpeed;
             var message = command.GetLocalizedText();
             // The key is checked first so that an absent "speed" keeps the default instead of the
             // 0 fallback, which would print with no delay per character.

@@ -39,7 +39,7 @@ namespace PRIVEREL
 			{
                 // 999 or more items in any bucket blocks the quest; only the first full bucket is
                 // reported.
-                if ( 999 <= countIventory[j] )
+                if ( GameDataPlayer.inventoryMax <= countIventory[j] )
                 {
                     isLinkShopEnable = false;
 					//* 1040000 !**武器**の所持数が上限を超えているためクエストを開始できません。
@@ -74,7 +74,7 @@ namespace PRIVEREL
 			for (int j = 0; j < countIventory.Count; j++)
 			{
 				// Same limit and bucket order as checkInventory; messages start at 1040003.
-				if ( 999 <= countIventory[j] )
+				if ( GameDataPlayer.inventoryMax <= countIventory[j] )
 				{
 					isLinkShopEnable = false;
 					//* 1040003 !**武器**の所持数が上限を超えているためアイテムを購入できません。

@@ -104,7 +104,7 @@ namespace PRIVEREL
 			ContentSize.localPosition = new Vector3 (0,0,0);
 			_editIndex = index;
 			_itemIndex = (int)itemType;
-			itemInventoryMax = 999;
+			itemInventoryMax = GameDataPlayer.inventoryMax;
 			CreateSetSort();
 			CharacterEquipmentTitleItem titleItem = _titleItems.Find(x => x.itemType == itemType);
 			if (titleItem != null) {
@@ -123,7 +123,7 @@ namespace PRIVEREL
 				foreach (var elseItem in elseItems) {
 					items.Add(elseItem);
 				}
-				itemInventoryMax += 999;
+				itemInventoryMax += GameDataPlayer.inventoryMax;
 			}
 
 			// Row count rounded up and at least 1, e.g. 12 items over 5 columns gives (11 / 5) + 1
