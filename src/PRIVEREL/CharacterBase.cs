@@ -277,7 +277,7 @@ namespace PRIVEREL
                 Item slot = slots[i];
 
                 // 武器の場合
-                if (slot.itemType == 0)
+                if (slot.itemType == (int)ItemType.Weapon)
                 {
                     // IDなし魔法だったらスキップ
                     if (slot.id <= 0)
@@ -816,7 +816,7 @@ namespace PRIVEREL
             bool result = false;
             if (enableAction)
             {
-                if (slot.itemType == 0)
+                if (slot.itemType == (int)ItemType.Weapon)
                 {
                     result = ThrowWeapon(index, delay);
                 }
@@ -1260,7 +1260,7 @@ namespace PRIVEREL
             for (int i = 0; i < slots.Length; i++)
             {
                 Item slot = slots[i];
-                if (slot.itemType == 0 && slot.id > 0 && recastCount[i] <= 0.0f)
+                if (slot.itemType == (int)ItemType.Weapon && slot.id > 0 && recastCount[i] <= 0.0f)
                 {
                     // Range(0, 99) with ints returns 0–98. Because the comparison is strict, ties
                     // keep the earlier slot, which slightly favours lower indices. It returns −1

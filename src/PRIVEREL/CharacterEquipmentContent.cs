@@ -110,10 +110,10 @@ namespace PRIVEREL
 			int status = 0;
 			switch (item.itemType)
 			{
-				case 0:
+				case (int)ItemType.Weapon:
 					status = GameDataEquipment.GetUserWeapon(_item.guid).statusBase.attack;
 					break;
-				case 1:
+				case (int)ItemType.Armor:
 					status = GameDataEquipment.GetUserArmor(_item.guid).statusBase.defence;
 					break;
 			}

@@ -532,13 +532,13 @@ namespace PRIVEREL
 				switch (weapondata.type)
 				{
 				// Weapon type values other than 0, 1 and 2 fall back to None.
-				case 0:
+				case (int)WeaponType.Knife:
 					GetKind = ItemKindType.Knife;
 					break;
-				case 1:
+				case (int)WeaponType.Sword:
 					GetKind = ItemKindType.Sword;
 					break;
-				case 2:
+				case (int)WeaponType.Axe:
 					GetKind = ItemKindType.Axe;
 					break;
 				}
