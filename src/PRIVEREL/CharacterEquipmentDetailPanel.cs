@@ -109,7 +109,7 @@ namespace PRIVEREL {
 			UserWeaponData _eqUserdata = null;
 			// A comparison is made only when the slot being edited currently holds a weapon;
 			// otherwise the plain values are shown.
-			if ((int)GameDataEquipment.GetEquipmentSlot(_editIndex).itemType == (int)ItemType.Weapon)
+			if (GameDataEquipment.GetEquipmentSlot(_editIndex).itemType == ItemType.Weapon)
 				_eqUserdata = GameDataEquipment.GetUserWeapon(GameDataEquipment.GetEquipmentSlot(_editIndex).itemGuid);
 
 			// Skill fields are cleared first because the level switch below fills them only for

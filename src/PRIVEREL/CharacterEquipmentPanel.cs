@@ -117,7 +117,7 @@ namespace PRIVEREL
 			_contents.Clear ();
 			items = GameDataAccessor.GetItems (itemType);
 			// The weapon tab also lists consumables, so its displayed capacity is doubled to 1998.
-			if ((int)itemType == (int)ItemType.Weapon)
+			if (itemType == ItemType.Weapon)
 			{
 				List<Item> elseItems = GameDataAccessor.GetItems(ItemType.Consume);
 				foreach (var elseItem in elseItems) {
