@@ -171,8 +171,8 @@ namespace PRIVEREL
 		/// </summary>
 		public void Update()
 		{
-			Vector3 test = ContentSize.localPosition;
-			if (test.y > ItemSizeY * (DispPage+2)) 
+			Vector3 contentPosition = ContentSize.localPosition;
+			if (contentPosition.y > ItemSizeY * (DispPage+2)) 
 			{
 				pageSet (1);
 				DispUpSet (DispPage);
