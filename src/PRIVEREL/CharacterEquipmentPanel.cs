@@ -104,7 +104,7 @@ namespace PRIVEREL
 			ContentSize.localPosition = new Vector3 (0,0,0);
 			_editIndex = index;
 			_itemIndex = (int)itemType;
-			itemInventoryMax = 999;
+			itemInventoryMax = GameDataPlayer.inventoryMax;
 			CreateSetSort();
 			CharacterEquipmentTitleItem titleItem = _titleItems.Find(x => x.itemType == itemType);
 			if (titleItem != null) {
@@ -117,13 +117,13 @@ namespace PRIVEREL
 			_contents.Clear ();
 			items = GameDataAccessor.GetItems (itemType);
 			// The weapon tab also lists consumables, so its displayed capacity is doubled to 1998.
-			if ((int)itemType == (int)ItemType.Weapon)
+			if (itemType == ItemType.Weapon)
 			{
 				List<Item> elseItems = GameDataAccessor.GetItems(ItemType.Consume);
 				foreach (var elseItem in elseItems) {
 					items.Add(elseItem);
 				}
-				itemInventoryMax += 999;
+				itemInventoryMax += GameDataPlayer.inventoryMax;
 			}
 
 			// Row count rounded up and at least 1, e.g. 12 items over 5 columns gives (11 / 5) + 1
@@ -171,8 +171,8 @@ namespace PRIVEREL
 		/// </summary>
 		public void Update()
 		{
-			Vector3 test = ContentSize.localPosition;
-			if (test.y > ItemSizeY * (DispPage+2)) 
+			Vector3 contentPosition = ContentSize.localPosition;
+			if (contentPosition.y > ItemSizeY * (DispPage+2)) 
 			{
 				pageSet (1);
 				DispUpSet (DispPage);
@@ -532,13 +532,13 @@ namespace PRIVEREL
 				switch (weapondata.type)
 				{
 				// Weapon type values other than 0, 1 and 2 fall back to None.
-				case 0:
+				case (int)WeaponType.Knife:
 					GetKind = ItemKindType.Knife;
 					break;
-				case 1:
+				case (int)WeaponType.Sword:
 					GetKind = ItemKindType.Sword;
 					break;
-				case 2:
+				case (int)WeaponType.Axe:
 					GetKind = ItemKindType.Axe;
 					break;
 				}
