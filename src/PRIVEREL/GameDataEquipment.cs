@@ -705,10 +705,10 @@ namespace PRIVEREL
 
 			// The shop arena rank (0-2) picks how many arena wins are required: the base shopArena
 			// value plus 0, 10 or 20.
-			ps<int, int>[] unlocks = {
-			new ps<int, int>(0, 0 + petData.shopArena),
-			new ps<int, int>(1, 10 + petData.shopArena),
-			new ps<int, int>(2, 20 + petData.shopArena),
+			PetShopUnlockRow<int, int>[] unlocks = {
+			new PetShopUnlockRow<int, int>(0, 0 + petData.shopArena),
+			new PetShopUnlockRow<int, int>(1, 10 + petData.shopArena),
+			new PetShopUnlockRow<int, int>(2, 20 + petData.shopArena),
 			};
 
 			var arenaUnlock = unlocks[petData.shopArenaRank];

@@ -185,13 +185,13 @@ namespace PRIVEREL
             Debug.Log(string.Format("GetQuestBannerNameData <{0}>", areaId));
 
             // アセットバンドル名、スプライト名、ローカルアセットバンドルのオブジェクト名
-            var Item = new rm<Area, string, string, string>[]{
-                new rm<Area, string, string, string>(Area.Forest, "texture/questbanner01", "QuestBanner01", "QuestBanner01"),
-                new rm<Area, string, string, string>(Area.Beach, "texture/questbanner01", "QuestBanner01", "QuestBanner02"),
-                new rm<Area, string, string, string>(Area.Ruin, "texture/questbanner01", "QuestBanner01", "QuestBanner03"),
-                new rm<Area, string, string, string>(Area.Mountain, "texture/questbanner01", "QuestBanner01", "QuestBanner04"),
-                new rm<Area, string, string, string>(Area.Cave, "texture/questbanner02", "QuestBanner02", "QuestBanner05"),
-                new rm<Area, string, string, string>(Area.Volcano, "texture/questbanner02", "QuestBanner02", "QuestBanner06"),
+            var Item = new QuestBannerRow<Area, string, string, string>[]{
+                new QuestBannerRow<Area, string, string, string>(Area.Forest, "texture/questbanner01", "QuestBanner01", "QuestBanner01"),
+                new QuestBannerRow<Area, string, string, string>(Area.Beach, "texture/questbanner01", "QuestBanner01", "QuestBanner02"),
+                new QuestBannerRow<Area, string, string, string>(Area.Ruin, "texture/questbanner01", "QuestBanner01", "QuestBanner03"),
+                new QuestBannerRow<Area, string, string, string>(Area.Mountain, "texture/questbanner01", "QuestBanner01", "QuestBanner04"),
+                new QuestBannerRow<Area, string, string, string>(Area.Cave, "texture/questbanner02", "QuestBanner02", "QuestBanner05"),
+                new QuestBannerRow<Area, string, string, string>(Area.Volcano, "texture/questbanner02", "QuestBanner02", "QuestBanner06"),
             };
 
             // First throws when an Area has no row in the table.
@@ -214,11 +214,11 @@ namespace PRIVEREL
 
             // The suffixes _01 to _04 follow Up, Right, Down, Left, and the id is zero-padded to
             // three digits, e.g. 7 and Left give "spineuniqueskeleton/dungeon_unit_007_04".
-            var Item = new ro<Direction, string>[]{
-                new ro<Direction, string>(Direction.Up, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_01", characterId)),
-                new ro<Direction, string>(Direction.Right, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_02", characterId)),
-                new ro<Direction, string>(Direction.Down, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_03", characterId)),
-                new ro<Direction, string>(Direction.Left, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_04", characterId)),
+            var Item = new DungeonUnitRow<Direction, string>[]{
+                new DungeonUnitRow<Direction, string>(Direction.Up, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_01", characterId)),
+                new DungeonUnitRow<Direction, string>(Direction.Right, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_02", characterId)),
+                new DungeonUnitRow<Direction, string>(Direction.Down, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_03", characterId)),
+                new DungeonUnitRow<Direction, string>(Direction.Left, string.Format("spineuniqueskeleton/dungeon_unit_{0:D3}_04", characterId)),
             };
             var item = Item.Where(x => x.direction == direction).First();
 
@@ -261,9 +261,9 @@ namespace PRIVEREL
         public LocalAsseetBundleNameData GetNpcNameData(int npcId)
         {
             var fileName = string.Empty;
-            var Item = new rq<int, string>[]{
-                new rq<int, string>(1, "guard"),        // 見張り兵
-                new rq<int, string>(2, "bluebirdchick"),// セア
+            var Item = new NpcRow<int, string>[]{
+                new NpcRow<int, string>(1, "guard"),        // 見張り兵
+                new NpcRow<int, string>(2, "bluebirdchick"),// セア
             };
             // An unknown npcId leaves fileName empty, which gives the bundle name
             // "spineuniqueskeleton/".

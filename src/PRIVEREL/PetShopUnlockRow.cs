@@ -3,11 +3,11 @@ namespace PRIVEREL
 	/// <summary>
 	/// A pet-shop unlock row: the arena rank it stands for and the arena wins it needs.
 	/// </summary>
-	public class ps<T1, T2>
+	public class PetShopUnlockRow<T1, T2>
 	{
 		public T2 needWinCount;
 
-		public ps(T1 rank, T2 needWinCount)
+		public PetShopUnlockRow(T1 rank, T2 needWinCount)
 		{
 			this.needWinCount = needWinCount;
 		}

@@ -3,14 +3,14 @@ namespace PRIVEREL
 	/// <summary>
 	/// A quest banner row: area, bundle, sheet asset and sprite name.
 	/// </summary>
-	public class rm<T1, T2, T3, T4>
+	public class QuestBannerRow<T1, T2, T3, T4>
 	{
 		public T1 areaId;
 		public T2 assetbundlename;
 		public T3 assetName;
 		public T4 spriteName;
 
-		public rm(T1 areaId, T2 assetbundlename, T3 assetName, T4 spriteName)
+		public QuestBannerRow(T1 areaId, T2 assetbundlename, T3 assetName, T4 spriteName)
 		{
 			this.areaId = areaId;
 			this.assetbundlename = assetbundlename;
