@@ -34,17 +34,16 @@ namespace PRIVEREL
             _jobId = (int)(GameDataJob.GetCurrentJob()); //今いる職業情報取得
             int nowJobLevel = GameDataJob.GetJobSkillLevel((Job)_jobId); //今の職業Lv
             // Read but not used below.
-            int nowBattlepoint = GameDataJob.GetCurrentJobSkillLevel();
+            int currentJobSkillLevel = GameDataJob.GetCurrentJobSkillLevel();
 
             _jobLvText.text = MasterDataText.Instance.GetLocalizedText(TextId.CHARA_JOB_NAME_LV, LanguageManager.Instance.Current, nowJobLevel);
-            JobSkillData JobLvData = new JobSkillData{};
 
             // Level 9 shows no JP text; lower levels show current JP over the master row's
             // threshold. The master lookup adds 1 to the job id.
             if(nowJobLevel  == 9){
                    _jobPointText.text = string.Empty;
             }else{
-                   JobLvData = MasterDataJobParameter.Instance.GetJobSkillData(_jobId+1, nowJobLevel);
+                   JobSkillData JobLvData = MasterDataJobParameter.Instance.GetJobSkillData(_jobId+1, nowJobLevel);
                    _jobPointText.text = "(JP " + GameDataJob.GetJobExperience() + "/" + (JobLvData.needExperience +JobLvData.experience) + ")";
             }
 

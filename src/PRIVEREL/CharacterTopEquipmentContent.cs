@@ -62,8 +62,7 @@ namespace PRIVEREL
 			if (id != 0) {
 				_bannerImage.gameObject.SetActive(true);
 				_bannerImage.sprite = LocalResourceManager.Instance.LoadBannerSprite(bannerType, id);
-				Vector2 tempSize;
-				tempSize = new Vector2(_bannerImage.sprite.rect.width, _bannerImage.sprite.rect.height);
+				Vector2 tempSize = new Vector2(_bannerImage.sprite.rect.width, _bannerImage.sprite.rect.height);
 				// Banner art is scaled by the ratio of the 98 by 288 frame to the 128 by 356
 				// reference size.
 				_bannerImage.rectTransform.sizeDelta = reSizeFrameBanner(tempSize, new Vector2(98,288));

@@ -26,7 +26,7 @@ namespace PRIVEREL
         /// </summary>
         public void ContestLoad()
         {
-            int num = 0;
+            int contestIndex = 0;
             // The clear count is clamped before the toggles read the progress values.
             SingletonMonoBehaviour<ArenaMain>.Instance._setStageClear();
             foreach (var item in ContestList)
@@ -36,9 +36,9 @@ namespace PRIVEREL
                 DummyToggleComp = cloneContestToggle.gameObject.GetComponent<ContestDummyToggle>();
                 cloneContestToggle.gameObject.SetActive(true);
                 cloneContestToggle.transform.SetParent(DummyToggle.transform.parent, false);
-                DummyToggleComp.setup(num, Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)(7002 + num), (LanguageColumnId)Singleton<LanguageManager>.Instance.Current));
+                DummyToggleComp.setup(contestIndex, Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)(7002 + contestIndex), (LanguageColumnId)Singleton<LanguageManager>.Instance.Current));
                 DummyToggleComp.judgeContestRelease();
-                num++;
+                contestIndex++;
             }
             DummyToggle.gameObject.SetActive(false);
         }

@@ -20,10 +20,10 @@ namespace PRIVEREL
 		{
 			// Requires a "CutScene" prefab in Resources that contains a CutScenePanel. The touch
 			// guard starts off.
-			GameObject original = Resources.Load<GameObject>("CutScene");
-			GameObject gameObject = Object.Instantiate(original);
-			gameObject.transform.SetParent(base.transform, false);
-			_panel = gameObject.GetComponentInChildren<CutScenePanel>();
+			GameObject panelPrefab = Resources.Load<GameObject>("CutScene");
+			GameObject panelObject = Object.Instantiate(panelPrefab);
+			panelObject.transform.SetParent(base.transform, false);
+			_panel = panelObject.GetComponentInChildren<CutScenePanel>();
 			_panel.SetTouchGuard(false);
 		}
 
@@ -53,12 +53,12 @@ namespace PRIVEREL
 				string assetBundleName = "prefabs/" + assetName.ToLower();
 				yield return StartCoroutine(SingletonMonoBehaviour<AssetLoader>.Instance.LoadAssetBundle<GameObject>(assetBundleName, assetName, delegate(GameObject prefab)
 				{
-					GameObject gameObject = Object.Instantiate(prefab);
-					gameObject.transform.SetParent(_panel.rootObject.transform, false);
-					CutSceneItem component = gameObject.GetComponentInChildren<CutSceneItem>();
+					GameObject cutsceneObject = Object.Instantiate(prefab);
+					cutsceneObject.transform.SetParent(_panel.rootObject.transform, false);
+					CutSceneItem cutscene = cutsceneObject.GetComponentInChildren<CutSceneItem>();
 					// Dictionary.Add throws on a duplicate key, so two overlapping loads of the
 					// same id before either finishes would fail.
-					_cutscenes.Add(cutsceneId, component);
+					_cutscenes.Add(cutsceneId, cutscene);
 				}));
 				// Unloads with false, so the instantiated cutscene keeps its assets while the
 				// bundle itself is released.

@@ -44,11 +44,10 @@ namespace PRIVEREL
 			_imageBanner.sprite = GetRewardItemSprite(_itemType, _itemValue);
 
 			//大きさをスプライトに合わせる
-			Vector2 sizeDelta;
 			// Assumes GetRewardItemSprite returned a sprite. Coin, Medal and unlisted types return
 			// null, and callers filter Coin and Medal out first.
 			Rect rect = _imageBanner.sprite.rect;
-			sizeDelta = new Vector2(rect.width , _imageBanner.sprite.rect.height);
+			Vector2 sizeDelta = new Vector2(rect.width , _imageBanner.sprite.rect.height);
 			// The image is sized to the sprite's pixel rect, so banners of different sizes keep
 			// their native size.
 			_imageBanner.rectTransform.sizeDelta = sizeDelta;
