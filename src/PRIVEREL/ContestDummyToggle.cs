@@ -25,8 +25,8 @@ namespace PRIVEREL
         private GameObject ContestKeyPanel;
         Toggle CompParent;
         [SerializeField]
-        public int[] ImageChanger = new int[3];
-        public int[] BefImageChanger = new int[3];
+        public int[] ImageChanger = new int[(int)ContestType.MaxContest];
+        public int[] BefImageChanger = new int[(int)ContestType.MaxContest];
         [SerializeField]
         private Image ContestPaneltex;
         List<Image> ContestPanelList = new List<Image>();
@@ -128,7 +128,7 @@ namespace PRIVEREL
         /// </summary>
         public bool judgeContestReleaseWorld()
         {
-            if (_ArenaID != 2)
+            if (_ArenaID != (int)ContestType.world)
             {
                 GameDataArena.SetArenaRelease(_ArenaID, true);
                 return true;
