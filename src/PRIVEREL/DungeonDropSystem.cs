@@ -47,7 +47,7 @@ namespace PRIVEREL
                 // Only coin drops are adjusted; every other type passes through with its value
                 // unchanged.
                 case DungeonDropItemType.Coin:
-                    result.itemValue = JobSkillStatus.Instance.coinGetSkillUp((int)result.itemValue);
+                    result.itemValue = JobSkillStatus.Instance.coinGetSkillUp(result.itemValue);
                     break;
                 default:
                     break;
@@ -80,8 +80,8 @@ namespace PRIVEREL
                 // Blank entries (type None) fill the table up to 100, so rates read as percent;
                 // with 30 tickets the other 70 are misses. Past 100 nothing is added and rates
                 // become relative weights with no miss chance.
-                int num = 100 - queue.Count;
-                for (int i = 0; i < num; ++i)
+                int missCount = 100 - queue.Count;
+                for (int i = 0; i < missCount; ++i)
                 {
                     queue.Add(new DungeonDropData() { itemType = DungeonDropItemType.None });
                 }

@@ -19,9 +19,9 @@ namespace PRIVEREL
             PetStatus petStatus = GameDataManager.Instance.GetPet(PetId.RaccoonDog);
             // Level 0 or a locked pet skips the scale below, but the param lookup still runs with
             // the pet's level.
-            var paramData = MasterDataPet.Instance.GetPetParamData(6, petStatus.level);
+            var paramData = MasterDataPet.Instance.GetPetParamData((int)PetId.RaccoonDog, petStatus.level);
 
-            int num = 0;
+            int missCount = 0;
             List<DungeonDropData> queue = new List<DungeonDropData>();
 
             ///敵のDrop要素毎に積算する
@@ -68,7 +68,7 @@ namespace PRIVEREL
 
                 // ペットを解放して 倍率 があれば、
                 if (petStatus.unlocked && petStatus.level > 0)
-                   correctedRate = (int)((float)correctedRate * (float)paramData.dropScale);
+                   correctedRate = (int)((float)correctedRate * paramData.dropScale);
 
                 // ドロップ選択肢に積む
                 for (int i = 0; i < correctedRate; ++i)
@@ -87,9 +87,9 @@ namespace PRIVEREL
             // 100にする
             if (queue.Count < 100)
             {
-                // num stays 0 when the tickets reach 100, so the miss log then prints 0.
-                num = 100 - queue.Count;
-                for (int i = 0; i < num; ++i)
+                // missCount stays 0 when the tickets reach 100, so the miss log then prints 0.
+                missCount = 100 - queue.Count;
+                for (int i = 0; i < missCount; ++i)
                 {
                     DungeonDropData data = new DungeonDropData();
                     data.itemType = DungeonDropItemType.None;
@@ -106,7 +106,7 @@ namespace PRIVEREL
             }
             else
             {
-                Debug.Log("<color=#7cfc00>敵泥抽選 : ハズレ！ [" + num + "]% </color>");
+                Debug.Log("<color=#7cfc00>敵泥抽選 : ハズレ！ [" + missCount + "]% </color>");
             }
             // The coin boost is applied once, after the draw, not per ticket.
             return CreateDataAndApplySkillEffect(lotteryItemData);
@@ -118,7 +118,7 @@ namespace PRIVEREL
             switch (result.itemType)
             {
                 case DungeonDropItemType.Coin:
-                    result.itemValue = JobSkillStatus.Instance.coinGetSkillUp((int)result.itemValue);
+                    result.itemValue = JobSkillStatus.Instance.coinGetSkillUp(result.itemValue);
                     break;
                 default:
                     break;

@@ -66,8 +66,8 @@ namespace PRIVEREL
                     case DungeonDropItemType.Accessory: GameDataAccessor.AddItem(ItemType.Accessory, task.dropItemValue); break;
                     case DungeonDropItemType.Consume:
                         // Random.Range with ints excludes the upper bound, so the count is 1 to 8.
-                        int num = Random.Range(1, 9);
-                        GameDataAccessor.AddItem(ItemType.Consume, task.dropItemValue, num);
+                        int amount = Random.Range(1, 9);
+                        GameDataAccessor.AddItem(ItemType.Consume, task.dropItemValue, amount);
                         break;
                 }
                 // Only chest drops carry a drop log, and only rare ones are recorded on the quest;
