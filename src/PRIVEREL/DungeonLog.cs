@@ -207,8 +207,7 @@ namespace PRIVEREL
 		public int GetJobExperienceCount()
 		{
 			// Always returns 1 whatever the battle log holds.
-			int experienceCount = 1;
-			return experienceCount;
+			return 1;
 		}
 	}
 }

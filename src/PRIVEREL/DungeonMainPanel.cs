@@ -55,7 +55,7 @@ namespace PRIVEREL
             {
                 int nextExp = (int)(maxExp - exp);
                 // With maxExp nonzero here, a negative value still falls back to a full gauge.
-                float remainigProportion = maxExp > 0 ? (float)(exp / maxExp) : 1.0f;
+                float remainigProportion = maxExp > 0 ? exp / maxExp : 1.0f;
                 ExpText.text = MasterDataText.Instance.GetLocalizedText(TextId.PlayerNextExperience, (LanguageColumnId)CalviVio.Singleton<LanguageManager>.Instance.Current, nextExp);
                 _experienceGaugeImage.fillAmount = remainigProportion;
             }

@@ -478,9 +478,7 @@ namespace PRIVEREL {
 		}
 		
 		public DungeonGimmick GetCurrentDungeonGimmick() {
-			DungeonGimmick result = null;
-			result = DungeonLoader.Instance.GetDungeonGimmick(_dungeonLog.currentChipX, _dungeonLog.currentChipY);
-			return result;
+			return DungeonLoader.Instance.GetDungeonGimmick(_dungeonLog.currentChipX, _dungeonLog.currentChipY);
 		}
 		
 		public void SetCurrentPosition(int chipX, int chipY) {
@@ -496,7 +494,7 @@ namespace PRIVEREL {
 
 			var projectData = DungeonLoader.Instance.projectData;
 			var layerData = projectData.GetTiledMapLayerData("gimmick");
-			var startIndex = layerData.data.IndexOf(129); // マジックナンバー
+			var startIndex = layerData.data.IndexOf((int)DungeonChipId.GimmickStart);
 			startPosition.x = startIndex % layerData.width;
 			startPosition.y = startIndex / layerData.width;
 			return startPosition;

@@ -75,7 +75,7 @@ namespace PRIVEREL {
 			// gives dungeon_unit_007_02.
 			var path = string.Format("Dungeon/Character/dungeon_unit_{0:000}_{1:00}", charaId, (int)direction);
 			GameObject prefab = Resources.Load<GameObject>(path);
-			GameObject skeleton = GameObject.Instantiate(prefab) as GameObject;
+			GameObject skeleton = GameObject.Instantiate(prefab);
 			skeleton.transform.SetParent(parentTransform, false);
 			return skeleton;
 		}
