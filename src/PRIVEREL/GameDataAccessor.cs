@@ -100,11 +100,11 @@ namespace PRIVEREL
             int Armor= GetItems(ItemType.Armor).Count;
             int Accessory = GetItems(ItemType.Accessory).Count;
 			int Consume= GetItems(ItemType.Consume).Count;
-            if (999 <= Weapon )
+            if (GameDataPlayer.inventoryMax <= Weapon )
                 return true;
-            if(999<= Armor + Accessory)
+            if(GameDataPlayer.inventoryMax<= Armor + Accessory)
 				return true;
-			if (999 <= Consume)
+			if (GameDataPlayer.inventoryMax <= Consume)
 				return true;
 
 			return false;

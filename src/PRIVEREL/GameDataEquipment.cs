@@ -314,8 +314,7 @@ namespace PRIVEREL
 
 		static public Item GetUserConsume (string guid)
 		{
-			Item consume;
-			consume = new Item();
+			Item consume = new Item();
 			var consumes     = GameDataAccessor.GetItems(ItemType.Consume);
 
 			if (consumes.Any(x => x.guid == guid))
@@ -549,10 +548,9 @@ namespace PRIVEREL
 
 		static public bool HasPet (PetId petId)
 		{
-			bool correct      = true;
 			PetStatus status  = GameDataManager.Instance.GetPet(petId);
 
-			return status.unlocked == correct;
+			return status.unlocked;
 		}
 
 
@@ -586,14 +584,13 @@ namespace PRIVEREL
 			var price = MasterDataUtility.GetItemSellPrice((ItemType)itemtype, id);
 			int itemLevel = 0;
 
-			// The case labels compare the raw int, so 0 and 1 here must match the Weapon and Armor
-			// values of ItemType cast above. Every other type is priced as level 1.
+			// Every other type is priced as level 1.
 			switch (itemtype)
 			{
-				case 0:
+				case (int)ItemType.Weapon:
 					itemLevel = GetUserWeapon(guid).level;
 					break;
-				case 1:
+				case (int)ItemType.Armor:
 					itemLevel = GetUserArmor(guid).level;
 					break;
 				default:
@@ -638,11 +635,7 @@ namespace PRIVEREL
 
 		static public string GetLastConsumeItem (ItemType itemType , string guid)
 		{
-			string result = string.Empty;
-
-			result = "×" + GetUserConsume(guid).GetParameter(Item.ItemParamaterIndexConsumeNum);
-	
-			return result;
+			return "×" + GetUserConsume(guid).GetParameter(Item.ItemParamaterIndexConsumeNum);
 		}
 
 		/// <summary>

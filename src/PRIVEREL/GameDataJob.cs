@@ -19,7 +19,7 @@ namespace PRIVEREL
 		{
 			// Job name text IDs are laid out one after another starting from JOB, offset by the
 			// job ID.
-			return CalviVio.Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)(TextId.JOB + (int)GetCurrentJobStatus().jobId), (LanguageColumnId)CalviVio.Singleton<LanguageManager>.Instance.Current);
+			return CalviVio.Singleton<MasterDataText>.Instance.GetLocalizedText(TextId.JOB + (int)GetCurrentJobStatus().jobId, (LanguageColumnId)CalviVio.Singleton<LanguageManager>.Instance.Current);
 		}
 
 		static public JobStatus GetJobStatus(Job jobId)
@@ -63,11 +63,11 @@ namespace PRIVEREL
 			// This takes the highest skill row whose experience threshold is at or below exp. The
 			// table needs a row reachable from every possible exp (for example, threshold 0), or
 			// First throws.
-			var job = list.Where(x => x.experience <= exp)
+			var skillData = list.Where(x => x.experience <= exp)
                     .OrderByDescending(x => x.experience)
                     .First();
 
-            return job;
+            return skillData;
         }
         
 		static public int GetJobSkillLevelFromJobExperience(int exp)
