@@ -204,24 +204,24 @@ namespace PRIVEREL
             switch (UnityEngine.Application.systemLanguage)
             {
                 case UnityEngine.SystemLanguage.Japanese:
-                    gameData.language = 0;
+                    gameData.language = (int)Language.jp;
                     break;
 
                 case UnityEngine.SystemLanguage.English:
-                    gameData.language = 1;
+                    gameData.language = (int)Language.en;
                     break;
 
                 case UnityEngine.SystemLanguage.Chinese:
                 case UnityEngine.SystemLanguage.ChineseTraditional:
-                    gameData.language = 2;
+                    gameData.language = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseSimplified:
-                    gameData.language = 3;
+                    gameData.language = (int)Language.ch_kan;
                     break;
 
                 case UnityEngine.SystemLanguage.Korean:
-                    gameData.language = 4;
+                    gameData.language = (int)Language.kr;
                     break;
 
                 default:
@@ -307,31 +307,31 @@ namespace PRIVEREL
             switch (UnityEngine.Application.systemLanguage)
             {
                 case UnityEngine.SystemLanguage.Japanese:
-                    ret = (int)0;
+                    ret = (int)Language.jp;
                     break;
 
                 case UnityEngine.SystemLanguage.English:
-                    ret = (int)1;
+                    ret = (int)Language.en;
                     break;
 
                 case UnityEngine.SystemLanguage.Chinese:
-                    ret = (int)2;
+                    ret = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseTraditional:
-                    ret = (int)2;
+                    ret = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseSimplified:
-                    ret = (int)3;
+                    ret = (int)Language.ch_kan;
                     break;
 
                 case UnityEngine.SystemLanguage.Korean:
-                    ret = (int)4;
+                    ret = (int)Language.kr;
                     break;
 
                 default:
-                    ret = (int)1;
+                    ret = (int)Language.en;
                     break;
             }
             Debug.Log("<color=#ff80ff>GetDeviceLanguage -> " + UnityEngine.Application.systemLanguage + "</color>");
