@@ -408,7 +408,7 @@ namespace PRIVEREL
         void ChangeMoneyCount(int value)
         {
             // Clamps to 0..999999999, so overspending floors at 0 instead of going negative.
-            gameData.money = UnityEngine.Mathf.Clamp(gameData.money + value, 0, 999999999);
+            gameData.money = UnityEngine.Mathf.Clamp(gameData.money + value, 0, Constants.numMAX);
         }
 
         // メダル
@@ -425,7 +425,7 @@ namespace PRIVEREL
         void ChangeMedalCount(int value)
         {
             // The same 0..999999999 clamp as money.
-            gameData.medal = UnityEngine.Mathf.Clamp(gameData.medal + value, 0, 999999999);
+            gameData.medal = UnityEngine.Mathf.Clamp(gameData.medal + value, 0, Constants.numMAX);
         }
 
         public void SetArmor(string guid)

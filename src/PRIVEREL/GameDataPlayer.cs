@@ -27,7 +27,7 @@ namespace PRIVEREL
 			GameData gameData = GameDataManager.Instance.GameData;
 			// Experience is clamped to 0..999999999, so a negative value cannot push it below
 			// zero.
-			gameData.experience = Mathf.Clamp(gameData.experience + value, 0, 999999999);
+			gameData.experience = Mathf.Clamp(gameData.experience + value, 0, Constants.numMAX);
 		}
 
 		public static PlayerLevelData GetPlayerLevelData()
