@@ -464,8 +464,8 @@ namespace PRIVEREL
             armors.Clear();
             accessories.Clear();
             consumeItems.Clear();
-            int num = gameData.items.Count;
-            for (int i = 0; i < num; i++)
+            int itemCount = gameData.items.Count;
+            for (int i = 0; i < itemCount; i++)
             {
                 Item item = gameData.items[i];
                 ItemType itemType = (ItemType)item.itemType;
@@ -493,7 +493,7 @@ namespace PRIVEREL
 
                 ItemType itemType = (ItemType)gameData.slotsItemType[i];
                 
-                Item? k = null;
+                Item? slotItem = null;
                 var guid = gameData.slotsGuid[i];
                 // Empty slots get a placeholder item carrying the marker guid and type -1.
                 if (guid == "empty")
@@ -506,15 +506,15 @@ namespace PRIVEREL
 
                 switch (itemType)
                 {
-                    case ItemType.Weapon: k = weapons.ContainsKey(guid) ? weapons[guid] : (Item?)null;break;
-                    case ItemType.Armor: k = armors.ContainsKey(guid) ? armors[guid] : (Item?)null;break;
-                    case ItemType.Accessory: k = accessories.ContainsKey(guid) ? accessories[guid] : (Item?)null;break;
-                    case ItemType.Consume: k = consumeItems.ContainsKey(guid) ? consumeItems[guid] : (Item?)null;break;
+                    case ItemType.Weapon: slotItem = weapons.ContainsKey(guid) ? weapons[guid] : (Item?)null;break;
+                    case ItemType.Armor: slotItem = armors.ContainsKey(guid) ? armors[guid] : (Item?)null;break;
+                    case ItemType.Accessory: slotItem = accessories.ContainsKey(guid) ? accessories[guid] : (Item?)null;break;
+                    case ItemType.Consume: slotItem = consumeItems.ContainsKey(guid) ? consumeItems[guid] : (Item?)null;break;
                 }
 
                 // A guid missing from its type's dictionary gives a default Item, not the empty
                 // marker.
-                battleSlots[i] = k != null ? (Item)k : new Item();
+                battleSlots[i] = slotItem != null ? (Item)slotItem : new Item();
             }
         }
         
@@ -532,7 +532,7 @@ namespace PRIVEREL
             paramList.Add(level);
 
             // Single-value form of the parameter list, for example level 1 gives [1].
-            return AddWeaponData(id, new List<int>(paramList));
+            return AddWeaponData(id, paramList);
         }
 
         public Item AddWeaponData(int id, List<int> param)
