@@ -97,8 +97,8 @@ namespace PRIVEREL
 
 			// Each point spent pushes the full time 180 s later, for example spending 5 adds 900
 			// s.
-			int m = RecoveryActionPointSeconds * value;
-			time = time.AddSeconds(m);
+			int addSeconds = RecoveryActionPointSeconds * value;
+			time = time.AddSeconds(addSeconds);
 
             gameData.recoveryActionPointTime = time.ToString();
 

@@ -163,19 +163,18 @@ namespace PRIVEREL
         {
             var gameData = GameDataManager.Instance.GameData;
             // An area is open once any of its dungeons has a non-Hide status.
-            var e = gameData.questProgresses.Any(_ => { return _.areaId == areaId && _.GetStatusAll() != QuestStatus.Hide; });
-            return e;
+            return gameData.questProgresses.Any(_ => { return _.areaId == areaId && _.GetStatusAll() != QuestStatus.Hide; });
         }
 
         public static bool IsPlayQuest(int areaId, int dungeonId, Difficulty difficulty)
         {
             var gameData = GameDataManager.Instance.GameData;
             var dld = MasterDataDungeon.Instance.GetDungeonLevelData(areaId, dungeonId, difficulty);
-            var m = dld.actionPoint;
+            var needActionPoint = dld.actionPoint;
 
             int ap = GameDataPlayer.GetActionPoint();
 
-            if (ap < m)
+            if (ap < needActionPoint)
             {
                 return false;
             }
