@@ -291,7 +291,7 @@ namespace PRIVEREL {
                 }
 
                 var button = BattleUi.Instance.WeaponButtons[i];
-                if(item.itemType == 0)
+                if(item.itemType == (int)ItemType.Weapon)
                 {
                     // Only weapon slots have an entry in this dictionary (filled in InitGame by
                     // slot index). A missing key would throw here.
@@ -464,7 +464,7 @@ namespace PRIVEREL {
                     else
                     {
                         var itemData = slots[i];
-                        if(itemData.itemType == 0)
+                        if(itemData.itemType == (int)ItemType.Weapon)
                         {
                             var wepon = MasterDataWeapon.Instance.GetWeaponData(itemData.id);
                             var sprite = ResidentResourceManager.Instance.GetWeaponSprite(wepon.spriteId);
@@ -551,7 +551,7 @@ namespace PRIVEREL {
 
             // 耐性を考慮した状態異常一覧を
             // プレイヤーパラメータに設定
-            param.tolerances = new bool[4];
+            param.tolerances = new bool[(int)BadStatus.Max];
             param.tolerances[(int)BadStatus.Poison]   = !AccesaryStatus.Instance.PlayerAccessoryBadStautsResist(BadStatus.Poison);
             param.tolerances[(int)BadStatus.SealSkill] = !AccesaryStatus.Instance.PlayerAccessoryBadStautsResist(BadStatus.SealSkill);
             param.tolerances[(int)BadStatus.Paralysis] = !AccesaryStatus.Instance.PlayerAccessoryBadStautsResist(BadStatus.Paralysis);
@@ -681,7 +681,7 @@ namespace PRIVEREL {
 
             // 耐性を考慮した状態異常一覧を
             // 敵パラメータに設定
-            param.tolerances = new bool[4];
+            param.tolerances = new bool[(int)BadStatus.Max];
             param.tolerances[(int)BadStatus.Poison]   = dungeonMonsterData.tolerance.Contains("毒");
             param.tolerances[(int)BadStatus.SealSkill]= dungeonMonsterData.tolerance.Contains("封");
             param.tolerances[(int)BadStatus.Paralysis]= dungeonMonsterData.tolerance.Contains("麻");
