@@ -600,30 +600,30 @@ namespace PRIVEREL {
             {
                 // Index 0 is always the current opponent. NextBattle removes the previous one
                 // before calling this again.
-                ArenaData middle = arenaData[0];
+                ArenaData opponent = arenaData[0];
 
                 dungeonMonsterData = new DungeonMonsterData();
-                dungeonMonsterData.monsterId = middle.MonsterID;
-                dungeonMonsterData.level = middle.Level;
-                dungeonMonsterData.hitpoint = middle.HitPoint;
-                dungeonMonsterData.battlePoint = middle.BattlePoint;
-                dungeonMonsterData.strength = middle.Strength;
-                dungeonMonsterData.defence = middle.Defence;
-                dungeonMonsterData.agility = middle.Agility;
-                dungeonMonsterData.weaponId01 = middle.WeaponId01;
-                dungeonMonsterData.weaponId02 = middle.WeaponId02;
-                dungeonMonsterData.weaponId03 = middle.WeaponId03;
-                dungeonMonsterData.weaponId04 = middle.WeaponId04;
-                dungeonMonsterData.weaponId05 = middle.WeaponId05;
-                dungeonMonsterData.weaponLevel01 = middle.WeaponLevel01;
-                dungeonMonsterData.weaponLevel02 = middle.WeaponLevel02;
-                dungeonMonsterData.weaponLevel03 = middle.WeaponLevel03;
-                dungeonMonsterData.weaponLevel04 = middle.WeaponLevel04;
-                dungeonMonsterData.weaponLevel05 = middle.WeaponLevel05;
-                dungeonMonsterData.aiType = middle.aiType;
-                if(middle.Tolerance != null)
+                dungeonMonsterData.monsterId = opponent.MonsterID;
+                dungeonMonsterData.level = opponent.Level;
+                dungeonMonsterData.hitpoint = opponent.HitPoint;
+                dungeonMonsterData.battlePoint = opponent.BattlePoint;
+                dungeonMonsterData.strength = opponent.Strength;
+                dungeonMonsterData.defence = opponent.Defence;
+                dungeonMonsterData.agility = opponent.Agility;
+                dungeonMonsterData.weaponId01 = opponent.WeaponId01;
+                dungeonMonsterData.weaponId02 = opponent.WeaponId02;
+                dungeonMonsterData.weaponId03 = opponent.WeaponId03;
+                dungeonMonsterData.weaponId04 = opponent.WeaponId04;
+                dungeonMonsterData.weaponId05 = opponent.WeaponId05;
+                dungeonMonsterData.weaponLevel01 = opponent.WeaponLevel01;
+                dungeonMonsterData.weaponLevel02 = opponent.WeaponLevel02;
+                dungeonMonsterData.weaponLevel03 = opponent.WeaponLevel03;
+                dungeonMonsterData.weaponLevel04 = opponent.WeaponLevel04;
+                dungeonMonsterData.weaponLevel05 = opponent.WeaponLevel05;
+                dungeonMonsterData.aiType = opponent.aiType;
+                if(opponent.Tolerance != null)
                 {
-                    dungeonMonsterData.tolerance = middle.Tolerance;
+                    dungeonMonsterData.tolerance = opponent.Tolerance;
                 }
                 else
                 {
@@ -634,7 +634,7 @@ namespace PRIVEREL {
 
                 // A MonsterType of 1 maps to "boss". Any other value is treated as a normal
                 // monster.
-                if(middle.MonsterType == 1)
+                if(opponent.MonsterType == 1)
                 {
                     dungeonMonsterData.monsterType = "boss";
                 }
@@ -808,7 +808,7 @@ namespace PRIVEREL {
             {
                 PetStatus petStatus = petStatuses[i];
 
-                GameObject petObj = Instantiate(petPrefab) as GameObject;
+                GameObject petObj = Instantiate(petPrefab);
                 // Each pet has a fixed position chosen by its id. Ids must run from 1 to
                 // petPositions.Length, and the same index selects its sprite.
                 Transform posTrans = petPositions[(int)petStatus.petId - 1];
@@ -1243,10 +1243,10 @@ namespace PRIVEREL {
             player.AutoMode = battleAuto;
         }
 
-        public void ChangeAutoBattle(bool fast)
+        public void ChangeAutoBattle(bool auto)
         {
             //バトルモードを切り替える
-            battleAuto = fast;
+            battleAuto = auto;
             DungeonPlayerStatus.Instance.battleAuto = battleAuto;
             BattleUi.Instance.ChangeAutoBattleMode(battleAuto);
             player.AutoMode = battleAuto;
