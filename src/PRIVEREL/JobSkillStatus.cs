@@ -13,7 +13,7 @@ namespace PRIVEREL{
        /// <summary>
        /// One entry per job, indexed by the Job enum value from 0 to 5.
        /// </summary>
-       JobParameterSkillUp[] jobSkillUpList = new JobParameterSkillUp[6];
+       JobParameterSkillUp[] jobSkillUpList = new JobParameterSkillUp[(int)Job.Max];
 
        JobSkillData jobskillStatus;
 
@@ -175,8 +175,8 @@ namespace PRIVEREL{
         public void jobSkillSumStatus(){
             // Starts from a fresh array each time, so totals never carry over from an earlier
             // call.
-            jobSkillUpList = new JobParameterSkillUp[6];
-            for(int currentJob = 0; currentJob < 6 ; currentJob++ ){
+            jobSkillUpList = new JobParameterSkillUp[(int)Job.Max];
+            for(int currentJob = 0; currentJob < (int)Job.Max ; currentJob++ ){
                 jobSkillUpList[currentJob].JobId = (Job)currentJob;
                 // Adds exactly one master data row per job: the row whose level equals the saved
                 // level. Levels outside 1 to 9 match nothing and leave the entry at zero.
@@ -222,7 +222,7 @@ namespace PRIVEREL{
 
          /// 選択しているJobSkillのステータスを計算
         void AnotherSelectJobSkillStatus(Job jobtype){
-            for(int i = 0; i < 6; i++){
+            for(int i = 0; i < (int)Job.Max; i++){
                 // Jobs at level 9 add their bonuses even when not selected. The selected job is
                 // skipped because it was already added.
                 if(i != (int)jobtype && GameDataJob.GetJobSkillLevel((Job)i) == 9 ){
@@ -254,9 +254,8 @@ namespace PRIVEREL{
 
         /// masterdata情報をゲットする用のメソッド
         public JobSkillData GetjobSkill(Job jobId, int joblv){
-            JobSkillData data = new JobSkillData{};
             // Master data job ids start at 1, one above the Job enum value.
-            data = MasterDataJobParameter.Instance.GetJobSkillData((int) jobId + 1, joblv);
+            JobSkillData data = MasterDataJobParameter.Instance.GetJobSkillData((int) jobId + 1, joblv);
             return data;
         }
     }
