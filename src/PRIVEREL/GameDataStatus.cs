@@ -77,7 +77,7 @@ namespace PRIVEREL
             // Pets are held in a dictionary, so an unknown petId throws KeyNotFoundException here
             // instead of returning null.
             PetData petData = MasterDataPet.Instance.GetPetData(petId);
-            this.type = (int)petData.type;
+            this.type = petData.type;
             PetParamData parameter = MasterDataPet.Instance.GetPetParamData(petId, level);
             this.strength = parameter.strength;
             // Skill probability is level-independent and comes from the pet row, not the level

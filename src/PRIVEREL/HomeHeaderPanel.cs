@@ -105,7 +105,7 @@ namespace PRIVEREL
 				float remainExperience = (needExperience - experience);
 				// Example: with need 200 and 50 gained, the fill is 0.25 and the remaining amount
 				// is 150. The fill is not clamped here.
-				float fillAmount = (0 < needExperience) ? (float)(experience / needExperience) : 1.0f;
+				float fillAmount = (0 < needExperience) ? (experience / needExperience) : 1.0f;
 				_remainExperienceText.text = Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)107, (LanguageColumnId)Singleton<LanguageManager>.Instance.Current, (int)remainExperience);
 				_experienceGaugeImage.fillAmount = fillAmount;
 

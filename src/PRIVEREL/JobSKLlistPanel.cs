@@ -26,7 +26,7 @@ namespace PRIVEREL
         public void _initJobSkillSet(){
             //含んでいるところの全リセットして放り込む
             Job JobId = GameDataJob.GetCurrentJob(); //今いる職業情報取得
-            int nowJobLevel = GameDataJob.GetJobSkillLevel((Job)JobId); //今の職業Lv
+            int nowJobLevel = GameDataJob.GetJobSkillLevel(JobId); //今の職業Lv
             for(int i = 0; i < _Skillist.Count ; i++){
                 // Each list entry is given its own index as the skill level it shows.
                 _Skillist[i].SetUp(JobId,nowJobLevel,i);
