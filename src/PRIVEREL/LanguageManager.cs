@@ -41,9 +41,9 @@ namespace PRIVEREL
         /// Must run before anything reads Current or calls ChangeLanguage, because ChangeLanguage
         /// starts coroutines on the behaviour stored here.
         /// </summary>
-        public IEnumerator Init(int lang, UnityEngine.MonoBehaviour monoBehaviourmono)
+        public IEnumerator Init(int lang, UnityEngine.MonoBehaviour monoBehaviour)
         {
-            behaviour = monoBehaviourmono;
+            behaviour = monoBehaviour;
 
             SetLanguage((Language)lang);
             yield return behaviour.StartCoroutine(ChangeLanguage());

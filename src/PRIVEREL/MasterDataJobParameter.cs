@@ -33,15 +33,15 @@ namespace PRIVEREL
             List<JobParameterData> jps = ExcelJsonLoader.LoadFromJson<List<JobParameterData>>(json, "jobparams");
 
             // Rows keep their sheet order within each job's list.
-            foreach (var i in jps)
+            foreach (var jobParam in jps)
             {
                 // The job's list is created on first sight of the job, so any job with no rows has
                 // no key.
-                if (!charaParameters.ContainsKey(i.job))
+                if (!charaParameters.ContainsKey(jobParam.job))
                 {
-                    charaParameters.Add(i.job, new List<JobParameterData>());
+                    charaParameters.Add(jobParam.job, new List<JobParameterData>());
                 }
-                charaParameters[i.job].Add(i);
+                charaParameters[jobParam.job].Add(jobParam);
             }
         }
 
