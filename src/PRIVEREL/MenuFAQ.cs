@@ -28,21 +28,21 @@ namespace PRIVEREL{
 			string TitleString = null;
 			string MessageString = null;
 
-			int _rewardValue = 0;
-			foreach(MenuFAQContent menuString in menuList)
+			int _textIdOffset = 0;
+			foreach(MenuFAQContent content in menuList)
 			{
 				// Each entry advances the offset by 2, so entry n uses titleId+2n and
 				// messageId+2n+1; e.g. the third entry uses titleId+4 and messageId+5.
-				TitleString = Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)menuString.titleId+_rewardValue , (LanguageColumnId)Singleton<LanguageManager>.Instance.Current);
-				MessageString = Singleton<MasterDataText>.Instance.GetLocalizedText((TextId)menuString.messageId+_rewardValue+_define_masterText , (LanguageColumnId)Singleton<LanguageManager>.Instance.Current);
+				TitleString = Singleton<MasterDataText>.Instance.GetLocalizedText(content.titleId+_textIdOffset , (LanguageColumnId)Singleton<LanguageManager>.Instance.Current);
+				MessageString = Singleton<MasterDataText>.Instance.GetLocalizedText(content.messageId+_textIdOffset+_define_masterText , (LanguageColumnId)Singleton<LanguageManager>.Instance.Current);
 
 				// DummyFAQPanel is the template: the copies go under its parent, and the template
 				// is hidden once every copy exists.
-				MenuFAQButton playerFAQ = Instantiate(DummyFAQPanel) as MenuFAQButton;
-				playerFAQ.gameObject.SetActive(true);
-				playerFAQ.transform.SetParent(DummyFAQPanel.transform.parent,false);
-				_rewardValue= _rewardValue+2;
-				playerFAQ.setUp(TitleString,MessageString);
+				MenuFAQButton faqButton = Instantiate(DummyFAQPanel);
+				faqButton.gameObject.SetActive(true);
+				faqButton.transform.SetParent(DummyFAQPanel.transform.parent,false);
+				_textIdOffset= _textIdOffset+2;
+				faqButton.setUp(TitleString,MessageString);
 			}
 			DummyFAQPanel.gameObject.SetActive(false);
 		}
