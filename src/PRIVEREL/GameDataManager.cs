@@ -204,24 +204,24 @@ namespace PRIVEREL
             switch (UnityEngine.Application.systemLanguage)
             {
                 case UnityEngine.SystemLanguage.Japanese:
-                    gameData.language = 0;
+                    gameData.language = (int)Language.jp;
                     break;
 
                 case UnityEngine.SystemLanguage.English:
-                    gameData.language = 1;
+                    gameData.language = (int)Language.en;
                     break;
 
                 case UnityEngine.SystemLanguage.Chinese:
                 case UnityEngine.SystemLanguage.ChineseTraditional:
-                    gameData.language = 2;
+                    gameData.language = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseSimplified:
-                    gameData.language = 3;
+                    gameData.language = (int)Language.ch_kan;
                     break;
 
                 case UnityEngine.SystemLanguage.Korean:
-                    gameData.language = 4;
+                    gameData.language = (int)Language.kr;
                     break;
 
                 default:
@@ -307,31 +307,31 @@ namespace PRIVEREL
             switch (UnityEngine.Application.systemLanguage)
             {
                 case UnityEngine.SystemLanguage.Japanese:
-                    ret = (int)0;
+                    ret = (int)Language.jp;
                     break;
 
                 case UnityEngine.SystemLanguage.English:
-                    ret = (int)1;
+                    ret = (int)Language.en;
                     break;
 
                 case UnityEngine.SystemLanguage.Chinese:
-                    ret = (int)2;
+                    ret = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseTraditional:
-                    ret = (int)2;
+                    ret = (int)Language.ch_han;
                     break;
 
                 case UnityEngine.SystemLanguage.ChineseSimplified:
-                    ret = (int)3;
+                    ret = (int)Language.ch_kan;
                     break;
 
                 case UnityEngine.SystemLanguage.Korean:
-                    ret = (int)4;
+                    ret = (int)Language.kr;
                     break;
 
                 default:
-                    ret = (int)1;
+                    ret = (int)Language.en;
                     break;
             }
             Debug.Log("<color=#ff80ff>GetDeviceLanguage -> " + UnityEngine.Application.systemLanguage + "</color>");
@@ -408,7 +408,7 @@ namespace PRIVEREL
         void ChangeMoneyCount(int value)
         {
             // Clamps to 0..999999999, so overspending floors at 0 instead of going negative.
-            gameData.money = UnityEngine.Mathf.Clamp(gameData.money + value, 0, 999999999);
+            gameData.money = UnityEngine.Mathf.Clamp(gameData.money + value, 0, Constants.numMAX);
         }
 
         // メダル
@@ -425,7 +425,7 @@ namespace PRIVEREL
         void ChangeMedalCount(int value)
         {
             // The same 0..999999999 clamp as money.
-            gameData.medal = UnityEngine.Mathf.Clamp(gameData.medal + value, 0, 999999999);
+            gameData.medal = UnityEngine.Mathf.Clamp(gameData.medal + value, 0, Constants.numMAX);
         }
 
         public void SetArmor(string guid)
@@ -464,8 +464,8 @@ namespace PRIVEREL
             armors.Clear();
             accessories.Clear();
             consumeItems.Clear();
-            int num = gameData.items.Count;
-            for (int i = 0; i < num; i++)
+            int itemCount = gameData.items.Count;
+            for (int i = 0; i < itemCount; i++)
             {
                 Item item = gameData.items[i];
                 ItemType itemType = (ItemType)item.itemType;
@@ -493,7 +493,7 @@ namespace PRIVEREL
 
                 ItemType itemType = (ItemType)gameData.slotsItemType[i];
                 
-                Item? k = null;
+                Item? slotItem = null;
                 var guid = gameData.slotsGuid[i];
                 // Empty slots get a placeholder item carrying the marker guid and type -1.
                 if (guid == "empty")
@@ -506,15 +506,15 @@ namespace PRIVEREL
 
                 switch (itemType)
                 {
-                    case ItemType.Weapon: k = weapons.ContainsKey(guid) ? weapons[guid] : (Item?)null;break;
-                    case ItemType.Armor: k = armors.ContainsKey(guid) ? armors[guid] : (Item?)null;break;
-                    case ItemType.Accessory: k = accessories.ContainsKey(guid) ? accessories[guid] : (Item?)null;break;
-                    case ItemType.Consume: k = consumeItems.ContainsKey(guid) ? consumeItems[guid] : (Item?)null;break;
+                    case ItemType.Weapon: slotItem = weapons.ContainsKey(guid) ? weapons[guid] : (Item?)null;break;
+                    case ItemType.Armor: slotItem = armors.ContainsKey(guid) ? armors[guid] : (Item?)null;break;
+                    case ItemType.Accessory: slotItem = accessories.ContainsKey(guid) ? accessories[guid] : (Item?)null;break;
+                    case ItemType.Consume: slotItem = consumeItems.ContainsKey(guid) ? consumeItems[guid] : (Item?)null;break;
                 }
 
                 // A guid missing from its type's dictionary gives a default Item, not the empty
                 // marker.
-                battleSlots[i] = k != null ? (Item)k : new Item();
+                battleSlots[i] = slotItem != null ? (Item)slotItem : new Item();
             }
         }
         
@@ -532,7 +532,7 @@ namespace PRIVEREL
             paramList.Add(level);
 
             // Single-value form of the parameter list, for example level 1 gives [1].
-            return AddWeaponData(id, new List<int>(paramList));
+            return AddWeaponData(id, paramList);
         }
 
         public Item AddWeaponData(int id, List<int> param)

@@ -27,7 +27,7 @@ namespace PRIVEREL
 			GameData gameData = GameDataManager.Instance.GameData;
 			// Experience is clamped to 0..999999999, so a negative value cannot push it below
 			// zero.
-			gameData.experience = Mathf.Clamp(gameData.experience + value, 0, 999999999);
+			gameData.experience = Mathf.Clamp(gameData.experience + value, 0, Constants.numMAX);
 		}
 
 		public static PlayerLevelData GetPlayerLevelData()
@@ -97,8 +97,8 @@ namespace PRIVEREL
 
 			// Each point spent pushes the full time 180 s later, for example spending 5 adds 900
 			// s.
-			int m = RecoveryActionPointSeconds * value;
-			time = time.AddSeconds(m);
+			int addSeconds = RecoveryActionPointSeconds * value;
+			time = time.AddSeconds(addSeconds);
 
             gameData.recoveryActionPointTime = time.ToString();
 
